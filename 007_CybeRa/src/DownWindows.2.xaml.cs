@@ -3,7 +3,7 @@ namespace CybeRa
     /// <summary>
     /// 功能：下单窗口的配置设置，包括常规配置、快捷下单配置、其他快捷键配置的保存
     /// </summary>
-    public partial class DownWindows : System.Windows.Window, System.Windows.Markup.IComponentConnector
+    public partial class DownWindows : System.Windows.Window
     {
 
         #region "写入配置数据到Config.Ini"

@@ -8,7 +8,6 @@ using CommonClassLib;
 using CommonFunction;
 using Microsoft.Win32;
 using CybeRa.common;
-using CybeRa.httpPost;
 
 namespace CybeRa
 {

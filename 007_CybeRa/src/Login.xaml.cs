@@ -1,4 +1,3 @@
-using ClientSocket;
 using CommonClassLib;
 using System;
 using System.Collections.Generic;

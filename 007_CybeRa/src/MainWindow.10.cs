@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Windows.Forms;
 
 using CybeRa.common;
-using CybeRa.Model;
 
 namespace CybeRa
 {

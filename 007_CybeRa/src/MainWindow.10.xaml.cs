@@ -25,66 +25,20 @@ namespace CybeRa
 {
     public partial class MainWindow : Window
     {
-        public WriteLog exceptionMsgLog;//日志类
-
-        //分格配置信息
-        public FengGeInfo fenggeInfo;
-
         #region 新版程序数据
 
         /*-----模拟账户信息-----*/
-        public ObservableCollection<HoldInfoInner> holdDataListInner { get; set; }
         #endregion
-
-        //持仓合计Model
-        public StatusInfo chicangTotalInfo { get; set; }
 
         //tradeServer登录返回的信息集合
         public List<LoginResponseInfo> loginInfoList { get; set; }
-        /// <summary>
-        /// Selects which request format generateMarketDataRequestMessageList builds, and whether
-        /// exchanges other than KRX are requested at all.
-        /// </summary>
-        public bool isUseMarketServer;//是否使用Socket Market Server
 
-        //行情请求消息列表
-        public List<string> MarketDataRequestMessageList { get; set; }
-        //加载数据先暂停刷新数据
-        public bool loadDataFlag;
         /// <summary>
         /// Each entry becomes "jiaoyisuo:code" when subscription requests are built.
         /// </summary>
         public List<StockInfo> StockDataList { get; set; }
-        /// <summary>
-        /// Trade totals, one row per account, code, direction and open/close, with a weighted
-        /// average price, newest first.
-        /// </summary>
-        public ObservableCollection<ChengJiaoInfo> ChengJiaoDataList { get; set; }
-        /// <summary>
-        /// Trade subtotals, one row per account, code, direction, open/close and price text, newest
-        /// first.
-        /// </summary>
-        public ObservableCollection<ChengJiaoInfo> ChengJiaoSubDataList { get; set; }
-        public ObservableCollection<ChengJiaoDetailInfo> ChengJiaoDetailDataList { get; set; }
-        /// <summary>
-        /// Self-trade records, newest first. Its count is shown on the fourth trade tab.
-        /// </summary>
-        public ObservableCollection<ChengJiaoSelfInfo> ChengJiaoSelfDataList { get; set; }
-        public ObservableCollection<ChiCangInfo> ChiCangDataList { get; set; }
-        public ObservableCollection<ZiJinInfo> ZiJinDataList { get; set; }
 
         /*init and load resource file begin*/
-
-        public Brush other_brush_font_data = null;
-        /// <summary>
-        /// These stay null until assigned, and trade rows created before that get null colors.
-        /// </summary>
-        public Brush other_brush_back_data = null;
-        public Brush other_brush_font_header = null;
-        public Brush other_brush_back_header = null;
-
-
-
 
         /// <summary>
         /// Builds at most two subscription strings from StockDataList: the KRX contracts first,

@@ -9,18 +9,10 @@ using Microsoft.Win32;
 using System.IO.Ports;
 using ClassLibrarySocket;
 using System.Windows.Controls.Primitives;
-using CybeRa.Datagram_Command_Public;
 using CybeRa.common;
-using CybeRa.Datagram_Command_9xxx;
-using CybeRa.Datagram_Command_8xxx;
-using CybeRa.Datagram_Command_7xxx;
-using CybeRa.Datagram_Command_6xxx;
 using CTPInvoke;
 using ActivityLibraryComFunction;
 using CommonClassLib;
-using UserControlTreeView;
-using CybeRa.strategy;
-using CybeRa.windock;
 namespace CybeRa
 {
     /// <summary>

@@ -18,31 +18,21 @@ using System.Windows.Threading;
 
 using AxAcroPDFLib;
 
-using 调用CTPdll;
-using CTPTradeInvokeNameSpace;
-using CTPQuotationInvokeNameSpace;
 using System.Runtime.CompilerServices;
 
-using CybeRa.control;
 using CybeRa.common;
-using CybeRa.dialog;
-using CybeRa.Components;
 
-using SocketController;
 
 using CommonClassLib;
 using CommonFunction;
-using CommonClassLib.ClientSocket;
 
 using ClassLibraryGlobalValue;
 
 using Wpf.Controls;
-using TabControl = Wpf.Controls.TabControl;
 using ICSharpCode.SharpZipLib.Zip;
 using AuthCommon;
 using System.Data.OleDb;
 using System.Runtime;
-using CommonClassLib.ClientSocket.W;
 using ClassLibrarySocket;
 
 namespace CybeRa

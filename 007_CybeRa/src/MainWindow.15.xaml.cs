@@ -10,7 +10,6 @@ namespace CybeRa
     using System.Windows.Media;
     using System.Windows.Media.Media3D;
     using System.Windows.Threading;
-    using CybeRa.appForStockInfo;
     using CybeRa.common;
 
     public partial class MainWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
@@ -297,7 +296,7 @@ namespace CybeRa
             catch (Exception ex)
             {
                 this.exceptionMsgLog.log(CommonClassLib.LogLevel.SYSTEMERROR, ex.TargetSite + ex.Message + ex.StackTrace + ex.ToString(), "generateweituoinfo");
-                return new CybeRa.common.WeiTuoInfo();
+                return new CybeRa.WeiTuoInfo();
             }
         }
 
@@ -462,7 +461,7 @@ namespace CybeRa
             catch (Exception ex)
             {
                 this.exceptionMsgLog.log(CommonClassLib.LogLevel.SYSTEMERROR, ex.TargetSite + ex.Message + ex.StackTrace + ex.ToString(), "cloneweituoinfo");
-                return new CybeRa.common.WeiTuoInfo();
+                return new CybeRa.WeiTuoInfo();
             }
         }
 
@@ -540,7 +539,7 @@ namespace CybeRa
             catch (Exception ex)
             {
                 this.exceptionMsgLog.log(CommonClassLib.LogLevel.SYSTEMERROR, ex.TargetSite + ex.Message + ex.StackTrace + ex.ToString(), "changeguadantoweituo");
-                return new CybeRa.common.WeiTuoInfo();
+                return new CybeRa.WeiTuoInfo();
             }
         }
 

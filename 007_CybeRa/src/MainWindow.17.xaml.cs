@@ -5,13 +5,8 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Controls.Primitives;
-using ActivityLibraryComFunction.自定义类;
 using CommonClassLib;
-using Wpf.CommonClass;
-using WpfPicture.BusinessLayer;
 using System.Windows.Resources;
-using CybeRa.客户界面;
-using CybeRa.Command;
 using System.Windows.Threading;
 using ActivityLibraryComFunction;
 

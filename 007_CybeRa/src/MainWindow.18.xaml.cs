@@ -9,9 +9,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using ActivityLibraryComFunction;
-using CybeRa.dataobj;
 using CybeRa.common;
-using Admin.Controller;
 using ClassLibrarySocket;
 using CommonClassLib;
 using CommonFunction;
@@ -20,7 +18,6 @@ using WpfPicture;
 using ClassLibraryGlobalValue;
 using System.Windows.Threading;
 using System.Windows.Markup;
-using WindowsFormsServer;
 
 namespace CybeRa
 {

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using WpfPicture;
 
 using CommonClassLib;
-using Wpf.TabControl;
 using CommonFunction;
 using System.Windows.Interop;
 using AxAcroPDFLib;
@@ -28,8 +27,6 @@ using System.Media;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Xml.Serialization;
 using CybeRa;
-using CybeRa.jysocket;
-using WindowsFormsApplication1.com.cffex.api;
 
 namespace CybeRa
 {
@@ -38,23 +35,6 @@ namespace CybeRa
     /// </summary>
     public partial class MainWindow : Window
     {
-        public WriteLog exceptionMsgLog;
-        public string modalName;
-        public string className;
-        /// <summary>
-        /// 持仓列表
-        /// </summary>
-        public List<ChiCangInfo> chicangTotalList=new List<ChiCangInfo>();
-        public List<ChiCangInfo> chicangInitList = new List<ChiCangInfo>();
-
-        public ObservableCollection<HeYueInfo> heyueList = null;
-
-        public System.Windows.Media.Brush other_brush_font_data;
-        public System.Windows.Media.Brush other_brush_back_data;
-        public System.Windows.Media.Brush other_brush_font_header;
-        public System.Windows.Media.Brush other_brush_back_header;
-
-
         /// <summary>
         /// 初始化获取持仓信息
         /// </summary>

@@ -18,15 +18,11 @@ using CybeRa.common;
 using System.Xml.Serialization;
 using Socket = System.Net.Sockets.Socket;
 using System.Security.Policy;
-using static CommonClassLib.JsonSocketRequestCmdID;
 using CTPInvoke;
 using System.Runtime.Remoting.Messaging;
 using File = System.IO.File;
-using lzw;
 using CybeRa.bean;
-using static CybeRa.PopupCellTmp;
 using CybeRa;
-using CybeRa.config;
 using System.Windows.Markup;
 using System.Windows.Shell;
 
@@ -39,7 +35,6 @@ namespace CybeRa
         public static DateTime InnerTradeDateTime = DateTime.MinValue;
         public static DateTime InnerTradeBeginDateTime = DateTime.MinValue;
 
-        private ConcurrentQueue<WeiTuoInfo> NeedFreshStatusStrategyWeituoInfoList;
         /// <summary>
         /// Like every property of this form below, it raises a change notification only when a
         /// different instance is assigned. Assigning the same instance again notifies nothing.
@@ -84,7 +79,6 @@ namespace CybeRa
         public static bool InnerLoginFlag = false; // 标识是否请求过穿透登录
         public static bool UseUpperInnerContractFlag = false; // 标识数据库服务器返回的是镜像大写代码
         public static bool KLineFlag = false;
-        private StockInfo buttonsMarketInfo;
         /// <summary>
         /// The comparison is by reference, so changing fields of the same StockInfo and assigning
         /// it back raises no notification.
@@ -116,7 +110,6 @@ namespace CybeRa
         public string currentUserInnerPwd { get; set; }
         public string currentUserInnerBrokerId { get; set; }
 
-        private ObservableCollection<HoldInfoInner> HoldDataListInner;
         public ObservableCollection<HoldInfoInner> holdDataListInner
         {
             get { return this.HoldDataListInner; }
@@ -129,7 +122,6 @@ namespace CybeRa
                 }
             }
         }
-        private ObservableCollection<AccountInfoInner> AccountDataListInner;
         public ObservableCollection<AccountInfoInner> accountDataListInner
         {
             get { return this.AccountDataListInner; }
@@ -208,7 +200,6 @@ namespace CybeRa
         }
         public static List<CurrencyInfo> currencyList = new List<CurrencyInfo>();
 
-        private ObservableCollection<PopupInfo> PopupList;
         public ObservableCollection<PopupInfo> popupList
         {
             get { return this.PopupList; }
@@ -221,7 +212,6 @@ namespace CybeRa
                 }
             }
         }
-        private ConcurrentQueue<NetInfo> ReceiveDataQueue;
         /// <summary>
         /// Replacing the queue while another thread is still reading the old one leaves that reader
         /// on the old instance.
@@ -245,7 +235,6 @@ namespace CybeRa
         /// value with the mode folder before any other code can read it.
         /// </summary>
         public static string selfSetting = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, System.Environment.SpecialFolderOption.Create) + @"\JalriRex";
-        private StatusInfo StatusInfo;
         public StatusInfo statusInfo
         {
             get { return this.StatusInfo; }
@@ -258,7 +247,6 @@ namespace CybeRa
                 }
             }
         }
-        private StatusInfo ChicangInfo;
         public StatusInfo chicangInfo
         {
             get { return this.ChicangInfo; }
@@ -271,7 +259,6 @@ namespace CybeRa
                 }
             }
         }
-        private StatusInfo ChicangTotalInfo;
         public StatusInfo chicangTotalInfo
         {
             get { return this.ChicangTotalInfo; }
@@ -290,11 +277,8 @@ namespace CybeRa
         /// </summary>
         public static TcpClient client = new TcpClient(AddressFamily.InterNetwork);
         public static Socket clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-        public List<LoginResponseInfo> loginInfoList { get; set; }
         public ObservableCollection<YingSunInfo> yingsunDataCollection { get; set; }
 
-        private ObservableCollection<StockInfo> stockDataCollection;
-        public List<StockInfo> StockDataList { get; set; }
         public ObservableCollection<StockInfo> StockDataCollection
         {
             get { return this.stockDataCollection; }

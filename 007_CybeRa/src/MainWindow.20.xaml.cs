@@ -9,47 +9,28 @@ using System.Windows.Media;
 using CommonClassLib;
 using System.Windows.Threading;
 
-using ClientSocket;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Collections.ObjectModel;
 
 using System.Windows.Forms;
-using AcroPDFLib;
 
-using Zhibiao;
-using ZhibiaoHelper;
 using System.Drawing;
 
 using System.Diagnostics;
 using CybeRa.common;
-using Wpf.CT;
 using GdPicture14;
 using GdPicture14.WPF;
 
 using System.Management;
-using CybeRa.common.copy;
 
 namespace CybeRa
 {
     public partial class MainWindow : System.Windows.Window
     {
-        /// <summary>
-        /// 币种
-        /// </summary>
-        public static List<CurrencyInfo> currencyList = null;
-
         private void do_Nomal(string method)
         {
             
         }
-
-        public string ftpServerIp;
-        public string ftpServerUser;
-        public string ftpServerPwd;
-        public FTPClass myFTP;
-        public WriteLog exceptionMsgLog = null;
-
-        public XiaDanInfo xiadanInfo = null;
 
         /// <summary>
         /// Cancels working orders. quick_Cancel_Method chooses between only the selected grid row
@@ -186,23 +167,6 @@ namespace CybeRa
                 exceptionMsgLog.log(LogLevel.SYSTEMERROR, ex.TargetSite + ex.Message + ex.StackTrace + ex.ToString(), "do_cancel");
             }
         }
-        public ObservableCollection<PopupInfo> popupList { get; set; }
-        public List<LoginResponseInfo> loginInfoList { get; set; }
-
-        public ObservableCollection<WeiTuoInfo> WeiTuoDataList { get; set; }
-
-        public ObservableCollection<ZiJinInfo> ZiJinDataList { get; set; }
-
-
-        
-
-
-        
-        public bool IsMoNiFlag = false;
-        
-
-        public Dictionary<String, Dictionary<String, String>> frontConfig = null;
-
 
         /// <summary>
         /// Receives one account's funds record at a time, on the UI thread. Once the number of
@@ -327,13 +291,6 @@ namespace CybeRa
         
         
 
-        //暂时使用
-        public string baseCurrencyNo = "1";
-        public string spaceString = "-";
-
-
-        
-
         /// <summary>
         /// 下载交易数据
         /// 1、登录后下载
@@ -370,13 +327,7 @@ namespace CybeRa
 
 
         #region 变量定义
-        //保存委托的当前撤单数据信息
-        private List<WeiTuoInfo> cancelAllDataList = new List<WeiTuoInfo>();
 
-        //当前撤单的数据是否已经处理完成
-        private bool waitEndCancelAllFlag = false;
-        //当前撤单操作的时间与开始时间，如果超时需要与交易所进行确认
-        private TimeSpan lastCancelAllTime = new TimeSpan(0);
         #endregion
 
 
@@ -602,24 +553,6 @@ namespace CybeRa
         /// 当前操作品种的委托需要检查
         /// </summary>
         public String currContractCode = "";
-        public int currSelectedIndex = -1;
-
-        /// <summary>
-        /// 目前设计权限控制到商品级别，所以需要保持每个商品的状态
-        /// 0 允许交易.系统已经签到 
-        /// 1 不允许交易.该服务器当前不能接收订单
-        /// 2 公司注销.所有交易都不接收
-        /// 3 资金未签到 .更新资金数据的时候返回这个状态
-        /// 4 系统未签到.没有成功登陆上
-        /// 5 正在签到.点击登陆，进入2秒处理时先上传这个状态，登陆成功的时候变为0
-        /// 该权限考虑在MainWindow里面控制，在下单和撤单都需要做判定
-        /// </summary>
-        private List<Int32> listCurrStatus;
-
-        public System.Windows.Media.Brush other_brush_font_data;
-        public System.Windows.Media.Brush other_brush_back_data;
-        public System.Windows.Media.Brush other_brush_font_header;
-        public System.Windows.Media.Brush other_brush_back_header;
 
     }
 }

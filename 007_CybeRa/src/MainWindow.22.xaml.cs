@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using WpfControlLibrary;
 using System.Windows.Controls;
 using System.Net.Sockets;
 using System.Diagnostics;
@@ -15,10 +14,8 @@ using CommonFunction;
 using CybeRa.bean;
 using CybeRa.common;
 using AuthCommon;
-using CommunicationLibrary.csocket;
 using AxAcroPDFLib;
 using WpfPicture;
-using ClassLibraryComFunction;
 using Microsoft.Win32;
 using ICSharpCode.SharpZipLib.Zip;
 

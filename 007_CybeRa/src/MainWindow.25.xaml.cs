@@ -16,7 +16,6 @@ using System.Windows.Controls.Primitives;
 using WpfPicture;
 using System.Drawing;
 using System.Windows.Resources;
-using CybeRaFutures;
 using AuthCommon;
 using AxAcroPDFLib;
 

@@ -19,8 +19,6 @@ using CommonClassLib;
 
 using CybeRa.common;
 using CybeRa.bean;
-using CybeRa.service;
-using CybeRa.control;
 using CommonFunction;
 
 using DataGrid = System.Windows.Controls.DataGrid;

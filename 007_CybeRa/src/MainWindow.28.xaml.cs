@@ -5,33 +5,22 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Security.Cryptography;
-using CybeRa.wfgl;
-using CybeRa.thirdExchange;
 using Microsoft.Win32;
 
 using CybeRa.common;
 using CybeRa.bean;
-using CybeRa.xmlparse;
 using CommonClassLib;
-using CybeRa.factory;
 using System.Windows.Controls.Primitives;
 
 
 
 using System.Windows.Interop;
-using CommonClassLib.CommandClass;
 using CommonFunction;
-using sun.misc;
 using ActivityLibraryComFunction;
 using System.Web;
-using Z_ExcelPlatformApplication1;
-using Z_ExcelPlatformApplication1.FormicaExcel.ExcelSunHelper;
-using Z_ExcelPlatformApplication1.FormicaExcel.ExcelSunGlobal;
-using ExecelLibrary;
 using System.Xaml;
 using System.Diagnostics;
 using System.Windows.Media.Animation;
-using CybeRa.restful;
 
 using CommonClassLib;
 
@@ -39,21 +28,14 @@ using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Windows.Markup;
 
-using Wesley.TabControlEx;
 
 using System.Windows.Shell;
-using CybeRa.taolun;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Controls.Ribbon;
-using CybeRa.Utils;
-using CybeRa.tcp;
 using System.Security.Permissions;
 using System.Xml.Linq;
 
-using CybeRa.view;
-using CybeRa.wpfpicTest;
 using System.Windows.Automation.Peers;
-using CybeRa.chat;
 
 using System.Windows.Forms;
 using System.Security.Principal;
@@ -63,11 +45,8 @@ using System.Windows.Forms.Integration;
 using System.Windows.Media.Effects;
 using System.Net.Mail;
 
-using CybeRa.setOrder;
 
-using CybeRa.njzq;
 
-using CybeRa.wh;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace CybeRa

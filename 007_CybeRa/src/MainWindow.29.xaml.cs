@@ -27,26 +27,8 @@ namespace CybeRa
     /// </summary>
     public partial class MainWindow : Window
     {
-        public ObservableCollection<ErrorInfo> errorInfoList { get; set; }
-        public ObservableCollection<ConditionOrderInfo> conditionDataList
-        {
-            get;
-            set;
-        }
-
-        //接收到的数据队列
-        public ConcurrentQueue<NetInfo> receiveDataQueue { get; set; }
         //接收到数据的记录记录日志
         public WriteLog receivedLog;
-        //错误日志对像
-        public WriteLog errorMsgLog;
-        //异常日志对像
-        public WriteLog exceptionMsgLog;
-
-        //下单设置信息
-        public XiaDanInfo xiadanInfo;
-
-
 
         /// <summary>
         /// Builds one line of text describing a server error and adds it at the top of
@@ -149,15 +131,6 @@ namespace CybeRa
         #region 本地号生成
 
         /// <summary>
-        /// True while trade data is being loaded. Trade messages received meanwhile are diverted to
-        /// loadingTradeList.
-        /// </summary>
-        public bool loadDataFlag = false;
-
-        public long localCurrentNumber = 0;
-        private int localNoLen = 0;
-        private object lockLocanNo = new object();
-        /// <summary>
         /// Returns the next sequential local order number, formatted by Utils.getLocalNo to
         /// localNoLen. Only the increment is locked; the counter is read again outside the lock, so
         /// two threads that increment together can format the same value.
@@ -198,8 +171,6 @@ namespace CybeRa
             }
         }
 
-        private object lockStrategyLocanNo = new object();
-        public int localCurrentNumberStrategy = 0;
         /// <summary>
         /// Strategy order numbers have a fixed prefix followed by the counter padded to six digits;
         /// for example, the 42nd number ends in 000042. That prefix is what do_ReceiveData uses to
@@ -229,7 +200,6 @@ namespace CybeRa
 
         #region 队列处理
 
-        public bool queueOnDoingFlag = false;
         public void do_ReceiveDataQueue()
         {
             try
@@ -275,9 +245,6 @@ namespace CybeRa
 
         #region 接收数据
 
-        private bool isWriteTimeLog = false;
-        private TimeSpan receiveTime;
-        private TimeSpan orderTime;
         public void do_ReceiveData(NetInfo obj)
         {
             try
@@ -750,32 +717,11 @@ namespace CybeRa
 
         #endregion
 
-        public string currentUserBankName { get; set; }
-        public string currentUserBankAccountNo { get; set; }
-        public string currentCompanyBankName { get; set; }
-        public string currentCompanyName { get; set; }
-        public string currentCompanyBankAccountNo { get; set; }
-
-
-        [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "FlashWindow")]
-        private static extern int FlashWindow(int hwnd, int bInvert);
-
         /// <summary>
         /// Holds trade messages that arrive during a load or a list refresh; it is filled in
         /// arrival order, which is the order they must be replayed in.
         /// </summary>
         public ConcurrentQueue<NetInfo> loadingTradeList = new ConcurrentQueue<NetInfo>();//加载交易数据时接收到交易数据的队列
-        public bool isFrushWeituoDataList = false;
-        public bool isFrushHoldDataList = false;
-        public bool isFrushAccountDataList = false;
 
-        public Brush other_brush_font_data;
-        public Brush other_brush_back_data;
-
-        public Brush other_brush_font_header;
-        public Brush other_brush_back_header;
-        private bool WindowFlashFlag = false;
-
-        public List<QuestionInfo> questionInfoLst;
     }
 }

@@ -18,7 +18,6 @@ using CommonFunction;
 using System.Collections.Concurrent;
 using System.Windows.Documents;
 using System.Net.Sockets;
-using CybeRa.custom;
 using System.Windows.Forms.Integration;
 using WpfPicture;
 
@@ -30,8 +29,6 @@ namespace CybeRa
     public partial class MainWindow : Window
     {
         #region attribute
-        public bool hasNewVersion = false;
-        public string updateMsg = "";
         public string lastVersion = "";
         public bool isZuoYouModel = false;//非盘口交易模式，报盘和点差由中间服务器计算发送，系统不使用
         public bool isOptionContractLoaded = false;//期权合约列表是否已下载到本地
@@ -105,7 +102,6 @@ namespace CybeRa
         public Dictionary<string, Dictionary<string, string>> frontConfig_inner_selfDefine = new Dictionary<string, Dictionary<string, string>>();
 
         public List<ChengJiaoDetailInfo> waitUpdateChiCangChengJiaoDetailInfoListInner = new List<ChengJiaoDetailInfo>();
-        public List<ChengJiaoDetailInfo> waitUpdateWeituoInfoChengJiaoDetailInfoListInner = new List<ChengJiaoDetailInfo>();
         public List<OrderResponseInfo> waitUpdateWeituoInfoOrderResponseInfoListInner = new List<OrderResponseInfo>();
         public List<NetInfo> waitUpdateWeituoInfoCancelResponseInfoListInner = new List<NetInfo>();
 
@@ -285,7 +281,6 @@ namespace CybeRa
         #endregion
 
         #region 接收到的请求等待队列
-        public ConcurrentQueue<NetInfo> loadingTradeList = new ConcurrentQueue<NetInfo>();
         #endregion
 
         public string version = "";//系统版本号
@@ -503,7 +498,6 @@ namespace CybeRa
         public bool needShowHidePrice = false;//是否显示预埋价
 
         public string currContractName = "";
-        public string currContractCode = "";
         public string currMaiMai = "";
 
         public int currSelectedIndex = -1;//记录当前交易的索引，用于直接将光标移动到该行
@@ -594,7 +588,6 @@ namespace CybeRa
         /// </summary>
         public List<OrderResponseInfo> orderedDataList = new List<OrderResponseInfo>();
         public List<FilledResponseInfo> filledDataList = new List<FilledResponseInfo>();
-        public bool filledDataOnDoingFlag = false;
 
         /// <summary>
         /// 主窗体大小发生变化
@@ -740,8 +733,6 @@ namespace CybeRa
 
 
 
-        private int receivedNumber = 0;
-
         public long localCurrentNumber = 0;
 
         public int localCurrentNumberStrategy = 0;
@@ -842,9 +833,7 @@ namespace CybeRa
         #endregion
 
         #region 所有委托明细哈希用来模糊匹配委托数据
-        public ConcurrentDictionary<string, WeiTuoInfo> weituoDataDic = new ConcurrentDictionary<string, WeiTuoInfo>();
         public ConcurrentDictionary<string, WeiTuoInfo> weituoDataDicLocal = new ConcurrentDictionary<string, WeiTuoInfo>();
-        public ConcurrentDictionary<string, WeiTuoInfo> weituoDataDicOrderNo = new ConcurrentDictionary<string, WeiTuoInfo>();
         #endregion
 
         #region 从交易服务器取出来的委托数据
@@ -858,7 +847,6 @@ namespace CybeRa
         public int scrollStepNum = 20;//用来控制鼠标下滚和上滚的次数，往下滚动10，往上滚动2，向下滚动数据中最后一条记录是当前记录，缓冲的数据越来越少，不滚动使用者还会觉得不停的加载数据，真实的数据根本看不到！
 
         #region 从交易服务器取出来的成交数据
-        public ObservableCollection<ChengJiaoDetailInfo> ChengJiaoDetailDataListInnerTmp = new ObservableCollection<ChengJiaoDetailInfo>();
         #endregion
 
         #region 向服务器发已挂起需要更新数据查询请求用到变量
@@ -969,7 +957,6 @@ namespace CybeRa
         private List<CarryInfo> carryList = new List<CarryInfo>();
 
         #region 交易所显示列表
-        public ObservableCollection<JiaoYiSuoInfo> JiaoYiSuoList = new ObservableCollection<JiaoYiSuoInfo>();
         public int loadedJiaoYiSuo = 0;//每次加载完一个交易所将其添加到下面哈希表
         #endregion
 
@@ -1018,10 +1005,6 @@ namespace CybeRa
         public Brush brush_back_data = null;
         public Brush brush_font_header = null;
         public Brush brush_back_header = null;
-        public Brush other_brush_font_data = null;
-        public Brush other_brush_back_data = null;
-        public Brush other_brush_font_header = null;
-        public Brush other_brush_back_header = null;
         public FontStyle other_fontstyle = FontStyles.Normal;
         public FontWeight other_fontweight = FontWeights.Normal;
         public FontFamily other_fontfamily = null;
@@ -1138,8 +1121,6 @@ namespace CybeRa
 
         public List<HoldDetailResponseInfo> optionHoldDetailInfoList = new List<HoldDetailResponseInfo>();
         #endregion
-
-        private bool WindowFlashFlag = false;
 
         /// <summary>
         /// 自动交易的合约代码规则采用工作簿编号+品种编号+合约2码1+合约2码2，删除或新增都要采用这一规则，不能随便增加一个常量字段也拼上去

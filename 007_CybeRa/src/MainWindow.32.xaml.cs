@@ -13,26 +13,12 @@ using System.Windows.Ink;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
-using ActivityLibraryComFunction.Connect;
 using ClassLibrarySocket;
-using ClassLibrarySocket.common;
-using ClassLibrarySocket.entity.response;
 using CommonClassLib;
-using CommonClassLib.Entity;
-using CommonClassLib.Entity.order;
-using CommonClassLib.Entity.trade;
-using CommonClassLib.jsonConvert;
 using CommonFunction;
 using Microsoft.Win32;
 using CybeRa.bean;
-using CybeRa.bean.Entity;
-using CybeRa.chart;
 using CybeRa.common;
-using CybeRa.enums;
-using CybeRa.event_function.Impl;
-using CybeRa.login.bean.param;
-using CybeRa.login.bean.response;
-using CybeRa.windows;
 
 namespace CybeRa
 {
@@ -41,28 +27,6 @@ namespace CybeRa
     /// </summary>
     public partial class MainWindow : Window
     {
-        public WriteLog exceptionMsgLog;
-
-        public List<OrderStatusInfo> waitUpdateChicangInfoList;
-
-        // 当前挂单信息
-        public XiaDanInfo xiadanInfo;
-
-
-        //创建集合
-        public ObservableCollection<HoldInfoInner> holdDataListInner {
-            get;
-            set;
-        }
-
-        //报价栏价格小数位
-        public int moneyDotLen = 2;
-
-        // ---------------数据样式 type = other-----------
-        public Brush other_brush_font_data;
-        public Brush other_brush_back_data;
-        public Brush other_brush_font_header;
-        public Brush other_brush_back_header;
         // ---------------数据样式 type = other-----------
 
 

@@ -12,12 +12,9 @@ using AuthCommon;
 using CommonClassLib;
 using System.Management;
 
-using CybeRa.view;
 using System.Collections.ObjectModel;
 using CybeRa.common;
-using UTP_V1._0.view;
 using CybeRa.bean;
-using ActivityLibraryComFunction.trade;
 using System.Net.Sockets;
 using System.Windows.Threading;
 using System.Diagnostics;
@@ -30,49 +27,6 @@ namespace CybeRa
     /// </summary>
     public partial class MainWindow : Window
     {
-        public WriteLog errorMsgLog;
-        public WriteLog exceptionMsgLog;
-
-        /// <summary>
-        /// 消息提示框
-        /// </summary>
-        private MsgWin msgWin;
-
-        /// <summary>
-        /// 需要挂单更新持仓的集合
-        /// </summary>
-        public List<OrderStatusInfo> waitUpdateChicangInfoList = new List<OrderStatusInfo>();
-
-
-        /// <summary>
-        /// 止损止盈生成的委托集合
-        /// </summary>
-        public List<WeiTuoInfo> yingsunWeiTuoInfoList = new List<WeiTuoInfo>();
-
-        /// <summary>
-        /// 保证金\资金金额小数点
-        /// </summary>
-        public int moneyDotLen = 2;//LME没有金额的处理，默认为2位小数，以免出现意外错误
-
-
-
-        //止损止盈单列表
-        public ObservableCollection<YingSunSetInfo> yingsunsetDataList { get; set; }
-
-        //挂单单列表
-        public ObservableCollection<GuaDanInfo> GuaDanDataList { get; set; }
-
-        //持仓单列表
-        public ObservableCollection<ChiCangInfo> ChiCangDataList { get; set; }
-
-        //持仓缓存
-        public List<ChiCangInfo> chicangTotalList = new List<ChiCangInfo>();
-
-        public Brush other_brush_font_data;
-        public Brush other_brush_back_data;
-        public Brush other_brush_font_header;
-        public Brush other_brush_back_header;
-
         /// <summary>
         /// 根据本地持仓更新持仓集合数据（交易所LME的）
         /// </summary>

@@ -8,7 +8,6 @@ using CybeRa.bean;
 using CybeRa.common;
 using System.Net.Sockets;
 using CommonClassLib;
-using Component_Net;
 using System.Windows.Threading;
 using Microsoft.Win32;
 using System.Diagnostics;
@@ -28,7 +27,7 @@ namespace CybeRa
         /// </summary>
         /// <param name="todayChicangTotalInfo"></param>
         /// <param name="detailInfo"></param>
-        private void updateChicangTotalByDetail_add(CybeRa.bean.ChiCangInfo todayChicangTotalInfo, CybeRa.bean.ChiCangInfo todayChicangTotalInfoDisplay, CommonClassLib.HoldDetailResponseInfo detailInfo, CybeRa.bean.ChiCangDetailInfo detailInfoDisplay, int addNumber, int dotLength, CommonClassLib.HeYueInfo heyueTmpInfo, out CybeRa.bean.ChiCangInfo chicangInfo, out CybeRa.bean.ChiCangInfo displayInfo)
+        private void updateChicangTotalByDetail_add(CybeRa.ChiCangInfo todayChicangTotalInfo, CybeRa.ChiCangInfo todayChicangTotalInfoDisplay, CommonClassLib.HoldDetailResponseInfo detailInfo, CybeRa.ChiCangDetailInfo detailInfoDisplay, int addNumber, int dotLength, CybeRa.HeYueInfo heyueTmpInfo, out CybeRa.ChiCangInfo chicangInfo, out CybeRa.ChiCangInfo displayInfo)
         {
             // Both out values start as empty ChiCangInfo objects, so a caller always gets non-null
             // objects even when an existing total was updated in place or an exception was logged.
@@ -234,8 +233,8 @@ namespace CybeRa
         /// </summary>
         /// <param name="totalInfo"></param>
         /// <param name="detailInfo"></param>
-        private void updateChicangTotalByDetail_reduce(CybeRa.bean.ChiCangInfo totalInfo, CybeRa.bean.ChiCangInfo totalInfoDisplay,
-            CommonClassLib.HoldDetailResponseInfo detailInfo, CybeRa.bean.ChiCangDetailInfo detailInfoDisplay, int pingcangNum, int dotLength, CommonClassLib.HeYueInfo heyueTmpInfo, bool needDeleteOldDetail)
+        private void updateChicangTotalByDetail_reduce(CybeRa.ChiCangInfo totalInfo, CybeRa.ChiCangInfo totalInfoDisplay,
+            CommonClassLib.HoldDetailResponseInfo detailInfo, CybeRa.ChiCangDetailInfo detailInfoDisplay, int pingcangNum, int dotLength, CybeRa.HeYueInfo heyueTmpInfo, bool needDeleteOldDetail)
         {
             try
             {
@@ -325,13 +324,13 @@ namespace CybeRa
                 for (int i = 0; i < responseInfoList.Count; i++)
                 {
                     CommonClassLib.FilledResponseInfo responseInfo = responseInfoList[i];
-                    CybeRa.bean.ChengJiaoDetailInfo chengJiaoDetail = new CybeRa.bean.ChengJiaoDetailInfo();
+                    CybeRa.ChengJiaoDetailInfo chengJiaoDetail = new CybeRa.ChengJiaoDetailInfo();
                     chengJiaoDetail.jiaoyisuo_code = responseInfo.exchangeCode;
                     chengJiaoDetail.filledNo = responseInfo.filledNo;
                     chengJiaoDetail.buySale = CybeRa.common.Utils.getBuySaleByCode(responseInfo.buySale);
                     chengJiaoDetail.code = responseInfo.code;
 
-                    CybeRa.bean.HeYueInfo hetInfo = getHeyueInfoByCode(chengJiaoDetail.code);
+                    CybeRa.HeYueInfo hetInfo = getHeyueInfoByCode(chengJiaoDetail.code);
                     if (hetInfo != null)
                     {
                         chengJiaoDetail.currencyName = hetInfo.currencyName;
@@ -424,21 +423,21 @@ namespace CybeRa
                     }
                 }
 
-                List<CybeRa.bean.ChengJiaoInfo> chengjiaoListSubTotalData = new List<ChengJiaoInfo>();
-                List<CybeRa.bean.ChengJiaoInfo> chengjiaoListTotalData = new List<ChengJiaoInfo>();
-                List<CybeRa.bean.ChengJiaoSelfInfo> chengjiaoListSelfData = new List<ChengJiaoSelfInfo>();
+                List<CybeRa.ChengJiaoInfo> chengjiaoListSubTotalData = new List<ChengJiaoInfo>();
+                List<CybeRa.ChengJiaoInfo> chengjiaoListTotalData = new List<ChengJiaoInfo>();
+                List<CybeRa.ChengJiaoSelfInfo> chengjiaoListSelfData = new List<ChengJiaoSelfInfo>();
 
-                List<CybeRa.bean.ChiCangInfo> chicangListTotal = new List<ChiCangInfo>();
+                List<CybeRa.ChiCangInfo> chicangListTotal = new List<ChiCangInfo>();
                 // Both position lists stay empty here. They are passed to the loader only to fill
                 // its argument slots.
-                List<CybeRa.bean.ChiCangDetailInfo> chicangListDetail = new List<ChiCangDetailInfo>();
+                List<CybeRa.ChiCangDetailInfo> chicangListDetail = new List<ChiCangDetailInfo>();
 
                 for (int i = 0; i < chengjiaoDetailDataList.Count; i++)
                 {
-                    List<CybeRa.bean.ChengJiaoSelfInfo> selfList = generateChengJiaoSelfDataAccordingToChengJiaoDetailInfo(chengjiaoDetailDataList[i]);
+                    List<CybeRa.ChengJiaoSelfInfo> selfList = generateChengJiaoSelfDataAccordingToChengJiaoDetailInfo(chengjiaoDetailDataList[i]);
                     chengjiaoListSelfData.AddRange(selfList);
-                    CybeRa.bean.ChengJiaoInfo subTotalInfo = generateChengJiaoSubTotalDataAccordingToChengJiaoDetailInfo(chengjiaoDetailDataList[i]);
-                    chengjiaoListSubTotalData.Add(subTotalInfo); CybeRa.bean.ChengJiaoInfo chengjiaoInfo = generateChengJiaoTotalDataAccordingToChengJiaoDetailInfo(chengjiaoDetailDataList[i]);
+                    CybeRa.ChengJiaoInfo subTotalInfo = generateChengJiaoSubTotalDataAccordingToChengJiaoDetailInfo(chengjiaoDetailDataList[i]);
+                    chengjiaoListSubTotalData.Add(subTotalInfo); CybeRa.ChengJiaoInfo chengjiaoInfo = generateChengJiaoTotalDataAccordingToChengJiaoDetailInfo(chengjiaoDetailDataList[i]);
                     chengjiaoListTotalData.Add(chengjiaoInfo);
 
                     // Each detail is also kept in loadChengJiaoDetailInfoList before the UI is
@@ -483,7 +482,7 @@ namespace CybeRa
         {
             try
             {
-                CybeRa.bean.ChengJiaoDetailInfo chengJiaoDetail = new CybeRa.bean.ChengJiaoDetailInfo();
+                CybeRa.ChengJiaoDetailInfo chengJiaoDetail = new CybeRa.ChengJiaoDetailInfo();
 
                 chengJiaoDetail.filledNo = tmpInfo.filledNo;
                 chengJiaoDetail.buySale = CybeRa.common.Utils.getBuySaleByCode(tmpInfo.buySale);
@@ -492,7 +491,7 @@ namespace CybeRa
                 chengJiaoDetail.code = tmpInfo.code;
                 chengJiaoDetail.jiaoyisuo_code = tmpInfo.exchangeCode;
 
-                CybeRa.bean.HeYueInfo heyueInfo = getHeyueInfoByCode(chengJiaoDetail.code);
+                CybeRa.HeYueInfo heyueInfo = getHeyueInfoByCode(chengJiaoDetail.code);
                 // An unknown code may be an option whose contract has not been loaded yet. The raw
                 // option contract lines are searched before the fill is given up on.
                 if (heyueInfo == null)
@@ -610,7 +609,7 @@ namespace CybeRa
 
                 // The fill is linked to its order by system number. When no order is found, the
                 // fill keeps the server's own local and system numbers and its trade type.
-                bean.WeiTuoInfo weituoInfo = getWeituoInfoBySystemNo(chengJiaoDetail.systemNo);
+                WeiTuoInfo weituoInfo = getWeituoInfoBySystemNo(chengJiaoDetail.systemNo);
                 if (weituoInfo != null)
                 {
 
@@ -663,9 +662,9 @@ namespace CybeRa
                 List<ChengJiaoSelfInfo> selfInfoList = generateChengJiaoSelfDataAccordingToChengJiaoDetailInfo(chengJiaoDetail);
 
                 //成交汇总表添加数据
-                CybeRa.bean.ChengJiaoInfo subTotalInfo = generateChengJiaoSubTotalDataAccordingToChengJiaoDetailInfo(chengJiaoDetail);
+                CybeRa.ChengJiaoInfo subTotalInfo = generateChengJiaoSubTotalDataAccordingToChengJiaoDetailInfo(chengJiaoDetail);
                 //更新成交合计表
-                CybeRa.bean.ChengJiaoInfo chengjiaoInfo = generateChengJiaoTotalDataAccordingToChengJiaoDetailInfo(chengJiaoDetail);
+                CybeRa.ChengJiaoInfo chengjiaoInfo = generateChengJiaoTotalDataAccordingToChengJiaoDetailInfo(chengJiaoDetail);
 
 
                 // All insertions into bound lists run on the UI thread. New rows go in at index 0,
@@ -745,7 +744,7 @@ namespace CybeRa
         /// <summary>
         /// 根据新的本地成交数据，重额处理chicangTotalList
         /// </summary>
-        private void updateChiCangTotalListAccordingChengJiaoDetailInfo(CybeRa.bean.ChengJiaoDetailInfo chengJiaoDetailInfo)
+        private void updateChiCangTotalListAccordingChengJiaoDetailInfo(CybeRa.ChengJiaoDetailInfo chengJiaoDetailInfo)
         {
             try
             {

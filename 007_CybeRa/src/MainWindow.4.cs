@@ -1,10 +1,8 @@
 namespace CybeRa
 {
     using ActivityLibraryComFunction;
-    using AuthLib;
     using CommonClassLib;
     using CommonFunction;
-    using ComSocketLib;
     using CTPInvoke;
     using System;
     using System.Collections.Concurrent;

@@ -26,11 +26,7 @@ using CommonClassLib;
 using CommonFunction;
 using CybeRa.bean;
 using CybeRa.common;
-using CybeRa.login;
-using CybeRa.viewmodel;
 using Constants = CybeRa.common.Constants;
-using TabItem = Wpf.TabControl.TabItem;
-using CybeRa.order;
 using System.Windows.Forms;
 #endregion
 

@@ -20,56 +20,9 @@ namespace CybeRa
     {
         #region 变量定义
 
-        /// <summary>
-        /// 错误日志记录类
-        /// </summary>
-        public CommonClassLib.WriteLog errorMsgLog;
-
-        public CommonClassLib.WriteLog exceptionMsgLog;
-
-        /// <summary>
-        /// 下单相关配置信息
-        /// </summary>
-        public XiaDanInfo xiadanInfo;
-
         #endregion
 
         #region 成交数据处理 甔
-
-        /// <summary>
-        /// Win32 call used to flash the taskbar entry when a fill arrives while the window is
-        /// minimized.
-        /// </summary>
-        [DllImport("user32.dll")]
-        static extern int FlashWindow(int hwnd, int bInvert);
-
-        /// <summary>
-        /// 成交数据list
-        /// </summary>
-        public List<ChengJiaoDetailInfo> filledToTotalDataList = new List<ChengJiaoDetailInfo>();
-
-        /// <summary>
-        /// 合约信息，小数保留位数
-        /// </summary>
-        public int moneyDotLen = 2;
-
-        /// <summary>
-        /// One receive-time field is shared by all message types and is overwritten at the start of
-        /// each one.
-        /// </summary>
-        private TimeSpan receiveTime;
-        private TimeSpan orderTime;
-        private TimeSpan cancelTime;
-
-        /// <summary>
-        /// 是否写时间日志标记，true——时间，false——不写时间记录
-        /// </summary>
-        private bool isWriteTimeLog = false;
-
-        public ObservableCollection<ChengJiaoDetailInfo> ChengJiaoDetailDataList { get; set; }
-        public ObservableCollection<ChengJiaoDetailInfo> ChengJiaoDetailDataListDisplay { get; set; }
-        public ObservableCollection<ChengJiaoSelfInfo> ChengJiaoSelfDataList { get; set; }
-        public ObservableCollection<ChengJiaoDetailInfo> TiaoqiDetailDataList { get; set; }
 
         /// <summary>
         /// 设置委托的止损止盈价格。
@@ -388,30 +341,10 @@ namespace CybeRa
             }
         }
 
-        public bool qingcangStartFlag = false;
-        public List<WeiTuoInfo> qingcangList = new List<WeiTuoInfo>();
-
-        public List<WeiTuoInfo> allOrderDataList = new List<WeiTuoInfo>();
-
-        public bool yingsunStartFlag = false;
-
-        public ObservableCollection<bean.YingSunSetInfo> yingsunsetDataList { get; set; }
-
-        public List<StockInfo> StockDataList { get; set; }
-
         /// <summary>
         /// 目前正在处理成交数据的标志
         /// </summary>
         public bool filledDataOnDoingFlag = false;
-
-        /// <summary>
-        /// 交易数据处理异常时的提示信息
-        /// </summary>
-        private string Do_TradeData_Exception_MSG;
-
-        private bool Do_TradeData_Exception_NoticeFlag;
-
-        private bool Do_TradeData_Exception_ExitFlag;
 
         /// <summary>
         /// 已接收处理的数据条数
@@ -419,42 +352,9 @@ namespace CybeRa
         private int receivedNumber = 0;
 
         /// <summary>
-        /// 持仓列表，全部
-        /// </summary>
-        public List<ChiCangInfo> chicangTotalList = new List<ChiCangInfo>();
-
-        /// <summary>
         /// 委托信息，以orderno作为key，方便成交数据时查找
         /// </summary>
         public ConcurrentDictionary<string, WeiTuoInfo> weituoDataDicOrderNo = new ConcurrentDictionary<string, WeiTuoInfo>();
-
-        /// <summary>
-        /// 其他字体颜色
-        /// </summary>
-        public Brush other_brush_font_data;
-        /// <summary>
-        /// 其他背景颜色
-        /// </summary>
-        public Brush other_brush_back_data;
-
-        /// <summary>
-        /// 其他字體颜色
-        /// </summary>
-        public Brush other_brush_font_header;
-        /// <summary>
-        /// 其他背景颜色
-        /// </summary>
-        public Brush other_brush_back_header;
-
-        /// <summary>
-        /// 成交声音文件
-        /// </summary>
-        private string filledSoundFile;
-
-        /// <summary>
-        /// 窗体闪烁标志。
-        /// </summary>
-        private bool WindowFlashFlag;
 
         /// <summary>
         /// 处理排队数据

@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-#pragma warning disable CS0436
-#pragma warning restore CS0436
-using WpfTabCtrl;
 using WpfPicture;
-using WinFormInterop;
-using DataGridInterop;
 using ClassLibrarySocket;
 using System.Net.Sockets;
 using System.Timers;
@@ -16,14 +11,6 @@ using CommonFunction;
 using System.Diagnostics;
 using System.Windows.Interop;
 using System.Windows.Threading;
-#pragma warning disable CS0436
-#pragma warning restore CS0436
-#pragma warning disable CS0436
-#pragma warning restore CS0436
-#pragma warning disable CS0436
-#pragma warning restore CS0436
-#pragma warning disable CS0436
-#pragma warning restore CS0436
 using System.Windows.Automation.Peers;
 using CTPInvoke;
 using System.Security.Cryptography;

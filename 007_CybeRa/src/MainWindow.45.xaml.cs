@@ -14,7 +14,6 @@ using System.Threading;
 using CommonClassLib;
 using CommonFunction;
 
-using CybeRa.ViewModels;
 
 using CybeRa.common;
 using System.Windows.Threading;

@@ -6,26 +6,19 @@ using System.IO;
 using System.Windows.Controls;
 using System.Windows;
 using System.Threading.Tasks;
-using CommonClassLib.Win32API;
 using CommonClassLib;
 using CybeRa;
-using CybeRa.setting;
 using System.Windows.Interop;
-using HistoryData;
 using System.Collections.Generic;
 using CybeRa.common;
-using CybeRa.strategy;
 using CybeRa.bean;
 using Microsoft.Win32;
 using Wpf.Controls;
-using Wpf.Controls.PropertyGrid;
 using AuthCommon;
 using System.Threading;
 using System.Collections.Concurrent;
-using CybeRa.dayKLine;
 using System.Windows.Media;
 using WpfPicture;
-using WpfPicture.Controls;
 using System.Drawing.Imaging;
 
 namespace CybeRa

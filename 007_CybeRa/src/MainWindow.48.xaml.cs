@@ -1,7 +1,4 @@
 using CommonClassLib;
-using CommonFunction.DB;
-using CommonFunction.Token;
-using SocketClient;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -12,18 +9,12 @@ using Winform = System.Windows.Forms;
 using System.Linq;
 using CybeRa.common;
 using CybeRa.bean;
-using CommonClassLib.BeanSettingSocket;
-using CybeRa.socket;
 using WpfPicture;
-using WpfPicture.Bean;
 using ActivityLibraryComFunction;
-using CommonClassLib.Alarm;
 using System.Windows.Threading;
 using System.Net.WebSockets;
 using ICSharpCode.SharpZipLib.Zip;
 using CTPInvoke;
-using Wpf.TabControl;
-using CommonClassLib.ContractMsg;
 using static CybeRa.common.Constants;
 
 /// <summary>

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using CybeRa.common;
-using CybeRa.Util;
-using CybeRa.win;
 using System.Windows.Forms.Integration;
 using System.Linq;
 

@@ -11,12 +11,6 @@ namespace CybeRa
     public partial class MainWindow
     {
 
-        public ObservableCollection<CybeRa.bean.YingSunSetInfo> yingsunsetDataList { get; set; }
-
-        public ObservableCollection<WeiTuoInfo> WeiTuoDataList { get; set; }
-
-        public ObservableCollection<GuaDanInfo> GuaDanDataList { get; set; }
-
         /// <summary>
         /// Fills a condition-order display row from a server request message. It also updates the
         /// highest condition and stop local numbers, and writes the rounded stop order prices back

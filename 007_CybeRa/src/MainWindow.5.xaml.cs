@@ -1,10 +1,6 @@
-using activityLib;
 using AuthCommon;
 using CommonClassLib;
-using CommonClassLib.socketclient;
 using CTPInvoke;
-using Funds;
-using HoldInfoWnds;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -15,15 +11,9 @@ using System.Windows;
 using System.Windows.Controls;
 using CybeRa.bean;
 using CybeRa.common;
-using CybeRa.CommonWindow;
 using System.Linq;
-using ClassLibrary;
-using CommonClassLib.Common;
-using CybeRa.pub;
 using System.Security.Policy;
 using System.Security.Cryptography;
-using CybeRa.LME;
-using CybeRa.LME.bean;
 using Microsoft.Win32;
 namespace CybeRa
 {

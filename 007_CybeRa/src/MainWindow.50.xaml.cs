@@ -12,11 +12,7 @@ using System.Windows.Forms.Integration;
 using ActivityLibraryComFunction;
 using ClassLibrarySocket;
 using System.Threading;
-using CybeRa.action;
-using CybeRa.userCtrl;
 using CybeRa.common;
-using CybeRa.data;
-using CybeRa.ctrl;
 using CybeRa.bean;
 using CTPInvoke;
 using AuthCommon;
@@ -24,13 +20,7 @@ using System.Management;
 using System.Windows.Threading;
 using CommonClassLib;
 using CommonFunction;
-using CybeRa.tcpproxy;
 using System.Windows.Controls.Primitives;
-using CybeRa.SourceData;
-using CybeRa.action.CTP;
-using GlobalValue;
-using CybeRa.dialog;
-using CybeRa.dialog.UserGuide;
 
 namespace CybeRa
 {

@@ -12,11 +12,8 @@ namespace CybeRa
     using System.Windows.Controls;
     using System.Windows.Markup;
     using System.Windows.Media;
-    using WindowsFormsApp2;
     using Wpf.Controls;
-    using com.calm.quotesvr;
     using System.Security.Cryptography;
-    using AxPDFium;
     using AxAcroPDFLib;
     using System.Threading.Tasks;
     using System.Threading;

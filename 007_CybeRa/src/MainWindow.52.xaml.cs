@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using CybeRa.dialog;
 using CommonClassLib;
 using CybeRa.common;
 using CalmBeltFund.Trading.CTP;

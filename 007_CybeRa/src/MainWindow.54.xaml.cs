@@ -16,19 +16,13 @@ using System.Net.Sockets;
 using System.Xml.Serialization;
 using System.Diagnostics;
 
-using CybeRa.Classes;
 using System.Text;
 
 using CybeRa.common;
 using CybeRa.bean;
-using CybeRa.service;
-using CybeRa.CriteriaDelegate;
 using CommonClassLib;
 using CommonClassLib.ContractTransfer;
 using ICSharpCode.SharpZipLib.Zip;
-using CybeRa.check;
-using CybeRa.folat;
-using CybeRa.view;
 using System.Windows.Controls.Primitives;
 using System.Security.Cryptography;
 

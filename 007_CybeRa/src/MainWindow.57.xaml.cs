@@ -6,9 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Interop;
-using ActivityLibrary;
 using AxAcroPDFLib;
-using ClassLibrarySocket.client;
 using CommonClassLib;
 using CommonFunction;
 using CTPInvoke;
@@ -16,13 +14,10 @@ using ICSharpCode.SharpZipLib.Zip;
 using MessageBox = System.Windows.Forms.MessageBox;
 using CybeRa.bean;
 using CybeRa.common;
-using CommonClassLib.sortlist;
-using ComzDtComInfo;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
 using System.Diagnostics;
 using System.Windows.Forms.Integration;
-using CommonClassLib.quotation;
 using ClassLibraryGlobalValue;
 
 

@@ -9,15 +9,9 @@ using System.Windows.Input;
 using System.Windows.Media;
 using CybeRa.common;
 using CybeRa.bean;
-using Common;
-using CybeRa.serivce;
-using WPF.JoshSmith.ServiceProviders.UI;
 using System.Windows.Threading;
-using CybeRa.UI;
-using CybeRa.UI.Chart;
 using Microsoft.Win32;
 using System.Diagnostics;
-using Common.bean;
 using System.Windows.Controls.Primitives;
 using ICSharpCode.SharpZipLib.Zip;
 

@@ -8,21 +8,16 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
-using Wpf.Controls.PopupControl;
 using System.Runtime.InteropServices;
 using System.Windows.Threading;
-using CybeRa.view;
 using CybeRa.bean;
 using CommonClassLib;
 using CybeRa.common;
-using CybeRa.Tool;
 using System.IO;
 using System.Xml;
 using WpfPicture;
 using System.Management;
 using System.Collections.Concurrent;
-using CybeRa.message.sendipc;
-using CybeRa.message.receiveipc;
 
 namespace CybeRa
 {

@@ -10,14 +10,9 @@ using System.Diagnostics;
 using CybeRa.common;
 using System.Media;
 using System.Windows.Threading;
-using WpfMessageBox;
-using WpfPicture.language;
 using System.IO.Compression;
-using CybeRa.charts;
 using System.Windows.Interop;
 using AuthCommon;
-using ManagementCommon;
-using CybeRa.ExternComponents;
 
 namespace CybeRa
 {

@@ -25,44 +25,12 @@ namespace CybeRa
         [DllImport("user32.dll", EntryPoint = "FlashWindow")]
         private static extern int FlashWindow(int hwnd, int bInvert);
         
-        public CommunicationServer_CITT frontServerConnectionObj_CITT = null;
-
-        public WriteLog errorMsgLog;
-        public WriteLog exceptionMsgLog;
-        public XiaDanInfo xiadanInfo;
-
         /// <summary>
         /// 成交已处理；委托数据可能未更新完，缓存成交数据，等下一次委托数据更新时再处理，内部使用
         /// </summary>
         public List<ChengJiaoDetailInfo> waitUpdateWeituoInfoChengJiaoDetailInfoListInner = new List<ChengJiaoDetailInfo>();
         
         #region 处理成交数据发送到服务器第二步：接收成交数据：接收成交数据内容和错误信息，主要处理错误信息，同时调用生成成交数据的函数进行后续的处理
-        // 消息提示窗口
-        private MsgWin msgWin;
-
-        /// <summary>
-        /// 成交数据，内存中有最新的所有信息，用于初始化等操作
-        /// </summary>
-        public List<ChengJiaoDetailInfo> filledToTotalDataList = new List<ChengJiaoDetailInfo>();
-
-
-        /// <summary>
-        /// 小数点长度
-        /// </summary>
-        public int moneyDotLen = 2;
-
-        // 当日最大委托时间:上一次委托时间
-        private TimeSpan orderTime;
-
-        /// <summary>
-        ///  成交提醒音频文件位置
-        /// </summary>
-        private string filledSoundFile;
-
-        /// <summary>
-        ///  撤单提醒音频文件位置
-        /// </summary>
-        private string canceledSoundFile;
 
         #endregion
         
@@ -770,40 +738,11 @@ namespace CybeRa
         #endregion
 
         #region 历史成交数据处理
-        /// <summary>
-        /// 历史成交数据
-        /// </summary>
-        public ObservableCollection<ChengJiaoDetailInfo> ChengJiaoDetailDataList { get; set; }
-
-        /// <summary>
-        /// 历史成交数据，用于显示，可能根据插入数据序列修改相关数据
-        /// </summary>
-        public ObservableCollection<ChengJiaoDetailInfo> ChengJiaoDetailDataListDisplay { get; set; }
-
-        /// <summary>
-        /// 成交自对冲数据列表
-        /// </summary>
-        public ObservableCollection<ChengJiaoSelfInfo> ChengJiaoSelfDataList { get; set; }
-
-        /// <summary>
-        /// 当日挂单数据
-        /// </summary>
-        public ObservableCollection<GuaDanInfo> GuaDanDataList { get; set; }
-
-        /// <summary>
-        /// 成交锁标志：true-正在处理成交数据
-        /// </summary>
-        public bool filledDataOnDoingFlag = false;
 
         /// <summary>
         /// 委托数据字典，填充数据的索引对象，key为系统委托单号，包括挂单和历史委托数据的索引数据，主要用于更新最新委托数据
         /// </summary>
         public ConcurrentDictionary<string, WeiTuoInfo> weituoDataDic = new ConcurrentDictionary<string, WeiTuoInfo>();
-
-        /// <summary>
-        /// 委托数据字典，填充数据的索引对象，key为请求单号，包括挂单和历史委托数据的索引数据，主要用于下单后更新最新委托状态
-        /// </summary>
-        public ConcurrentDictionary<string, WeiTuoInfo> weituoDataDicOrderNo = new ConcurrentDictionary<string, WeiTuoInfo>();
 
         /// <summary>
         /// 初始化时使用的是这个

@@ -1,17 +1,9 @@
 #region Using Directives
 
-using ActivityLibrary;
-using ActivityLibrary.TabControl;
-using BestPro.SocketApi;
-using BestPro.SocketApi.V222;
 using ClassLibraryGlobalValue;
 using CommonClassLib;
 using CommonFunction;
 using CTPInvoke;
-using DataConvertor.DataConvertor;
-using Interop.AcroPDFLib;
-using Microsoft.Windows.Controls;
-using Microsoft.Windows.Controls.Primitives;
 using Microsoft.Win32;
 using System;
 using System.Diagnostics;
@@ -20,9 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Threading;
 using Wpf.Controls;
-using Wpf.CoverFlow;
-using Convertor = BestPro.SocketApi.V222.DataConvertor.Convertor;
-using FtdcConvertor = CTPInvoke.CTPInvoke.DataConvertor;
 using Process = System.Diagnostics.Process;
 
 #endregion Using Directives

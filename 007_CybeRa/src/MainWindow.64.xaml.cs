@@ -18,10 +18,6 @@ using WFAClient;
 
 
 using CybeRa.common;
-using CybeRa.dbo.View;
-using CybeRa.dbo.Object;
-using CybeRa.dbo.DataAdapter;
-using CybeRa.dbo.DataSet;
 using CybeRa.bean;
 using MessageBox = System.Windows.MessageBox;
 
@@ -29,17 +25,14 @@ using MessageBox = System.Windows.MessageBox;
 
 
 
-using CybeRa.net.soap;
 using CommonClassLib;
 
 
-using CommonTrade;
 
 
 using System.Collections.ObjectModel;
 using System.Collections.Concurrent;
 using System.Windows.Controls.Primitives;
-using Wpf_Picture_Lib;
 
 using System.Net.Sockets;
 
@@ -53,12 +46,8 @@ using System.Windows.Resources;
 using System.Windows.Xps;
 using VisualBrush = System.Windows.Media.VisualBrush;
 
-using CybeRa.util;
 
-using CybeRa.service;
-using WinCETrader.service;
 
-using CybeRa.net.HttpNet;
 
 using ICSharpCode.SharpZipLib.Zip;
 
@@ -68,7 +57,6 @@ using System.Security.Cryptography;
 
 using System.Windows.Shell;
 
-using Wpf.TabControl;
 
 using Microsoft.Win32;
 
@@ -78,10 +66,7 @@ using System.Management;
 using System.Xml.Serialization;
 
 using CybeRa;
-using CybeRa.common.Services;
-using CybeRa.util.service;
 using System.Windows.Media.TextFormatting;
-using WinCETrader;
 
 /// <summary>
 /// 行情相关

@@ -1,15 +1,10 @@
 using ActivityLibraryComFunction;
-using ActivityLibraryDataSet;
 using ActivityLibraryMarket;
 using ClassLibraryGlobalValue;
 using ClassLibrarySocket;
-using CommonClassLib.DataStruct;
-using CsvDataHelper;
-using ShareToolGlobalValue;
 using System;
 using System.Windows;
 using System.Windows.Forms.Integration;
-using WinFormDocker;
 using System.Windows.Forms.Layout;
 
 using CybeRa.common;
@@ -29,16 +24,9 @@ using System.Windows.Forms;
 using System.Security.AccessControl;
 
 using System.Xml.Serialization;
-using WpfPicture.win;
 
-using ContractPresentation;
-using ContractPresentation.gui;
-using ContractPresentation.management;
-using CybeRa.action;
-using CybeRa.activity;
 
 using WpfPicture;
-using CommonClassLib.pojo;
 namespace CybeRa
 {
     /// <summary>
@@ -299,7 +287,6 @@ namespace CybeRa
             }
         }
 
-        System.Windows.Forms.ContextMenuStrip MsgPopMenu;
         /// <summary>
         /// Builds the message panel's right-click menu, which has a single close item. Each call
         /// creates a new strip and item and replaces the previous ones on the grid.
@@ -337,7 +324,6 @@ namespace CybeRa
             }
         }
 
-        System.Windows.Forms.ContextMenuStrip KLinePopMenu;
         /// <summary>
         /// Builds the K-line chart menu: close, then switch to the tick chart or the minute chart.
         /// KLinePic must already exist, because the strip is assigned to it.
@@ -386,7 +372,6 @@ namespace CybeRa
                logException(ex);
             }
         }
-        System.Windows.Forms.ContextMenuStrip TickPopMenu;
         /// <summary>
         /// Builds the tick chart menu: close, then switch to the K-line chart or the minute chart.
         /// TickPic must already exist.
@@ -432,7 +417,6 @@ namespace CybeRa
                logException(ex);
             }
         }
-        System.Windows.Forms.ContextMenuStrip MinutePopMenu;
         /// <summary>
         /// Builds the minute chart menu: close, then switch to the K-line chart or the tick chart.
         /// It is called from initMinute after MinutePic has been created.
@@ -571,7 +555,6 @@ namespace CybeRa
         }
 
    
-        System.Windows.Forms.ContextMenuStrip MarketPopMenu;
         /// <summary>
         /// Builds the quote list's right-click menu. When KLineFlag is set, the three chart-switch
         /// items are appended to the same items that the quote window uses.

@@ -13,7 +13,6 @@ using System.Threading;
 using System.Windows.Threading;
 using System.IO;
 using AxAcroPDFLib;
-using Wpf.UI.Controls;
 using System.Collections.Concurrent;
 using ActivityLibraryComFunction;
 using System.Diagnostics.Contracts;
@@ -311,7 +310,6 @@ namespace CybeRa
             }
         }
 
-        private bool isWeiTuoDetailFirstEnter = true;
         private void dataGrid_WeiTuoDetail_MouseEnter(object sender, MouseEventArgs e)
         {
             try

@@ -10,7 +10,6 @@ using CybeRa.common;
 using Wpf.Controls;
 using System.Media;
 using System.Windows.Threading;
-using com.actionsoft.apps.activitylibrary.ComFunction;
 using CommonClassLib;
 
 

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
-using System.Windows.Controls.DataVisualization.Charting;
 
 
 using System.Management;

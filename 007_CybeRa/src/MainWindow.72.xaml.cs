@@ -22,8 +22,6 @@ namespace CybeRa
 
         private delegate void FrushHangQingDataEvent();
 
-        private delegate void FrushHangQingListEvent();
-
         private delegate void FrushLoadFilledDataEvent(object[] paramsObj);
 
         private delegate void FrushLoadOrderDataEvent(object[] paramsObj);

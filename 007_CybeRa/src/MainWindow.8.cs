@@ -9,17 +9,12 @@ using System.Collections.ObjectModel;
 using System.Net.Sockets;
 using System.IO;
 using System.Collections.Concurrent;
-using MVVMDemo.ViewModel;
 using System.Windows.Forms;
 using System.Diagnostics;
 using ICSharpCode.SharpZipLib.Zip;
 using ClassLibrarySocket;
 using CommonFunction;
 using CybeRa.common;
-using WorldtraderAPI.TradeModel;
-using CommonFunction.entity;
-using CtpAPI.helper;
-using CtpAPI.ctp_callback;
 
 
 namespace CybeRa
@@ -29,15 +24,6 @@ namespace CybeRa
     /// </summary>
     public partial class MainWindow : Window
     {
-        public static bool CanUpdateVersionFlag = false;
-        public static bool InnerLoginFlag = false;
-        //是否使用上期技术行情系统内盘合约
-        public static bool UseUpperInnerContractFlag = false;
-
-        //记录运行错误日志
-        public WriteLog errorMsgLog = new WriteLog();
-        //记录异常异常日志
-        public WriteLog exceptionMsgLog = new WriteLog();
         //登录窗口类
         public Login login;
         //内盘登录窗口类
@@ -45,69 +31,17 @@ namespace CybeRa
         //加载数据窗口类
         public LoadData loadDataWin;
 
-        //加载数据开始计时时间
-        private TimeSpan begintime;
-
         //系统是否有新版本信息
         public bool hasNewVersion = false;
         //更新信息
         public string updateMsg = "";
-        //最新版本
-        public string lastVersion;
-
-        //是否是左右窗口模式，如果不是左右窗口模式，则为上下窗口模式
-        public bool isZuoYouModel = false;
-        //是否已经加载了期权合约
-        public bool isOptionContractLoaded = false;
-
-
 
         #region 全局自动赋值属性
 
-        //交易日期时段信息
-        public CommonClassLib.TradeTimeInfo TradeDateTime = null;//服务器传回的交易日期时段信息对象
-        //检查更新标识，如果为true，则是手动检查更新，则不自动更新版本，且只提示
-        //如果为false，则是自动检查更新，有新版本则自动更新
-        public bool onCheckUpdateFlag = false;
-        //客户端版本号
-        public string version = "2.0.0.0";
-        //版本数据已经加载的标识
-        public bool versionDataLoaded = false;
-
-        //全局参数配置，属性用途
-        public Dictionary<string, Dictionary<string, string>> serversetConfig = null;
-        //期权合约列表文件存放地址
-        public string HeYueAllListFileOption = "";
-
-        //不弹出提示框的退出标识，当需要直接退出时，需设置该标识为true
-        public bool exitNoNoticeFlag = false;
-        //务器传递过来的行情数据，key=产品编号+交易所
-        public System.Collections.Concurrent.ConcurrentDictionary<string, StockInfo> marketDataDic = new ConcurrentDictionary<string, StockInfo>();
-        //内盘行情数据集合，key=服务器接收的合约编号,如 IFV2010
-        public ConcurrentDictionary<string, StockInfo> marketDataDicInnerKey = new ConcurrentDictionary<string, StockInfo>();
-
         //交易所列表
         public ObservableCollection<JiaoYiSuoInfo> JiaoYiSuoList = new ObservableCollection<JiaoYiSuoInfo>();//对服务器传回的记录对象进行处理后的对象
-        //合约列表
-        public ObservableCollection<HeYueInfo> heyueList = null;
-        //所有合约数据集合 key=合约+交易所
-        public ConcurrentDictionary<string, HeYueInfo> heyueDataDic = new ConcurrentDictionary<string, HeYueInfo>();
-
-
-        public List<StockInfo> StockDataList { get; set; }
-
-
-        public ObservableCollection<CommonClassLib.UseContract> contractList = null;//所有合约服务器列表
-        public ObservableCollection<CommonClassLib.UseContract> contractOptionList = null;//所有期权合约服务器列表
-        public ObservableCollection<CommonClassLib.UseContract> commodityList = null;//所有品种服务器列表
-
-        public List<StartegyDetailInfo> startegyDetailList = null;//所有组合策略明细列表
-        //品种列表
-        public ObservableCollection<CommonClassLib.UseContract> comboxCommodityList = null;
 
         #endregion
-
-        private List<CommonClassLib.UseContract> tmpContractDataList = null; //接收合约数据过程中使用的数据缓冲区
 
         #region 更新合约的信息
 

@@ -10,14 +10,10 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using AuthCommon;
-using Com;
 using ClassLibraryGlobalValue;
 using CommonClassLib;
 using ICSharpCode.SharpZipLib.Zip;
-using StockTechnologyClient;
 using WpfPicture;
-using TabControl;
-using WpfTabControl;
 using CTPInvoke;
 namespace CybeRa
 {
@@ -26,24 +22,6 @@ namespace CybeRa
     /// </summary>
     public partial class MainWindow : System.Windows.Window
     {
-        public DoubleBufferDataGridView datagrid_SystemMsg;
-
-        public DoubleBufferDataGridView dataGrid_HangQing;
-
-        public System.Drawing.Color brush_font_data_market, brush_back_data_market, brush_font_header_market, brush_back_header_market;
-
-        public System.Drawing.Color upColor_market, downColor_market, changeColor_market, sameColor_market;
-
-        public System.Drawing.Color rowBorderColor_market, rowBackColor_market;
-
-        public static Boolean canTradeInnerFlag;
-        //错误日志记录
-        public CommonClassLib.WriteLog errorMsgLog;
-        //异常日志记录
-        public CommonClassLib.WriteLog exceptionMsgLog;
-
-        public FengGeInfo fenggeInfo;
-
         internal System.Windows.Controls.TextBox popupCodeName;
 
         internal System.Windows.Controls.DataGrid datagrid_Popup;
@@ -82,64 +60,6 @@ namespace CybeRa
         internal System.Windows.Controls.DataGrid dataGrid_ChengJiao_TiaoQi;
 
         internal System.Windows.Controls.DataGrid dataGrid_WeiTuo;
-
-        public bool startReceiveMarketDataFlag = false;
-
-        public string currContractCode = "";
-
-
-        public StockInfo hangqingHeaderDataInfo;
-
-        private System.Collections.Generic.List<StockInfo> currRequestedMarketList;
-
-        private List<StockInfo> currRequestedMarketSelfStrategyList;
-
-        public string FengGeDataFile;
-
-        public System.Windows.Media.Brush brush_font_data;
-
-        public System.Windows.Media.Brush brush_back_data;
-
-        public System.Windows.Media.Brush brush_font_header;
-
-        public System.Windows.Media.Brush brush_back_header;
-
-        public System.Windows.Media.Brush other_brush_font_data;
-
-        public System.Windows.Media.Brush other_brush_back_data;
-
-        public System.Windows.Media.Brush other_brush_font_header;
-
-        public System.Windows.Media.Brush other_brush_back_header;
-
-        public System.Windows.FontStyle other_fontstyle;
-
-        public System.Windows.FontWeight other_fontweight;
-
-        public System.Windows.Media.FontFamily other_fontfamily;
-
-        public System.Windows.FontStyle hangqing_fontstyle;
-
-        public System.Windows.FontWeight hangqing_fontweight;
-
-        public System.Windows.Media.FontFamily hangqing_fontfamily;
-
-        public Brush upColor;
-
-        public Brush downColor;
-
-        public Brush changeColor;
-
-        public Brush sameColor;
-
-        public Brush rowBorderColor;
-
-        public Brush rowBackColor;
-
-        public string currentUser
-        {
-            get; set;
-        }
 
         /// <summary>
         /// This reads the saved style file and builds WPF brushes and Forms colours from it. It
@@ -545,23 +465,6 @@ namespace CybeRa
             currentUser = userId;
         }
 
-
-        /// <summary>
-        /// marketFreshFlag is true while the refresh loop should keep running.
-        /// </summary>
-        private bool marketFreshFlag;
-
-        /// <summary>
-        /// marketStopTime is when the current refresh stoppage began, or the 1900 sentinel when
-        /// nothing is being timed.
-        /// </summary>
-        private TimeSpan marketStopTime;
-
-        /// <summary>
-        /// freshMarketStep counts refresh passes from 0 to 3 and sets the four-pass cycle for
-        /// contracts other than the current one.
-        /// </summary>
-        private int freshMarketStep;
 
         //刷新市场
         private void TaskFreshMarket_Start()

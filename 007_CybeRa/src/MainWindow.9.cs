@@ -11,7 +11,6 @@ using System.Windows.Markup.Primitives;
 using System.Runtime.CompilerServices;
 using System.Net;
 using System.Windows;
-using CybeRa.interfacefunction;
 using CybeRa.bean;
 using CybeRa.common;
 using Microsoft.Win32;

@@ -17,10 +17,8 @@ using ClassLibraryGlobalValue;
 using ClassLibrarySocket;
 using CommonClassLib;
 using CybeRa.bean;
-using CybeRa.chart.klineChart;
 using CybeRa.common;
-using CybeRa.trade;
-using WeiTuoInfo = CybeRa.common.WeiTuoInfo;
+using WeiTuoInfo = CybeRa.WeiTuoInfo;
 
 namespace CybeRa
 {

@@ -13,21 +13,13 @@ using System.Diagnostics;
 using System.ComponentModel.Design;
 using System.Windows.Ink;
 
-using CybeRa.activity;
-using CybeRa.activity.form;
-using CybeRa.adapter;
-using CybeRa.baseUI;
 using CybeRa.common;
-using CybeRa.network;
-using CybeRa.usercontrols;
-using CybeRa.ccontrols;
 
 
 using CommonClassLib;
 using CommonFunction;
 using ClassLibrarySocket;
 using Microsoft.Win32;
-using ExportDataCls;
 
 using Application = System.Windows.Application;
 using Button = System.Windows.Controls.Button;
@@ -45,8 +37,6 @@ using TabControl = System.Windows.Controls.TabControl;
 using TabItem = System.Windows.Controls.TabItem;
 using Binding = System.Windows.Data.Binding;
 
-using Wpf.CoolMenus;
-using ProtoClass;
 
 namespace CybeRa
 {

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using CybeRa.common;
-using CybeRa.entity;
 using Constants = CybeRa.common.Constants;
 
 namespace CybeRa {

@@ -1,5 +1,4 @@
 using CommonClassLib;
-using CommonFunction.businessClass;
 using System;
 using System.Linq;
 using System.Windows;

@@ -28,12 +28,10 @@ using ComboBox = System.Windows.Controls.ComboBox;
 using DataGrid = System.Windows.Controls.DataGrid;
 using Label = System.Windows.Controls.Label;
 using MenuItem = System.Windows.Controls.MenuItem;
-using MessageBox = BRITEZA.Windows.MessageBox;
 using ScrollBar = System.Windows.Controls.Primitives.ScrollBar;
 using TextBox = System.Windows.Controls.TextBox;
 
 using System.Collections.ObjectModel;
-using BaseFunction;
 using AuthCommon;
 
 namespace CybeRa
@@ -43,13 +41,6 @@ namespace CybeRa
     /// </summary>
     public partial class MainWindow : Window
     {
-        //国内时间，北京时间，忽略时区转换
-        public static DateTime InnerTradeDateTime;
-        /// <summary>
-        /// Static and shared by every MainWindow instance, defaulting to DateTime.MinValue.
-        /// </summary>
-        public static DateTime InnerTradeBeginDateTime;
-
         //右键菜单
         public MenuItemRenderer menuItemRenderer;
         /// <summary>
@@ -61,66 +52,6 @@ namespace CybeRa
         public TcpConnectionObj marketInnerOurServerObj;//我方转发服务器端口
         public ChinaLib MarketLib;
         public TcpConnectionObj marketOptionServerConnectionObj;//期权行情转发服务器
-
-        //权限
-        public static bool OptionMarketFlag;
-        public static bool canTradeOptionFlag;
-        public static bool canUseCMEMarketFlag;
-        public static bool canUseCMECBTMarketFlag;
-        public static bool canUseCMECOMEXMarketFlag;
-        public static bool canUseCMENYMEXMarketFlag;
-        public static bool canUseICEUSMarketFlag;
-        public static bool canUseICEECMarketFlag;
-        public static bool canUseICEEFMarketFlag;
-
-        /// <summary>
-        /// Static like the flags above, false until set.
-        /// </summary>
-        public static bool canUseHKEXMarketFlag;
-        public static bool HKEXMarketPrompt;
-
-        /// <summary>
-        /// 是否显示多地登陆警告
-        /// </summary>
-        public static bool MultiLoginPrompt;
-        public static bool noticeModifyPasswordFlag;
-
-        /// <summary>
-        /// 港交所是否能市价委托（连港股通需求）
-        /// </summary>
-        public static bool CanMarketOrderHKEXFlag;
-        
-        /// <summary>
-        /// 是否支持自动更新类型
-        /// </summary>
-        public static bool CanUpdateVersionFlag;
-
-        /// <summary>
-        /// 无响应提示
-        /// </summary>
-        public static bool ShowNoResponseFlag;
-
-        public static bool ShowButtonTopFlag;
-
-        /// <summary>
-        /// Static and false by default, so contract codes are left as they are unless it is set.
-        /// </summary>
-        public static bool needChangeCodeFlag;//需要转换内盘合约代码表示标志
-
-        /// <summary>
-        /// Static, false until set.
-        /// </summary>
-        public static bool InnerLoginFlag;
-
-        /// <summary>
-        /// Static and false by default, which selects lowercase contracts.
-        /// </summary>
-        public static bool UseUpperInnerContractFlag;//使用内盘合约是否为大写字母 true ：大写合约，否则为小写合约
-
-        /// <summary>
-        /// 是否是K线图
-        /// </summary>
-        public static bool KLineFlag;
 
         /// <summary>
         /// 标志位
@@ -223,19 +154,6 @@ namespace CybeRa
         #endregion
 
         #region 是否连接内盘行情
-        /// <summary>
-        /// Static, and false until set.
-        /// </summary>
-        public static bool canTradeInnerFlag;//内盘交易UDP服务器能否连接
-        public static bool canUseStrategyFlag;
-        public static bool canUseYingSunFlag;
-        public static bool canUseChaoDanFlag;
-        /// <summary>
-        /// Disconnected and connected are two separate flags and the shown code does not tie them
-        /// together. They start out both false.
-        /// </summary>
-        public static bool isInnerTradeDisconnectedFlag;
-        public static bool isInnerTradeConnectedFlag;
         #endregion
 
         /// <summary>
@@ -247,17 +165,8 @@ namespace CybeRa
         //窗口数据结构
         ObservableCollection<HoldInfoInner> HoldDataListInner;//持仓信息
         ObservableCollection<AccountInfoInner> AccountDataListInner;//账户信息内盘
-        ObservableCollection<ErrorInfo> ErrorInfoList;
         public UdpSendSocket marketDataReceiveSocket;
-        ObservableCollection<YingSunSetInfo> YingsunsetDataList;
-        ObservableCollection<YingSunSetInfo> YingsunsetDataList_chaodan;
 
-        ObservableCollection<ConditionOrderInfo> ConditionDataList;
-
-        /// <summary>
-        /// Static and null until a list is assigned, so reads before that fail.
-        /// </summary>
-        public static List<CurrencyInfo> currencyList;
         ObservableCollection<PopupInfo> PopupList;//行情表格popup数据
         #endregion
         public TcpConnectionObj frontServerConnectionObj;//内外盘统一前置服务器
@@ -270,12 +179,7 @@ namespace CybeRa
         ConcurrentQueue<NetInfo> ReceiveDataQueue;//接收数据的队列-改成队列互斥
         
         public LockSystem lockSystem;
-        /// <summary>
-        /// Static, null until assigned.
-        /// </summary>
-        public static string selfSetting;//客户端设置，保存字体和窗口大小
         #region 日志
-        public WriteLog receivedLog;
         #endregion
 
         #region FTP文件下载
@@ -299,20 +203,9 @@ namespace CybeRa
         StatusInfo StatusInfo;//状态栏账户信息
         StatusInfo ChicangInfo;//状态栏持仓信息
         StatusInfo ChicangTotalInfo;//所有持仓信息
-        /// <summary>
-        /// 新行情网络连接全局变量
-        /// </summary>
-        public static TcpClient client;
-        /// <summary>
-        /// Static alongside client, so both are shared across instances.
-        /// </summary>
-        public static Socket clientSocket;
-        public Login login;
-        public LoginInner loginInner;
         public NoResponse noResponse;
         public HeYueSelect heyueSelect;
         public WPFModifyPassWord passWordchild;
-        public LoadData loadDataWin;
 
         /// <summary>
         /// 消息进程间通讯结构体
@@ -323,20 +216,6 @@ namespace CybeRa
         /// 定义窗体数据集合全局变量
         /// </summary>
         ObservableCollection<StockInfo> stockDataCollection;
-        ObservableCollection<WeiTuoInfo> weiTuoDataList_chaodan;
-        ObservableCollection<WeiTuoInfo> weiTuoDataList;
-        ObservableCollection<WeiTuoInfo> weiTuoDataListDisplay;
-        ObservableCollection<ChengJiaoInfo> chengJiaoDataList;
-        ObservableCollection<ChengJiaoInfo> chengJiaoSubDataList;
-        ObservableCollection<ChengJiaoDetailInfo> chengJiaoDetailDataList;
-        ObservableCollection<ChengJiaoDetailInfo> chengJiaoDetailDataListDisplay;
-        ObservableCollection<ChengJiaoSelfInfo> chengJiaoSelfDataList;
-        ObservableCollection<ChengJiaoDetailInfo> tiaoqiDetailDataList;
-        ObservableCollection<GuaDanInfo> guaDanDataList;
-        ObservableCollection<ChiCangInfo> chiCangDataList;
-        ObservableCollection<ChiCangDetailInfo> chiCangDetailDataList;
-        ObservableCollection<PingCangInfo> pingCangDataList;
-        ObservableCollection<ZiJinInfo> ziJinDataList;
 
         /// <summary>
         /// 交易下单显示结构体
@@ -362,19 +241,10 @@ namespace CybeRa
         public Thread threadSendReceive;
         #endregion
         /// <summary>
-        /// Static, null until assigned.
-        /// </summary>
-        public static string versionType;//当前版本类型
-        /// <summary>
         /// Defaults to TimeSpan.Zero until set.
         /// </summary>
         TimeSpan begintime;
         TimeSpan endtime;
-
-        /// <summary>
-        /// Static, false until the settlement prices are marked as loaded.
-        /// </summary>
-        public static bool SettlePriceLoadedFlag;//是否加载昨结算价标志，加载成功后刷新表格涨跌幅
 
         /// <summary>
         /// Win32 OpenFile/_lopen access flag. It is ORed with a share flag, so OF_READWRITE |
@@ -386,16 +256,6 @@ namespace CybeRa
         /// open here.
         /// </summary>
         public const int OF_SHARE_DENY_NONE = 0x40;//定义共享方式
-
-        /// <summary>
-        /// Static and false by default, so data is not compressed unless it is turned on.
-        /// </summary>
-        public static bool needCompressData;//开启压缩功能标志
-        public static string LastLoginInfo;//最新一次登陆信息
-        /// <summary>
-        /// Static and null until assigned.
-        /// </summary>
-        public static List<LoginHistoryIpInfo> LoginSameIpList;
 
         #region 实现界面拖拽以及移动
         private DockPanel panelUpper;
@@ -450,12 +310,6 @@ namespace CybeRa
         [DllImport("kernel32.dll")]//判断用户是否登录
         public static extern IntPtr _lopen(string lpPathName, int iReadWrite);
         #endregion
-        /// <summary>
-        /// A nonzero bInvert toggles the caption and taskbar button once per call. Repeated
-        /// flashing needs repeated calls.
-        /// </summary>
-        [DllImport("user32.dll")]
-        private static extern int FlashWindow(int hwnd, int bInvert);
         #region 程序启动
         /// <summary>
         /// Returns false when the machine reports no connection. The reserved argument must be 0.

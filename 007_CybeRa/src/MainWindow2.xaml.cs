@@ -18,22 +18,12 @@ using System.Windows.Media;
 using System.Windows.Media.Effects;
 using AxAcroPDFLib;
 using CommonClassLib;
-using CommonClassLib.common;
-using CommonClassLib.comparer;
-using CommonClassLib.enums;
-using CommonClassLib.utils;
-using CommonClassLib.vaildate;
-using CommonClassLib.winapi;
 using CommonFunction;
 using CTPInvoke;
-using CTPModel;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Win32;
 using CybeRa.bean;
 using CybeRa.common;
-using CybeRa.components;
-using CybeRa.handler;
-using DataGridSelectionChangedEventArgs = Wpf.TabControl.DataGridSelectionChangedEventArgs;
 using OpenFileDialog = Microsoft.Win32.OpenFileDialog;
 
 

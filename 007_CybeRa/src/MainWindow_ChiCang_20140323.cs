@@ -5,8 +5,6 @@ using System.Windows.Controls;
 using CybeRa.common;
 using System.Windows;
 using CommonClassLib;
-using CybeRa.socket;
-using CybeRa.trade;
 
 namespace CybeRa
 {

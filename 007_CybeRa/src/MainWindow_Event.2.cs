@@ -13,24 +13,16 @@ using ClassLibraryGlobalValue;
 using System.Windows.Threading;
 using WpfPicture;
 using System.Data.OleDb;
-using ActivityLibraryComFunction.NormeVioApi;
-using Wpf.CybeRaFilter;
-using WindowsFormsIntegration;
 using System.Windows.Controls.Primitives;
 using System.Diagnostics;
-using WindowsFormsIntegration.Wpf.ValnoLor;
 using Microsoft.Win32;
 using System.Data.SqlClient;
 using System.Security.Cryptography;
 using System.Management;
 using ICSharpCode.SharpZipLib.Zip;
-using WindowsFormsIntegration.Wpf.CybeRa;
-using CybeRa.YSWin;
 using AuthCommon;
 using CTPInvoke;
-using NormeVio.DataFormat;
 using System.Windows.Forms;
-using AuthCommon.ZalreDexWin;
 
 namespace CybeRa
 {

@@ -11,7 +11,6 @@ using System.Windows.Media.Animation;
 using ICSharpCode.SharpZipLib.Zip;
 using CybeRa.bean;
 using CybeRa.common;
-using CybeRa.HangQingBean;
 using DataGrid = System.Windows.Controls.DataGrid;
 
 namespace CybeRa

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using CybeRa.common;
-using CybeRa.manager;
 using System.Windows.Threading;
 using System.Threading;
 using CybeRa.bean;

@@ -18,10 +18,6 @@ namespace CybeRa
     /// </summary>
     public partial class ReportDailySearch : System.Windows.Window
     {
-        public List<ClientCash> ClientCashList;
-        public List<SettleMatch> SettleMatchList;
-        public List<SettleTyHold> SettleTyHoldList;
-
         /// <summary>
         /// 将由指定路径保存的工作簿对象另存为 PDF 文件
         /// </summary>

@@ -1,6 +1,5 @@
 namespace CybeRa
 {
-    using ActivityLibraryComFunction.activity;
     using CommonClassLib;
     using System;
     using System.Collections.Generic;
@@ -15,11 +14,6 @@ namespace CybeRa
     /// </summary>
     public partial class ReportDailySearch : Window
     {
-        /// <summary>
-        /// This list is the source of the closed-position rows. It is read at every enumeration of
-        /// the query below, not copied, so it must be filled before the method runs.
-        /// </summary>
-        public List<SettleCover> SettleCoverList;
         #region 打印每日中的已平仓的具体业务
         /// <summary>
         /// 打印每日中的已平仓的具体业务

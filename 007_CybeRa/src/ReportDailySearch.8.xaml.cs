@@ -5,7 +5,6 @@ using System.Windows.Controls;
 
 using CommonClassLib;
 using ActivityLibraryComFunction;
-using CommonFunction.MessageWindow;
 using ClassLibrarySocket;
 
 using CybeRa.common;

@@ -26,7 +26,6 @@ using ClassLibraryGlobalValue;
 
 using System.Windows.Forms;
 using System.Diagnostics.Eventing.Reader;
-using CybeRa.util;
 
 namespace CybeRa
 {

@@ -10,7 +10,6 @@ using System.Runtime.InteropServices;//DllImport
 using System.Xml.Serialization;//写入XML文件需引用
 using System.Xml;
 using CybeRa;
-using ClassLibraryGlobalValue.model;
 using CommonFunction;
 using System.Windows.Ink;
 

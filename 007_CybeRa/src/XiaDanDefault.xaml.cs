@@ -8,8 +8,6 @@ using System.Windows.Documents;
 using System.IO;
 using CommonClassLib;
 using System.Runtime.InteropServices;
-using DriverInterface;
-using ProtocolSet;
 using CommonFunction;
 using CybeRa.common;
 

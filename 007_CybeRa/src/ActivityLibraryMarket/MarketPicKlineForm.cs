@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using ActivityLibraryComFunction;
 
-using CybeRa.market;
 
 using CommonFunction;
 

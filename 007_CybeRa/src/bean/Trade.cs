@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CybeRa.frame;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 

@@ -1,6 +1,4 @@
-using ActivityLibraryZdPlatForm;
 using AuthCommon;
-using BasicDataTranslation;
 using CommonClassLib;
 using CommonFunction;
 using System;
