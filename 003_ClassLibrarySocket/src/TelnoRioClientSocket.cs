@@ -115,6 +115,7 @@ namespace ClassLibrarySocket
                 client.NoDelay = true;
                 receivedDataNum = 0;
                 receivedDataNumOld = 0;
+                halfPackage = "";
                 client.ReceiveBufferSize = bufferSize;
                 // The read loop and heartbeat start before Connected is set to true.
                 beginReceiveInfo();
@@ -181,6 +182,7 @@ namespace ClassLibrarySocket
                         dataReadWrite = new CommonClassLib.DataReadWrite(socket);
                         receivedDataNum = 0;
                         receivedDataNumOld = 0;
+                        halfPackage = "";
                         socket.ReceiveBufferSize = bufferSize;
                         beginReceiveInfo();
                         sendHeartBitThread();//开心跳线圈
@@ -547,6 +549,7 @@ namespace ClassLibrarySocket
             }
         }
         #endregion
+        private string halfPackage = "";//上次没收完的半个包
         #region 这部分非常关键，处理的是比如一次来了两个包，或者一次来了半个包的情况
         /// <summary>
         /// 吧接受的socket，安需求处理
@@ -558,6 +561,9 @@ namespace ClassLibrarySocket
         {
             try
             {
+                //接上次没收完的半个包
+                inPut = halfPackage + inPut;
+                halfPackage = "";
                 int startIndex = inPut.IndexOf('{');
                 int endIndex = inPut.IndexOf('}');
                 while (startIndex != -1 && endIndex != -1)
@@ -613,6 +619,11 @@ namespace ClassLibrarySocket
                     //查找下一个可处理的报文
                     startIndex = inPut.IndexOf('{');
                     endIndex = inPut.IndexOf('}');
+                }
+                //半个包留到下次接受的数据前面
+                if (startIndex != -1)
+                {
+                    halfPackage = inPut.Substring(startIndex);
                 }
             }
             catch (Exception e)

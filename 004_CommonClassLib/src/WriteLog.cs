@@ -26,6 +26,14 @@ namespace CommonClassLib
         public Encoding encoding = Encoding.Default;
 
         /// <summary>
+        /// 没有日志文件：什么都不写，直到换成带文件名的实例
+        /// </summary>
+        public WriteLog()
+        {
+            this.logFile = "";
+        }
+
+        /// <summary>
         /// ///构造函数
         /// </summary>
         /// <param name="logFile"></param>

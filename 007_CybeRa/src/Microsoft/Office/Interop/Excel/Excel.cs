@@ -50,4 +50,181 @@ namespace Microsoft.Office.Interop.Excel
 		[DispId(104)]
 		object Size { get; set; }
 	}
+
+	/// <summary>
+	/// Excel's coclass (CLSID 00024500): "new Application()" creates it through COM, as
+	/// Activator.CreateInstance(Type.GetTypeFromCLSID(...)) does elsewhere; without Excel it throws.
+	/// </summary>
+	[ComImport]
+	[Guid("00024500-0000-0000-C000-000000000046")]
+	public class ApplicationClass
+	{
+	}
+
+	[ComImport]
+	[Guid("000208D5-0000-0000-C000-000000000046")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[CoClass(typeof(ApplicationClass))]
+	[TypeIdentifier]
+	public interface Application
+	{
+		[DispId(572)]
+		Workbooks Workbooks { get; }
+
+		[DispId(343)]
+		bool DisplayAlerts { get; set; }
+
+		[DispId(930)]
+		bool AlertBeforeOverwriting { get; set; }
+
+		[DispId(558)]
+		bool Visible { get; set; }
+
+		[DispId(302)]
+		void Quit();
+	}
+
+	[ComImport]
+	[Guid("000208DB-0000-0000-C000-000000000046")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface Workbooks
+	{
+		[DispId(181)]
+		Workbook Add([In] object Template);
+
+		[DispId(1923)]
+		Workbook Open([In] string Filename, [In] object UpdateLinks, [In] object ReadOnly, [In] object Format, [In] object Password, [In] object WriteResPassword, [In] object IgnoreReadOnlyRecommended, [In] object Origin, [In] object Delimiter, [In] object Editable, [In] object Notify, [In] object Converter, [In] object AddToMru, [In] object Local, [In] object CorruptLoad);
+	}
+
+	/// <summary>
+	/// ExportAsFixedFormat has no DispId here: a dispatch call without one is bound by name.
+	/// </summary>
+	[ComImport]
+	[Guid("000208DA-0000-0000-C000-000000000046")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface _Workbook
+	{
+		[DispId(494)]
+		Sheets Worksheets { get; }
+
+		[DispId(1925)]
+		void SaveAs([In] object Filename, [In] object FileFormat, [In] object Password, [In] object WriteResPassword, [In] object ReadOnlyRecommended, [In] object CreateBackup, [In] XlSaveAsAccessMode AccessMode, [In] object ConflictResolution, [In] object AddToMru, [In] object TextCodepage, [In] object TextVisualLayout, [In] object Local);
+
+		[DispId(277)]
+		void Close([In] object SaveChanges, [In] object Filename, [In] object RouteWorkbook);
+
+		void ExportAsFixedFormat([In] XlFixedFormatType Type, [In] object Filename, [In] object Quality, [In] object IncludeDocProperties, [In] object IgnorePrintAreas, [In] object From, [In] object To, [In] object OpenAfterPublish, [In] object FixedFormatExtClassPtr);
+	}
+
+	[ComImport]
+	[Guid("000208DA-0000-0000-C000-000000000046")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface Workbook : _Workbook
+	{
+	}
+
+	[ComImport]
+	[Guid("000208D7-0000-0000-C000-000000000046")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface Sheets
+	{
+		[IndexerName("_Default")]
+		[DispId(0)]
+		object this[[In] object Index] { get; }
+	}
+
+	[ComImport]
+	[Guid("000208D8-0000-0000-C000-000000000046")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface Worksheet
+	{
+		[DispId(110)]
+		string Name { get; set; }
+
+		[DispId(998)]
+		PageSetup PageSetup { get; }
+
+		[DispId(1377)]
+		Shapes Shapes { get; }
+
+		/// <summary>
+		/// Excel's parameterized Range property, called as a method.
+		/// </summary>
+		[DispId(197)]
+		Range get_Range([In] object Cell1, [In] object Cell2);
+	}
+
+	/// <summary>
+	/// The members have no DispId here: a dispatch call without one is bound by name.
+	/// </summary>
+	[ComImport]
+	[Guid("000208B4-0000-0000-C000-000000000046")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface PageSetup
+	{
+		string PrintArea { get; set; }
+
+		object Zoom { get; set; }
+
+		string PrintTitleRows { get; set; }
+
+		string CenterFooter { get; set; }
+
+		string LeftFooter { get; set; }
+
+		string RightFooter { get; set; }
+	}
+
+	[ComImport]
+	[Guid("0002443A-0000-0000-C000-000000000046")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface Shapes
+	{
+		[DispId(1723)]
+		object AddPicture([In] string Filename, [In] Microsoft.Office.Core.MsoTriState LinkToFile, [In] Microsoft.Office.Core.MsoTriState SaveWithDocument, [In] float Left, [In] float Top, [In] float Width, [In] float Height);
+	}
+
+	[ComImport]
+	[Guid("00020846-0000-0000-C000-000000000046")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface Range
+	{
+		[DispId(127)]
+		object Left { get; }
+
+		[DispId(126)]
+		object Top { get; }
+
+		[DispId(435)]
+		Borders Borders { get; }
+
+		[DispId(146)]
+		Font Font { get; }
+
+		[DispId(235)]
+		object Select();
+
+		[DispId(1388)]
+		object Value2 { get; set; }
+
+		[DispId(564)]
+		void Merge([Optional][In] object Across);
+
+		[DispId(136)]
+		object HorizontalAlignment { get; set; }
+
+		[DispId(1097)]
+		object NumberFormatLocal { get; set; }
+
+		[DispId(276)]
+		object WrapText { get; set; }
+	}
 }

@@ -1,0 +1,191 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using CommonClassLib.ContractTransfer;
+
+namespace CommonClassLib
+{
+    /// <summary>
+    /// 公共函数：消息字段的类型转换、报文组包、程序目录等
+    /// </summary>
+    public class CommonFunction
+    {
+        /// <summary>
+        /// 配置文件逐行加密用的 DES 密钥和向量
+        /// </summary>
+        private static readonly byte[] DES_KEY = Encoding.ASCII.GetBytes("zdcfg001");
+        private static readonly byte[] DES_IV = Encoding.ASCII.GetBytes("zdcfg001");
+
+        /// <summary>
+        /// 字符串转 decimal，空串或不是数字时为 0
+        /// </summary>
+        public static decimal StringToDecimal(string str)
+        {
+            decimal result = 0;
+            if (String.IsNullOrEmpty(str))
+            {
+                return result;
+            }
+            Decimal.TryParse(str, NumberStyles.Any, CultureInfo.CurrentCulture, out result);
+            return result;
+        }
+
+        /// <summary>
+        /// 字符串转 int，空串或不是整数时为 0
+        /// </summary>
+        public static int StringToInt(string str)
+        {
+            int result = 0;
+            if (String.IsNullOrEmpty(str))
+            {
+                return result;
+            }
+            Int32.TryParse(str, NumberStyles.Integer, CultureInfo.CurrentCulture, out result);
+            return result;
+        }
+
+        /// <summary>
+        /// 字符串转 char，取第一个字符，空串为 '\0'
+        /// </summary>
+        public static char StringToChar(string str)
+        {
+            if (String.IsNullOrEmpty(str))
+            {
+                return '\0';
+            }
+            return str[0];
+        }
+
+        /// <summary>
+        /// 字符串转时间，接受 yyyyMMdd 和一般的时间格式，空串或不是时间时为 DateTime.MinValue
+        /// </summary>
+        public static DateTime StringToDateTime(string str)
+        {
+            DateTime result = DateTime.MinValue;
+            if (String.IsNullOrEmpty(str))
+            {
+                return result;
+            }
+            if (!DateTime.TryParseExact(str, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
+            {
+                DateTime.TryParse(str, out result);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 解析 decimal，空串或不是数字时抛出异常，调用处先判断空串
+        /// </summary>
+        public static decimal PaseDecimal(string str)
+        {
+            return Decimal.Parse(str, NumberStyles.Any, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// 解析时间，接受 yyyyMMdd 和一般的时间格式，不是时间时抛出异常
+        /// </summary>
+        public static DateTime PaseDateTime(string str)
+        {
+            DateTime result;
+            if (DateTime.TryParseExact(str, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
+            {
+                return result;
+            }
+            return DateTime.Parse(str);
+        }
+
+        /// <summary>
+        /// 字符串转 float，空串或不是数字时为 0
+        /// </summary>
+        public static float getFloat(string str)
+        {
+            float result = 0;
+            if (String.IsNullOrEmpty(str))
+            {
+                return result;
+            }
+            Single.TryParse(str, NumberStyles.Any, CultureInfo.CurrentCulture, out result);
+            return result;
+        }
+
+        /// <summary>
+        /// 中国式四舍五入：0.5 进位，例如 ChinaRound(2.345, 2) 为 2.35
+        /// </summary>
+        public static decimal ChinaRound(decimal value, int decimals)
+        {
+            return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
+        }
+
+        /// <summary>
+        /// 是否为空：null、空串或只有空白
+        /// </summary>
+        public static bool isNull(string str)
+        {
+            return str == null || str.Trim().Length == 0;
+        }
+
+        /// <summary>
+        /// 程序所在目录，末尾不带分隔符
+        /// </summary>
+        public static string getCurrentDir()
+        {
+            return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
+        }
+
+        /// <summary>
+        /// 确认文件位置：文件不在给出的路径时，改用程序目录下的同一相对路径；
+        /// 两处都没有时返回原路径
+        /// </summary>
+        public static string ConfirmFileAndModify(string fileName)
+        {
+            if (File.Exists(fileName) || Path.IsPathRooted(fileName))
+            {
+                return fileName;
+            }
+            string fileInCurrentDir = getCurrentDir() + "\\" + fileName.TrimStart('.', '\\', '/');
+            if (File.Exists(fileInCurrentDir))
+            {
+                return fileInCurrentDir;
+            }
+            return fileName;
+        }
+
+        /// <summary>
+        /// 消息组包：{(LEN:长度)内容}，长度是内容的字符数，按 UTF-8 转成字节
+        /// </summary>
+        public static byte[] ObjectStringToBytes(string str)
+        {
+            string package = "{(LEN:" + str.Length + ")" + str + "}";
+            return Encoding.UTF8.GetBytes(package);
+        }
+
+        /// <summary>
+        /// 解密配置文件的一行：Base64 的 DES 密文转回文字，不是密文时抛出异常
+        /// </summary>
+        public static string DecryptDES(string str)
+        {
+            byte[] data = Convert.FromBase64String(str);
+            using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
+            using (MemoryStream ms = new MemoryStream())
+            {
+                using (CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(DES_KEY, DES_IV), CryptoStreamMode.Write))
+                {
+                    cs.Write(data, 0, data.Length);
+                    cs.FlushFinalBlock();
+                }
+                return Encoding.UTF8.GetString(ms.ToArray());
+            }
+        }
+
+        /// <summary>
+        /// 初始化合约代码转换表：读程序目录下 config\CommuSvrSecurity.ini，
+        /// 文件不存在时转换表为空
+        /// </summary>
+        public static void initClassExchange()
+        {
+            CodeTransferTemplate.initCommuSvrSecurity(getCurrentDir() + "\\config\\CommuSvrSecurity.ini");
+        }
+    }
+}

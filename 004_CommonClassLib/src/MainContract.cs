@@ -1,0 +1,11 @@
+using System;
+
+namespace CommonClassLib
+{
+    /// <summary>
+    /// 主力合约，按品种存放在 GlobalValue.lstMainContract
+    /// </summary>
+    public class MainContract
+    {
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace ExcelLib
+{
+    /// <summary>
+    /// 与客户端(ExcelMsgWin)之间用WM_COPYDATA收发消息
+    /// </summary>
+    public class SendReceive
+    {
+        public const int WM_COPYDATA = 0x004A;
+
+        /// <summary>
+        /// lpData按系统默认代码页(ANSI)传送，cbData为字节数加1
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public struct COPYDATASTRUCT
+        {
+            public IntPtr dwData;
+            public uint cbData;
+            [MarshalAs(UnmanagedType.LPStr)]
+            public string lpData;
+        }
+
+        //按窗口标题查找窗口
+        [DllImport("User32.dll", EntryPoint = "FindWindow")]
+        public static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+
+        //发送WM_COPYDATA消息
+        [DllImport("User32.dll", EntryPoint = "SendMessage")]
+        public static extern int SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, ref COPYDATASTRUCT lParam);
+    }
+}
