@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Security.Cryptography;
 using System.Text;
 using CommonClassLib.ContractTransfer;
 
@@ -12,12 +11,6 @@ namespace CommonClassLib
     /// </summary>
     public class CommonFunction
     {
-        /// <summary>
-        /// 配置文件逐行加密用的 DES 密钥和向量
-        /// </summary>
-        private static readonly byte[] DES_KEY = Encoding.ASCII.GetBytes("zdcfg001");
-        private static readonly byte[] DES_IV = Encoding.ASCII.GetBytes("zdcfg001");
-
         /// <summary>
         /// 字符串转 decimal，空串或不是数字时为 0
         /// </summary>
@@ -162,21 +155,11 @@ namespace CommonClassLib
         }
 
         /// <summary>
-        /// 解密配置文件的一行：Base64 的 DES 密文转回文字，不是密文时抛出异常
+        /// 解密配置文件的一行。加密密钥不在本工程中，这里不解密：总是抛出异常，调用方按读取失败处理
         /// </summary>
         public static string DecryptDES(string str)
         {
-            byte[] data = Convert.FromBase64String(str);
-            using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
-            using (MemoryStream ms = new MemoryStream())
-            {
-                using (CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(DES_KEY, DES_IV), CryptoStreamMode.Write))
-                {
-                    cs.Write(data, 0, data.Length);
-                    cs.FlushFinalBlock();
-                }
-                return Encoding.UTF8.GetString(ms.ToArray());
-            }
+            throw new NotSupportedException("DecryptDES");
         }
 
         /// <summary>

@@ -4,7 +4,8 @@ using System.Net.Sockets;
 namespace CommonClassLib
 {
     /// <summary>
-    /// 一条到服务器的连接，发送已组好包的数据
+    /// 到服务器的一条连接：服务器地址、收发缓存和错误日志，发送已组好包的数据。
+    /// 第一次发送时才连接服务器。
     /// </summary>
     public class Connection
     {
@@ -13,19 +14,36 @@ namespace CommonClassLib
         /// </summary>
         public const string SUCCESS_CONNECT = "SUCCESS_CONNECT";
 
-        private TcpClient client;
+        public string serverIP;
+        public int serverPort;
+        public WriteLog exceptionMsgLog;
+        public byte[] read = new byte[2048];
+        public byte[] write = new byte[2048];
 
-        public Connection(TcpClient client)
-        {
-            this.client = client;
-        }
+        private TcpClient client = null;
 
         /// <summary>
-        /// 同步发送，连接断开时抛出异常
+        /// 同步发送，未连接时先连接 serverIP:serverPort；出错时写日志并抛出异常
         /// </summary>
         public void sendMsg(byte[] data)
         {
-            client.GetStream().Write(data, 0, data.Length);
+            try
+            {
+                if (client == null || !client.Connected)
+                {
+                    client = new TcpClient(AddressFamily.InterNetwork);
+                    client.Connect(serverIP, serverPort);
+                }
+                client.GetStream().Write(data, 0, data.Length);
+            }
+            catch (Exception e)
+            {
+                if (exceptionMsgLog != null)
+                {
+                    exceptionMsgLog.log(LogLevel.SYSTEMERROR, "Connection|sendMsg|" + serverIP + ":" + serverPort + "|" + e.ToString());
+                }
+                throw;
+            }
         }
     }
 }

@@ -67,6 +67,6 @@ namespace CommonClassLib
         /// <summary>
         /// 数据来源：实时行情（另一来源是本地文件）
         /// </summary>
-        public const int FILE_LOC_MARKET = 1;
+        public const string FILE_LOC_MARKET = "MARKET";
     }
 }

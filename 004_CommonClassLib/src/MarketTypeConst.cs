@@ -8,8 +8,8 @@ namespace CommonClassLib
     public class MarketTypeConst
     {
         /// <summary>
-        /// 成交行情
+        /// 成交行情：只更新成交价、成交量（StockInfo 收到类型 "2" 时只更新成交字段）
         /// </summary>
-        public const string TRADE = "T";
+        public const string TRADE = "2";
     }
 }

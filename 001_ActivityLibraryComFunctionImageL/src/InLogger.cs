@@ -1,0 +1,13 @@
+namespace ActivityLibraryComFunction
+{
+    /// <summary>
+    /// 日志接口（异常日志 GlobalValue.exceptionLog 的类型）
+    /// </summary>
+    public interface InLogger
+    {
+        /// <summary>
+        /// 设置日志级别
+        /// </summary>
+        void SetSelfLeve(int leve);
+    }
+}
