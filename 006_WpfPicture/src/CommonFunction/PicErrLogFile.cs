@@ -10,5 +10,6 @@ namespace WpfPicture.CommonFunction
 	{
 		public static WriteLog picMinuteErrorLog = new WriteLog(AppDomain.CurrentDomain.BaseDirectory + "log\\picMinuteError.txt", ErrLog.Error + 1);
 		public static WriteLog picTicketErrorLog = new WriteLog(AppDomain.CurrentDomain.BaseDirectory + "log\\picTickError.txt", ErrLog.Error + 1);
+		public static WriteLog picKLineErrorLog = new WriteLog(AppDomain.CurrentDomain.BaseDirectory + "log\\picKLineError.txt", ErrLog.Error + 1);
 	}
 }

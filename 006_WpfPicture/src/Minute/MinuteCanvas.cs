@@ -11,9 +11,9 @@ using WpfPicture.CommonFunction;
 namespace WpfPicture.Minute
 {
 	/// <summary>
-	/// 分时图控件：MinutePicBack画背景，MinutePic画线，最上层画十字光标
+	/// 分时图控件：MinutePicBack画背景，MinutePic画线，最上层画十字光标；右边可显示五档报价
 	/// </summary>
-	public class MinuteCanvas : UserControl
+	public class MinuteCanvas : FivePicCanvas
 	{
 		public event UserControlInfoEvent.UserControlInfoHandler uInfoEvent;
 
@@ -41,14 +41,13 @@ namespace WpfPicture.Minute
 			picBack = new MinutePicBack(self_Value);
 			pic = new MinutePic(self_Value);
 			cursorLayer = new PicLayer(DrawTenCursor);
-			Grid grid = new Grid();
-			grid.Children.Add(picBack);
-			grid.Children.Add(pic);
-			grid.Children.Add(cursorLayer);
-			Content = grid;
-			SizeChanged += delegate
+			picGrid.Children.Add(picBack);
+			picGrid.Children.Add(pic);
+			picGrid.Children.Add(cursorLayer);
+			// 图的宽度不含五档报价面板
+			picGrid.SizeChanged += delegate
 			{
-				self_Value.minutePicWidth = ActualWidth;
+				self_Value.minutePicWidth = picGrid.ActualWidth;
 				RePaint();
 			};
 		}

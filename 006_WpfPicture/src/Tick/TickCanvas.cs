@@ -11,9 +11,9 @@ using WpfPicture.CommonFunction;
 namespace WpfPicture.Tick
 {
 	/// <summary>
-	/// 闪电图控件：背景层画坐标和分隔线，TickPictureCanvas画线，最上层画十字光标
+	/// 闪电图控件：背景层画坐标和分隔线，TickPictureCanvas画线，最上层画十字光标；右边可显示五档报价
 	/// </summary>
-	public class TickCanvas : UserControl
+	public class TickCanvas : FivePicCanvas
 	{
 		public event UserControlInfoEvent.UserControlInfoHandler uInfoEvent;
 
@@ -57,12 +57,10 @@ namespace WpfPicture.Tick
 			backLayer = new PicLayer(DrawBack);
 			tickPic = new TickPictureCanvas(self_Value);
 			cursorLayer = new PicLayer(DrawTenCursor);
-			Grid grid = new Grid();
-			grid.Children.Add(backLayer);
-			grid.Children.Add(tickPic);
-			grid.Children.Add(cursorLayer);
-			Content = grid;
-			SizeChanged += delegate { RePaint(); };
+			picGrid.Children.Add(backLayer);
+			picGrid.Children.Add(tickPic);
+			picGrid.Children.Add(cursorLayer);
+			picGrid.SizeChanged += delegate { RePaint(); };
 		}
 
 		#region 属性
@@ -171,7 +169,7 @@ namespace WpfPicture.Tick
 		#region 画背景
 		private void DrawBack(DrawingContext dc)
 		{
-			double width = ActualWidth;
+			double width = picGrid.ActualWidth;
 			double height = ActualHeight;
 			if (height == 0 || width == 0)
 				return;
@@ -302,7 +300,7 @@ namespace WpfPicture.Tick
 			Focus();
 			Point p = e.GetPosition(this);
 			int[] codes = { 1, 2, 7, 3, 4 };
-			double x = ActualWidth - closeSize - 2;
+			double x = picGrid.ActualWidth - closeSize - 2;
 			for (int i = 0; i < formButton.Length && i < codes.Length; i++)
 			{
 				if (formButton.Substring(i, 1) != "1")
@@ -349,7 +347,7 @@ namespace WpfPicture.Tick
 			List<TickData> l = self_Value.drawTickData;
 			if (!pDrawTenCursor || !self_Value.beginDraw)
 				return;
-			if (l.Count == 0 || p.X < self_Value.picLeftWidth || p.X > ActualWidth - picRightWidth)
+			if (l.Count == 0 || p.X < self_Value.picLeftWidth || p.X > picGrid.ActualWidth - picRightWidth)
 			{
 				cursorSee = false;
 			}
@@ -381,7 +379,7 @@ namespace WpfPicture.Tick
 			double left = self_Value.picLeftWidth;
 			Pen pen = new Pen(new SolidColorBrush(tenCursorColor), 1);
 			dc.DrawLine(pen, new Point(cursorPoint.X, top), new Point(cursorPoint.X, ActualHeight - self_Value.timeHeight));
-			dc.DrawLine(pen, new Point(left, cursorPoint.Y), new Point(ActualWidth - picRightWidth, cursorPoint.Y));
+			dc.DrawLine(pen, new Point(left, cursorPoint.Y), new Point(picGrid.ActualWidth - picRightWidth, cursorPoint.Y));
 
 			Typeface face = new Typeface(self_Value.timeFontName);
 			if (cursorPoint.Y >= top && cursorPoint.Y <= top + self_Value.tickHeight && self_Value.tickHeight > 0)
