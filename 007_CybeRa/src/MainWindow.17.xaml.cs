@@ -17,7 +17,6 @@ namespace CybeRa
     /// </summary>
     public partial class MainWindow : Window
     {
-        internal TextBox textBox_KaiPing;
 
         /// <summary>
         /// 开平手动切换.

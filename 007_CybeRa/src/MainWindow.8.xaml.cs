@@ -22,44 +22,24 @@ namespace CybeRa
     /// </summary>
     public partial class MainWindow : System.Windows.Window
     {
-        internal System.Windows.Controls.TextBox popupCodeName;
 
-        internal System.Windows.Controls.DataGrid datagrid_Popup;
 
-        internal System.Windows.Controls.TextBox popupCodeName2;
 
-        internal System.Windows.Controls.DataGrid datagrid_Popup2;
 
-        internal System.Windows.Controls.DataGrid dataGrid_TiaoJian;
 
-        internal System.Windows.Controls.DataGrid dataGrid_ZiJin;
 
-        internal System.Windows.Controls.DataGrid dataGrid_ZiJinInner;
 
-        internal System.Windows.Controls.DataGrid dataGrid_ChiCang;
 
-        internal System.Windows.Controls.DataGrid dataGrid_ChiCang_Detail;
 
-        internal System.Windows.Controls.DataGrid dataGrid_ChiCang_Inner;
-        internal System.Windows.Controls.DataGrid dataGrid_ChiCang_YingSunSet;
 
-        internal System.Windows.Controls.DataGrid dataGrid_GuaDan;
 
-        internal System.Windows.Controls.DataGrid dataGrid_GuaDan_ChengJiao_Detail;
 
-        internal System.Windows.Controls.DataGrid dataGrid_GuaDan_ChiCangTotal;
 
-        internal System.Windows.Controls.DataGrid dataGrid_ChengJiao;
 
-        internal System.Windows.Controls.DataGrid dataGrid_ChengJiao_SubTotal;
 
-        internal System.Windows.Controls.DataGrid dataGrid_ChengJiao_Detail;
 
-        internal System.Windows.Controls.DataGrid dataGrid_ChengJiao_Self;
 
-        internal System.Windows.Controls.DataGrid dataGrid_ChengJiao_TiaoQi;
 
-        internal System.Windows.Controls.DataGrid dataGrid_WeiTuo;
 
         /// <summary>
         /// This reads the saved style file and builds WPF brushes and Forms colours from it. It

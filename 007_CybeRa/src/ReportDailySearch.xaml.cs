@@ -34,14 +34,6 @@ namespace CybeRa
         public const int OF_READWRITE = 2;
         public const int OF_SHARE_DENY_NONE = 0x40;
 
-        internal System.Windows.Controls.Label label_notice;
-        internal System.Windows.Controls.Label label_tradeDate;
-        internal System.Windows.Controls.DatePicker tradeDate;
-        internal System.Windows.Controls.Button Search;
-        internal System.Windows.Controls.Button button_close;
-        internal System.Windows.Controls.GroupBox groupbox_msg;
-        internal System.Windows.Controls.Label label_msg;
-        internal System.Windows.Controls.Button button_cancel;
 
         [DllImport("kernel32.dll")]
         public static extern IntPtr _lopen(string lpPathName, int iReadWrite);
