@@ -17,27 +17,15 @@ namespace CommonFunction
         /// </summary>
         public static string getCurrentDir()
         {
-            return ActivityLibraryComFunction.Function.getCurrentDir();
+            return CommonClassLib.CommonFunction.getCurrentDir();
         }
 
         /// <summary>
-        /// 20121215 因为配置文件太多，分目录
-        /// 个人目录下的文件存在时原样返回；不存在时返回程序config目录下同名的默认文件(存在时)，
-        /// 所以读取走默认文件，写入仍写个人目录
+        /// 个人目录下的文件不存在时改读程序config目录下同名的默认文件
         /// </summary>
         public static string ConfirmFileAndModify(string fileName)
         {
-            if (string.IsNullOrEmpty(fileName) || File.Exists(fileName))
-            {
-                return fileName;
-            }
-            string name = fileName.Substring(fileName.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
-            string defaultFile = getCurrentDir() + "\\config\\" + name;
-            if (File.Exists(defaultFile))
-            {
-                return defaultFile;
-            }
-            return fileName;
+            return CommonClassLib.CommonFunction.ConfirmFileAndModify(fileName);
         }
         #endregion
 

@@ -129,7 +129,7 @@ namespace ActivityLibraryComFunction
         /// </summary>
         public static string getCurrentDir()
         {
-            return Directory.GetCurrentDirectory();
+            return CommonClassLib.CommonFunction.getCurrentDir();
         }
 
         /// <summary>

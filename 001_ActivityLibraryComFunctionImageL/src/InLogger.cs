@@ -9,5 +9,10 @@ namespace ActivityLibraryComFunction
         /// 设置日志级别
         /// </summary>
         void SetSelfLeve(int leve);
+
+        /// <summary>
+        /// 写一行日志，级别小于日志级别时才写
+        /// </summary>
+        void log(int logLevel, string logContent);
     }
 }

@@ -159,7 +159,10 @@ namespace CommonFunction
             return lst;
         }
 
-        private bool isSummer(DateTime time)
+        /// <summary>
+        /// 时间是否在setSingeDstInfo取出的夏令时内
+        /// </summary>
+        public bool isSummer(DateTime time)
         {
             foreach (DstInfo dst in lstDst)
             {

@@ -8,6 +8,10 @@ namespace CommonClassLib
     public class CommodityTradeTimeInfo
     {
         /// <summary>
+        /// 商品代码
+        /// </summary>
+        public string commodityNo = "";
+        /// <summary>
         /// 开始时间 HHmm
         /// </summary>
         public string open = "";

@@ -120,27 +120,29 @@ namespace CommonClassLib
         }
 
         /// <summary>
-        /// 程序所在目录，末尾不带分隔符
+        /// 程序当前目录(工作目录)，末尾不带分隔符
         /// </summary>
         public static string getCurrentDir()
         {
-            return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
+            return Directory.GetCurrentDirectory().TrimEnd('\\', '/');
         }
 
         /// <summary>
-        /// 确认文件位置：文件不在给出的路径时，改用程序目录下的同一相对路径；
-        /// 两处都没有时返回原路径
+        /// 20121215 因为配置文件太多，分目录
+        /// 个人目录下的文件存在时原样返回；不存在时返回程序config目录下同名的默认文件(存在时)，
+        /// 所以读取走默认文件，写入仍写个人目录
         /// </summary>
         public static string ConfirmFileAndModify(string fileName)
         {
-            if (File.Exists(fileName) || Path.IsPathRooted(fileName))
+            if (string.IsNullOrEmpty(fileName) || File.Exists(fileName))
             {
                 return fileName;
             }
-            string fileInCurrentDir = getCurrentDir() + "\\" + fileName.TrimStart('.', '\\', '/');
-            if (File.Exists(fileInCurrentDir))
+            string name = fileName.Substring(fileName.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
+            string defaultFile = getCurrentDir() + "\\config\\" + name;
+            if (File.Exists(defaultFile))
             {
-                return fileInCurrentDir;
+                return defaultFile;
             }
             return fileName;
         }

@@ -158,7 +158,7 @@ namespace CybeRa
         {
             try
             {
-                var matches = SettleMatchList.Where(a => a.FClientNo == clientNo && a.FExchangeNo == exchange.FNo);
+                var matches = SettleMatchList.Where(a => a.FClientNo == clientNo && a.FExchangeNo == exchange.FExchangeNo);
 
                 // The exchange heading is written only when the client has fills on this exchange.
                 if (matches.Count() > 0)

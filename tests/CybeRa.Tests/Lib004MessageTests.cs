@@ -12,6 +12,8 @@ using Xunit;
 
 namespace CybeRa.Tests
 {
+    using CommonFunction = CommonClassLib.CommonFunction;
+
     public class Lib004MessageTests
     {
         class GateClient : BaseClient

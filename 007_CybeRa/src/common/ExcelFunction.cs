@@ -132,7 +132,7 @@ namespace CybeRa.common
         /// <param name="background">背景色 - 单元格的填充色</param>
         /// <param name="isWrap">是否换行</param>
         public static void SetRangeValue(Worksheet wSheet, string fromRange, string toRange, int size, int alignStyle,
-            object value, bool mergeFg, int formatStyle = 3, int lineTopStyle = 0, int lineBottomStyle = 0,
+            object value, bool mergeFg = true, int formatStyle = 3, int lineTopStyle = 0, int lineBottomStyle = 0,
             int lineLeftStyle = 0, int lineRightStyle = 0, bool boldStyle = false, int background = 0,
             bool isWrap = false)
         {
@@ -190,6 +190,84 @@ namespace CybeRa.common
             {
                 throw new ZDException(ex);
             }
+        }
+
+        /// <summary>
+        /// 导出Excel Range范围的值
+        /// </summary>
+        /// <param name="wSheet">Sheet</param>
+        /// <param name="dotSize">小数位数</param>
+        /// <param name="lowerPick">最小变动价位的分母；价格已按显示价格传入，格式只取小数位数</param>
+        /// <param name="mergeFg">是否合并单元格</param>
+        /// <param name="formatStyle">格式方式</param>
+        /// <param name="background">背景色 - 单元格的填充色</param>
+        /// <param name="isWrap">是否换行</param>
+        public static void SetRangeValue(Worksheet wSheet, string fromRange, string toRange, int size, int alignStyle,
+            object value, int dotSize, int lowerPick, bool mergeFg, int formatStyle = 3, int lineTopStyle = 0,
+            int lineBottomStyle = 0, int lineLeftStyle = 0, int lineRightStyle = 0, bool boldStyle = false,
+            int background = 0, bool isWrap = false)
+        {
+            try
+            {
+                Range range = wSheet.get_Range(fromRange, toRange);
+                if (mergeFg)
+                    range.Merge(Type.Missing);
+                range.Font.Size = size;
+                range.Font.Bold = boldStyle || background == TITLE_BACKGROUND;
+                //灰色填充 ColorIndex 15
+                if (background == TITLE_BACKGROUND)
+                    range.Interior.ColorIndex = 15;
+                //xlLeft -4131, xlCenter -4108, xlRight -4152
+                range.HorizontalAlignment = alignStyle == ALIGN_LEFT ? -4131 : (alignStyle == ALIGN_CENTER ? -4108 : -4152);
+                range.WrapText = isWrap;
+                //文字按文本写入，日期按日期格式，以免Excel把文字转成数字或日期
+                range.NumberFormat = getNumberFormat(value is string ? FORMAT_STRING : (value is DateTime ? FORMAT_DATE : formatStyle), dotSize);
+                range.Value2 = value;
+                setBorder(range, XlBordersIndex.xlEdgeTop, lineTopStyle);
+                setBorder(range, XlBordersIndex.xlEdgeBottom, lineBottomStyle);
+                setBorder(range, XlBordersIndex.xlEdgeLeft, lineLeftStyle);
+                setBorder(range, XlBordersIndex.xlEdgeRight, lineRightStyle);
+            }
+            catch (ZDException ae)
+            {
+                throw ae;
+            }
+            catch (Exception ex)
+            {
+                throw new ZDException(ex);
+            }
+        }
+
+        //格式代码对应的Excel数字格式
+        private static string getNumberFormat(int formatStyle, int dotSize)
+        {
+            string dot = dotSize > 0 ? "." + new string('0', dotSize) : "";
+            if (formatStyle == FORMAT_DECIMAL)
+                return "0" + dot;
+            if (formatStyle == FORMAT_NUMBER)
+                return "#,##0" + dot;
+            if (formatStyle == FORMAT_RATE)
+                return "0.0000";
+            if (formatStyle == FORMAT_PERCENT)
+                return "0.00%";
+            if (formatStyle == FORMAT_MONEY)
+                return "#,##0.00;[Red]-#,##0.00";
+            if (formatStyle == FORMAT_DATE)
+                return "yyyy-mm-dd";
+            if (formatStyle == FORMAT_STRING)
+                return "@";
+            return "General";
+        }
+
+        //LINE_SOLID_DOTTED：实线-细线 (xlContinuous 1, xlThin 2, xlColorIndexAutomatic -4105)
+        private static void setBorder(Range range, XlBordersIndex index, int lineStyle)
+        {
+            if (lineStyle != LINE_SOLID_DOTTED)
+                return;
+            Border border = range.Borders[index];
+            border.LineStyle = 1;
+            border.Weight = 2;
+            border.ColorIndex = -4105;
         }
 
         public static void InsertPicture(Worksheet wSheet, string RangeName, string PicturePath, int logWidth,

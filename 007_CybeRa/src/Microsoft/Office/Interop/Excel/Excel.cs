@@ -51,6 +51,16 @@ namespace Microsoft.Office.Interop.Excel
 		object Size { get; set; }
 	}
 
+	[ComImport]
+	[Guid("00020870-0000-0000-C000-000000000046")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface Interior
+	{
+		[DispId(97)]
+		object ColorIndex { get; set; }
+	}
+
 	/// <summary>
 	/// Excel's coclass (CLSID 00024500): "new Application()" creates it through COM, as
 	/// Activator.CreateInstance(Type.GetTypeFromCLSID(...)) does elsewhere; without Excel it throws.
@@ -115,7 +125,7 @@ namespace Microsoft.Office.Interop.Excel
 		[DispId(277)]
 		void Close([In] object SaveChanges, [In] object Filename, [In] object RouteWorkbook);
 
-		void ExportAsFixedFormat([In] XlFixedFormatType Type, [In] object Filename, [In] object Quality, [In] object IncludeDocProperties, [In] object IgnorePrintAreas, [In] object From, [In] object To, [In] object OpenAfterPublish, [In] object FixedFormatExtClassPtr);
+		void ExportAsFixedFormat([In] XlFixedFormatType Type, [In] object Filename, [In] object Quality, [In] object IncludeDocProperties, [In] object IgnorePrintAreas, [Optional][In] object From, [Optional][In] object To, [Optional][In] object OpenAfterPublish, [Optional][In] object FixedFormatExtClassPtr);
 	}
 
 	[ComImport]
@@ -209,6 +219,9 @@ namespace Microsoft.Office.Interop.Excel
 		[DispId(146)]
 		Font Font { get; }
 
+		[DispId(129)]
+		Interior Interior { get; }
+
 		[DispId(235)]
 		object Select();
 
@@ -221,8 +234,8 @@ namespace Microsoft.Office.Interop.Excel
 		[DispId(136)]
 		object HorizontalAlignment { get; set; }
 
-		[DispId(1097)]
-		object NumberFormatLocal { get; set; }
+		[DispId(193)]
+		object NumberFormat { get; set; }
 
 		[DispId(276)]
 		object WrapText { get; set; }
