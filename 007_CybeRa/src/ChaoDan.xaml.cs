@@ -1838,6 +1838,7 @@ namespace CybeRa
         {
             try
             {
+                StockInfo stockInfo =this.stockInfo;
                 // Inner-market contracts need a logged-in inner account; others need a funds
                 // account in the contract's currency.
                 if (Utils.isInnerContractNew(stockInfo.jiaoyisuo) && !mainWin.InnerTradeFlag)
@@ -1863,7 +1864,6 @@ namespace CybeRa
 
                 decimal a=0;
                 decimal b = 0;
-                StockInfo stockInfo =this.stockInfo;
                 // Reference price for the 10x check: last price, else the counter price for this
                 // direction (ask for a buy, bid for a sell), else the other side, else the
                 // previous settlement price. With none of them the order is refused.

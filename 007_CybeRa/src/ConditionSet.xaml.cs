@@ -1634,6 +1634,21 @@ namespace CybeRa
         /// <summary>
         /// 设置界面下部条件单和止损止盈也的背景色和字体显示
         /// </summary>
+        /// <summary>
+        /// 条件单状态变化后重新显示条件单列表
+        /// </summary>
+        public void loadData()
+        {
+            try
+            {
+                dataGrid_TiaoJian.Items.Refresh();
+            }
+            catch (Exception ex)
+            {
+                logException(ex);
+            }
+        }
+
         public void setDataGridDisplay()
         {
             try

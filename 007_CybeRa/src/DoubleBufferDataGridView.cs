@@ -513,7 +513,7 @@ namespace CybeRa
                 downColor = (Color)clrcnv.ConvertFromString(fenggeInfo.hangQing_Data_Color_Down);
                 changeColor = (Color)clrcnv.ConvertFromString(fenggeInfo.hangQing_Data_Color_Change);
                 // With no colour given for unchanged values, they use the normal data font colour.
-                if (CommonFunction.isNull(fenggeInfo.hangQing_Data_Color_Same))//数值相同的颜色
+                if (CommonClassLib.CommonFunction.isNull(fenggeInfo.hangQing_Data_Color_Same))//数值相同的颜色
                 {
                     sameColor = brush_font_data;
                 }
@@ -522,7 +522,7 @@ namespace CybeRa
                     sameColor = (Color)clrcnv.ConvertFromString(fenggeInfo.hangQing_Data_Color_Same);
                 }
                 //选中的行的边框颜色
-                if (CommonFunction.isNull(fenggeInfo.hangQing_Selected_Border_Color))
+                if (CommonClassLib.CommonFunction.isNull(fenggeInfo.hangQing_Selected_Border_Color))
                 {
                     rowBorderColor = Color.White;
                 }
@@ -530,7 +530,7 @@ namespace CybeRa
                 {
                     rowBorderColor = (Color)clrcnv.ConvertFromString(fenggeInfo.hangQing_Selected_Border_Color);
                 }
-                if (CommonFunction.isNull(fenggeInfo.hangQing_Selected_Back_Color))
+                if (CommonClassLib.CommonFunction.isNull(fenggeInfo.hangQing_Selected_Back_Color))
                 {
                     rowBackColor = Color.Blue;
                 }

@@ -378,7 +378,7 @@ namespace CybeRa
             catch (Exception ex)
             {
                 this.exceptionMsgLog.log(CommonClassLib.LogLevel.SYSTEMERROR, ex.TargetSite + ex.Message + ex.StackTrace + ex.ToString(), "changeweituotoguadan");
-                return new CybeRa.common.GuaDanInfo();
+                return new CybeRa.GuaDanInfo();
             }
         }
 

@@ -18,8 +18,6 @@ using System.Drawing;
 
 using System.Diagnostics;
 using CybeRa.common;
-using GdPicture14;
-using GdPicture14.WPF;
 
 using System.Management;
 
@@ -325,6 +323,47 @@ namespace CybeRa
             
         }
 
+
+        /// <summary>
+        /// 从FTP下载收盘价格文件(config\list_ClosePrice.cfg)并读入closePriceDataList，
+        /// 每行：合约代码,交易所代码,收盘价。ReadLocalUseContractFromFlie按它填合约的昨收价，
+        /// 文件下载不到时保留原来的收盘价格数据。
+        /// </summary>
+        public void LoadClosePriceData()
+        {
+            try
+            {
+                string selfDir = System.IO.Directory.GetCurrentDirectory();
+                string closePriceFile = selfDir + "\\config\\list_ClosePrice.cfg";
+                string err = "";
+                myFTP.Download(selfDir + "\\config\\", "ClosePrice/list_ClosePrice.cfg", out err);
+                if (err != "" || !System.IO.File.Exists(closePriceFile))
+                {
+                    exceptionMsgLog.log(LogLevel.IMPORTANT, "收盘价格文件下载失败：" + err);
+                    return;
+                }
+                List<HeYueInfo> list = new List<HeYueInfo>();
+                string[] lines = System.IO.File.ReadAllText(closePriceFile, System.Text.Encoding.GetEncoding("GB2312")).Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                for (int i = 0; i < lines.Length; i++)
+                {
+                    string[] messages = lines[i].Split(',');
+                    if (messages.Length < 3)
+                    {
+                        continue;
+                    }
+                    HeYueInfo info = new HeYueInfo();
+                    info.code = messages[0].Trim();
+                    info.jiaoyisuo_code = messages[1].Trim();
+                    info.oldClose = messages[2].Trim();
+                    list.Add(info);
+                }
+                closePriceDataList = list;
+            }
+            catch (System.Exception ex)
+            {
+                exceptionMsgLog.log(LogLevel.SYSTEMERROR, "加载收盘价格数据时出错！" + ex.TargetSite + ex.Message + ex.StackTrace + ex.ToString());
+            }
+        }
 
         #region 变量定义
 

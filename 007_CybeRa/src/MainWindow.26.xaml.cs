@@ -534,7 +534,7 @@ namespace CybeRa
                     saveDataGrid_ColumnWidth(dataGrid_ZiJin, ColumnWidthFile_ZiJin);
 
                     // The inner trading grids are saved only when inner trading is allowed.
-                    if (this.canTradeInnerFlag)
+                    if (canTradeInnerFlag)
                     {
                         saveDataGrid_ColumnOrder(dataGrid_ChiCang_Inner, ColumnOrderFile_ChiCang_inner);
                         saveDataGrid_ColumnWidth(dataGrid_ChiCang_Inner, ColumnWidthFile_ChiCang_inner);

@@ -206,9 +206,9 @@ namespace CybeRa
                 {
                     if (obj.code == CommandCode.ORDER || obj.code == CommandCode.ORDER004)
                     {
-                        // The list is matched on localWth. If no entry matches, nothing is updated
+                        // The list is matched on localNo. If no entry matches, nothing is updated
                         // or refreshed.
-                        YingSunSetInfo yinsun = yingsunsetDataList.FirstOrDefault(p => p.localWth.Equals(obj.localSystemCode));
+                        YingSunSetInfo yinsun = yingsunsetDataList.FirstOrDefault(p => p.localNo.Equals(obj.localSystemCode));
 
                         if (yinsun != null)
                         {
@@ -237,7 +237,7 @@ namespace CybeRa
                 {
                     if (obj.code == CommandCode.ORDER || obj.code == CommandCode.ORDER004)
                     {
-                        ConditionOrderInfo conditionInfo = conditionDataList.FirstOrDefault(p => p.localWth.Equals(obj.localSystemCode));
+                        ConditionOrderInfo conditionInfo = conditionDataList.FirstOrDefault(p => p.localNo.Equals(obj.localSystemCode));
 
                         if (conditionInfo != null)
                         {
@@ -250,7 +250,7 @@ namespace CybeRa
                                     {
                                         if (OwnedWindows[i].Title == "条件单设置")
                                         {
-                                            ((ConditionManager)OwnedWindows[i]).loadData();
+                                            ((ConditionSet)OwnedWindows[i]).loadData();
                                             break;
                                         }
                                     }
@@ -329,7 +329,7 @@ namespace CybeRa
                     // and its list.
                     Dispatcher.Invoke((System.Action)(() =>
                     {
-                        YingSunSetInfo yinsun = yingsunsetDataList.FirstOrDefault(p => p.localWth.Equals(obj.localSystemCode));
+                        YingSunSetInfo yinsun = yingsunsetDataList.FirstOrDefault(p => p.localNo.Equals(obj.localSystemCode));
                         if (yinsun != null)
                         {
                             // The clone result is assigned only to the local variable, so the
@@ -950,6 +950,35 @@ namespace CybeRa
                 exceptionMsgLog.log(LogLevel.SYSTEMERROR, ex.TargetSite + ex.Message + ex.StackTrace + ex.ToString());
             }
 
+        }
+
+        /// <summary>
+        /// excel下的单出错时回给excel：先回下单失败，再按下单回执的格式回该委托的当前信息
+        /// </summary>
+        private void saveBaoDanInfo(WeiTuoInfo weituoInfo)
+        {
+            try
+            {
+                string retStr = "";
+                retStr += CommandCode.ORDER;
+                retStr += "@" + weituoInfo.localNo;
+                retStr += "@" + weituoInfo.systemNo;
+                retStr += "@" + weituoInfo.orderNo;
+                retStr += "@" + weituoInfo.jiaoyisuo_code;
+                retStr += "@" + weituoInfo.code;
+                retStr += "@" + Utils.getBuySaleByName(weituoInfo.buySale);
+                retStr += "@" + weituoInfo.tradeNumber;
+                retStr += "@" + weituoInfo.tradePrice;
+                retStr += "@" + weituoInfo.date;
+                retStr += "@" + weituoInfo.time;
+                retStr += "@" + weituoInfo.status;
+                doExcelRequestError(CommandCode.ORDER, "下单失败");
+                sendMsgToExcel(retStr);
+            }
+            catch (Exception ex)
+            {
+                logException(ex);
+            }
         }
 
     }

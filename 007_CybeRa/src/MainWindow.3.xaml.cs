@@ -716,7 +716,7 @@ namespace CybeRa
 
 
 
-        public List<TradeData> tradeDataList = new List<TradeData>();//用于临时交易的列表，交易完成要清除
+        public List<WpfPicture.Test.TradeData> tradeDataList = new List<WpfPicture.Test.TradeData>();//用于临时交易的列表，交易完成要清除
 
         private double conditionWidth = 100;
 

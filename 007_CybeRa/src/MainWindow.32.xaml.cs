@@ -51,14 +51,14 @@ namespace CybeRa
                         chicangTotalBuy = holdDataListInner.FirstOrDefault(
                             o => (o.code == responseInfo.contractNo)
                             && (o.accountNo == responseInfo.accountNo)
-                            && (o.exchangeNo == responseInfo.exchangeNo)
+                            && (o.jiaoyisuo_code == responseInfo.exchangeNo)
                             && (o.buySale == Constants.HOLD_DIRECTORY_BUY)
                             );
 
                         chicangTotalSale = holdDataListInner.FirstOrDefault(
                             o => (o.code == responseInfo.contractNo)
                             && (o.accountNo == responseInfo.accountNo)
-                            && (o.exchangeNo == responseInfo.exchangeNo)
+                            && (o.jiaoyisuo_code == responseInfo.exchangeNo)
                             && (o.buySale == Constants.HOLD_DIRECTORY_SALE)
                             );
 
@@ -359,7 +359,7 @@ namespace CybeRa
                         chicangTotalBuy = holdDataListInner.FirstOrDefault(
                             o => (o.code == responseInfo.contractNo)
                             && (o.accountNo == responseInfo.accountNo)
-                            && (o.exchangeNo == responseInfo.exchangeNo)
+                            && (o.jiaoyisuo_code == responseInfo.exchangeNo)
                             );
                     }
 

@@ -300,6 +300,51 @@ namespace CybeRa
 			}
 		}
 
+		/// <summary>
+		/// 持仓数据处理完后在界面线程刷新持仓：paramsObj[0]是要加到持仓列表的持仓行，[1]是账户；
+		/// 持仓明细加载(updateChiCangAllData)还带[2]记录数和[3]最后一条记录。
+		/// 用户刷新时恢复刷新按钮并结束加载界面，否则接着请求止损止盈设置。
+		/// </summary>
+		private void frush_ChiCangData_Load(object[] paramsObj)
+		{
+			try
+			{
+				List<ChiCangInfo> list = paramsObj[0] as List<ChiCangInfo>;
+				if (list != null)
+				{
+					ObservableCollection<ChiCangInfo> chiCangDataList = this.ChiCangDataList;
+					lock (chiCangDataList)
+					{
+						for (int i = 0; i < list.Count; i++)
+						{
+							this.ChiCangDataList.Add(list[i]);
+						}
+					}
+				}
+				if (paramsObj.Length > 2)
+				{
+					this.errorMsgLog.log(LogLevel.IMPORTANT, "账户" + paramsObj[1] + "持仓数据加载完成，记录数：" + paramsObj[2]);
+				}
+				this.frush_ChiCangData();
+				this.frush_ChiCang_Total_Hint();
+				if (this.isFrushHoldDataList)
+				{
+					this.button_Frush_ChiCang.IsEnabled = true;
+					this.endLoadData();
+					this.isFrushHoldDataList = false;
+				}
+				else
+				{
+					// 首次加载：持仓之后请求止损止盈设置
+					this.do_RequestLoadData(CommandCode.GETYINGSUNLIST, false);
+				}
+			}
+			catch (Exception ex)
+			{
+				this.logException(ex);
+			}
+		}
+
 		private void updateTiaoQiData(NetInfo obj)
 		{
 			try
@@ -569,7 +614,7 @@ namespace CybeRa
 							}
 							else
 							{
-								yingSunSetInfo.triggerCondition = 1U;
+								yingSunSetInfo.triggerCondition = 1;
 							}
 							yingSunSetInfo.triggerConditionDisplay = Utils.getTriggerConditionDisplay(yingSunSetInfo.triggerCondition);
 							yingSunSetInfo.closeFlag = Utils.getCloseFlagByCd(tmpInfo.closeFlag);

@@ -472,6 +472,74 @@ namespace CybeRa
             }
         }
 
+        /// <summary>
+        /// 成交数据处理完后在界面线程刷新成交：paramsObj依次为成交明细、成交小计、成交合计、自成交、
+        /// 持仓明细、持仓合计、账户。小计和合计的新行生成时已插入各自列表，这里只加明细、自成交和持仓，
+        /// 明细的显示列表只显示前scrollStepNum条。
+        /// </summary>
+        private void frush_FilledData_Load(object[] paramsObj)
+        {
+            try
+            {
+                List<ChengJiaoDetailInfo> detailList = paramsObj[0] as List<ChengJiaoDetailInfo>;
+                List<ChengJiaoSelfInfo> selfList = paramsObj[3] as List<ChengJiaoSelfInfo>;
+                List<ChiCangDetailInfo> chicangDetailList = paramsObj[4] as List<ChiCangDetailInfo>;
+                List<ChiCangInfo> chicangTotalList = paramsObj[5] as List<ChiCangInfo>;
+
+                for (int i = 0; i < detailList.Count; i++)
+                {
+                    lock (ChengJiaoDetailDataList)
+                    {
+                        ChengJiaoDetailDataList.Add(detailList[i]);
+                    }
+                    if (ChengJiaoDetailDataListDisplay.Count < scrollStepNum)
+                    {
+                        ChengJiaoDetailDataListDisplay.Add(detailList[i]);
+                    }
+                }
+                for (int i = 0; i < selfList.Count; i++)
+                {
+                    // 没有配对成功的自成交没有账户，不显示
+                    if (!CybeRa.common.Utils.isNull(selfList[i].accountNo))
+                    {
+                        lock (ChengJiaoSelfDataList)
+                        {
+                            ChengJiaoSelfDataList.Add(selfList[i]);
+                        }
+                    }
+                }
+                for (int i = 0; i < chicangDetailList.Count; i++)
+                {
+                    lock (ChiCangDetailDataList)
+                    {
+                        ChiCangDetailDataList.Add(chicangDetailList[i]);
+                    }
+                }
+                for (int i = 0; i < chicangTotalList.Count; i++)
+                {
+                    lock (ChiCangDataList)
+                    {
+                        ChiCangDataList.Add(chicangTotalList[i]);
+                    }
+                }
+
+                frush_ChiCangData();
+                frush_ChiCang_Total_Hint();
+
+                // 用户刷新成交时恢复刷新按钮并结束加载界面
+                if (isFrushFilledDataList)
+                {
+                    button_Frush_Filled.IsEnabled = true;
+                    endLoadData();
+                    isFrushFilledDataList = false;
+                }
+            }
+            catch (Exception e)
+            {
+                exceptionMsgLog.log(CommonClassLib.LogLevel.SYSTEMERROR, e.TargetSite + e.Message + e.StackTrace + e.ToString(), "frush_filleddata_load");
+            }
+        }
+
 
         //报价回报数据
         /// <summary>

@@ -849,7 +849,7 @@ namespace CybeRa
                     // This width is what all market tabs need at their minimum size. The control
                     // is narrowed to it when there is room. Otherwise the space available is used,
                     // which is the window width minus the menu width minus 150 px.
-                    double realhangqingTabctrlWidth = this.tabControl_HangQing.Items.Count * (this.tabControl_HangQing as TabControlEx).TabItemMinWidth;
+                    double realhangqingTabctrlWidth = this.tabControl_HangQing.Items.Count * (this.tabControl_HangQing as Wpf.Controls.TabControl).TabItemMinWidth;
                     if (hangqingTabctrlWidth > realhangqingTabctrlWidth && realhangqingTabctrlWidth > 0)
                     {
                         this.tabControl_HangQing.Width = realhangqingTabctrlWidth;

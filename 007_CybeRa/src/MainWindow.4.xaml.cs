@@ -154,7 +154,7 @@ namespace CybeRa
 
                 errorMsgLog.log(LogLevel.INFO, "开始innerMarketWin。。。");
 
-                Task t = new Task(() => CommonFunction.initClassExchange());
+                Task t = new Task(() => CommonClassLib.CommonFunction.initClassExchange());
          
 
                 buyPrice1.DataContext = ButtonsMarketInfo;

@@ -203,6 +203,67 @@ namespace CybeRa
                 this.exceptionMsgLog.log(LogLevel.SYSTEMERROR, ex.TargetSite + ex.Message + ex.StackTrace + ex.ToString(), "updateorderdata");
             }
         }        
+
+        /// <summary>
+        /// 委托数据处理完后在界面线程刷新委托：paramsObj依次为委托列表、挂单列表、账户。
+        /// 委托登记到按系统号、本地号、定单号查找的三个表，按时间顺序加到委托列表和显示列表；
+        /// 挂单列表中还没有的挂单加到挂单列表。
+        /// </summary>
+        private void frush_OrderData_Load(object[] paramsObj)
+        {
+            try
+            {
+                List<WeiTuoInfo> weituoList = paramsObj[0] as List<WeiTuoInfo>;
+                List<GuaDanInfo> guadanList = paramsObj[1] as List<GuaDanInfo>;
+
+                for (int i = 0; i < weituoList.Count; i++)
+                {
+                    WeiTuoInfo info = weituoList[i];
+                    // 已经有的委托不再添加
+                    if (!Utils.isNull(info.systemNo) && weituoDataDic.ContainsKey(info.systemNo))
+                    {
+                        continue;
+                    }
+                    if (!Utils.isNull(info.systemNo))
+                    {
+                        weituoDataDic.TryAdd(info.systemNo, info);
+                    }
+                    if (!Utils.isNull(info.localNo) && !weituoDataDicLocal.ContainsKey(info.localNo))
+                    {
+                        weituoDataDicLocal.TryAdd(info.localNo, info);
+                    }
+                    if (!Utils.isNull(info.orderNo) && !weituoDataDicOrderNo.ContainsKey(info.orderNo))
+                    {
+                        weituoDataDicOrderNo.TryAdd(info.orderNo, info);
+                    }
+                    addWeituoInfoToWeituoDataListAndDisplayList(info);
+                }
+
+                lock (GuaDanDataList)
+                {
+                    for (int i = 0; i < guadanList.Count; i++)
+                    {
+                        if (GuaDanDataList.FirstOrDefault(p => p.systemNo == guadanList[i].systemNo) == null)
+                        {
+                            GuaDanDataList.Add(guadanList[i]);
+                        }
+                    }
+                }
+
+                // 用户刷新委托时恢复刷新按钮并结束加载界面
+                if (isFrushWeituoDataList)
+                {
+                    button_FrushWeiTuoData.IsEnabled = true;
+                    endLoadData();
+                    isFrushWeituoDataList = false;
+                }
+            }
+            catch (Exception ex)
+            {
+                this.exceptionMsgLog.log(LogLevel.SYSTEMERROR, ex.TargetSite + ex.Message + ex.StackTrace + ex.ToString(), "frush_orderdata_load");
+            }
+        }
+
         private void addOrderData(CommonClassLib.OrderResponseInfo tmpInfo)
         {
             try

@@ -268,7 +268,7 @@ namespace CybeRa
                 List<ActiveOptionInfo> li = null;
                 try
                 {
-                    li = CommonFunction.CommonFunction.ObjectListFromString<ActiveOptionInfo>(ActiveOptionInfo.MyPropToString(), obj.infoT);
+                    li = global::CommonFunction.CommonFunction.ObjectListFromString<ActiveOptionInfo>(ActiveOptionInfo.MyPropToString(), obj.infoT);
                 }
                 catch (Exception ex)
                 {
@@ -308,7 +308,7 @@ namespace CybeRa
                 List<CurrencyInfo> li = null;
                 try
                 {
-                    li = CommonFunction.CommonFunction.ObjectListFromString<CurrencyInfo>(CurrencyInfo.MyPropToString(), obj.infoT);
+                    li = global::CommonFunction.CommonFunction.ObjectListFromString<CurrencyInfo>(CurrencyInfo.MyPropToString(), obj.infoT);
                 }
                 catch (Exception ex)
                 {

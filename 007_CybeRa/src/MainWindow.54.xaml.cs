@@ -530,7 +530,7 @@ namespace CybeRa
 
                     // The contract document is looked up as data\CommodityInfo\<name>.PDF under
                     // the current directory.
-                    string fileName = CommonFunction.getCurrentDir() + "\\data\\CommodityInfo\\" + WindowsTitle + ".PDF";
+                    string fileName = CommonClassLib.CommonFunction.getCurrentDir() + "\\data\\CommodityInfo\\" + WindowsTitle + ".PDF";
                     if (File.Exists(fileName))
                     {
                         try

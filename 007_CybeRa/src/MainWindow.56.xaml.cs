@@ -947,7 +947,7 @@ namespace CybeRa
                 weituo.validDate = Utils.getValidateByCode("1");
                 weituo.xiadanUser = currentUser;
 
-                this.do_XiaDan(weituo, stockInfo);
+                this.do_XiaDan(weituo, stockInfo, false, !noticeFlag, 0);
             }
             catch (Exception err)
             {

@@ -513,6 +513,113 @@ namespace CybeRa
             }
         }
 
+        /// <summary>
+        /// 内盘成交后按成交更新内盘持仓(随后的持仓查询返回时以查询结果为准)：
+        /// 开仓加到同方向持仓，均价按数量加权；平仓、平今、平昨减少反方向持仓(平今只减今仓，其余先减昨仓)，
+        /// 买卖都减到0的持仓删除，最后刷新合计行和持仓提示。
+        /// </summary>
+        private void updateChicangByFilledDataInnerNew(ChengJiaoDetailInfo info)
+        {
+            try
+            {
+                HeYueInfo heyueInfo = this.getHeyueInfoByCode(info.code);
+                if (heyueInfo == null)
+                {
+                    return;
+                }
+                int dotLen = getMoneyDotLength_Carry(heyueInfo);
+                int num = Utils.PaseInt(info.okNumber);
+                decimal price = Utils.PaseDecimal(info.okAdvPrice);
+                bool isOpen = info.addReduce == Constants.TRADE_KAIPING_KAICANG;
+                // 买开、卖平对应持买，卖开、买平对应持卖
+                bool isBuyHold = (info.buySale == Constants.TRADE_BUYSALE_BUY) == isOpen;
+                string holdDirectory = isBuyHold ? Constants.HOLD_DIRECTORY_BUY : Constants.HOLD_DIRECTORY_SALE;
+                bool twoRecord = xiadanInfo.Normal_InnerHold_TwoRecord_Flag == "1";
+
+                this.Dispatcher.Invoke(new Action(() =>
+                {
+                    lock (holdDataListInner)
+                    {
+                        CybeRa.bean.HoldInfoInner holdInfo = holdDataListInner.FirstOrDefault(p => p.code == info.code && (!twoRecord || p.buySale == holdDirectory));
+                        if (isOpen)
+                        {
+                            if (holdInfo == null)
+                            {
+                                holdInfo = new CybeRa.bean.HoldInfoInner();
+                                holdInfo.code = info.code;
+                                holdInfo.accountNo = info.accountNo;
+                                holdInfo.name = heyueInfo.name;
+                                holdInfo.jiaoyisuo_code = heyueInfo.jiaoyisuo_code;
+                                holdInfo.currencyNo = heyueInfo.currencyNo;
+                                holdInfo.currencyName = heyueInfo.currencyName;
+                                holdInfo.codeType = heyueInfo.productType;
+                                holdInfo.holdType = Constants.TRADE_CHICANG_TYPE_TODAY;
+                                holdInfo.buySale = holdDirectory;
+                                holdInfo.dotLen = dotLen;
+                                holdInfo.dataBackColor = other_brush_back_data;
+                                holdInfo.dataFontColor = other_brush_font_data;
+                                holdInfo.headerBackColor = other_brush_back_header;
+                                holdInfo.headerFontColor = other_brush_font_header;
+                                holdDataListInner.Add(holdInfo);
+                            }
+                            if (isBuyHold)
+                            {
+                                holdInfo.totalHoldBuyAdvPriceAct = (holdInfo.totalHoldBuyAdvPriceAct * holdInfo.totalHoldBuyNumber + price * num) / (holdInfo.totalHoldBuyNumber + num);
+                                holdInfo.openPriceBuyAct = (holdInfo.openPriceBuyAct * holdInfo.totalHoldBuyNumber + price * num) / (holdInfo.totalHoldBuyNumber + num);
+                                holdInfo.totalHoldBuyNumber += num;
+                                holdInfo.todayHoldBuyNumber += num;
+                                holdInfo.totalHoldBuyAdvPrice = Utils.ChinaRound(holdInfo.totalHoldBuyAdvPriceAct, holdInfo.dotLen).ToString();
+                                holdInfo.openPriceBuy = Utils.ChinaRound(holdInfo.openPriceBuyAct, holdInfo.dotLen).ToString();
+                            }
+                            else
+                            {
+                                holdInfo.totalHoldSaleAdvPriceAct = (holdInfo.totalHoldSaleAdvPriceAct * holdInfo.totalHoldSaleNumber + price * num) / (holdInfo.totalHoldSaleNumber + num);
+                                holdInfo.openPriceSaleAct = (holdInfo.openPriceSaleAct * holdInfo.totalHoldSaleNumber + price * num) / (holdInfo.totalHoldSaleNumber + num);
+                                holdInfo.totalHoldSaleNumber += num;
+                                holdInfo.todayHoldSaleNumber += num;
+                                holdInfo.totalHoldSaleAdvPrice = Utils.ChinaRound(holdInfo.totalHoldSaleAdvPriceAct, holdInfo.dotLen).ToString();
+                                holdInfo.openPriceSale = Utils.ChinaRound(holdInfo.openPriceSaleAct, holdInfo.dotLen).ToString();
+                            }
+                        }
+                        else if (holdInfo != null)
+                        {
+                            if (isBuyHold)
+                            {
+                                int yestodayNum = holdInfo.totalHoldBuyNumber - holdInfo.todayHoldBuyNumber;
+                                int todayReduce = info.addReduce == Constants.TRADE_KAIPING_PINGJIN ? num : num - Math.Min(num, Math.Max(0, yestodayNum));
+                                holdInfo.todayHoldBuyNumber = Math.Max(0, holdInfo.todayHoldBuyNumber - todayReduce);
+                                holdInfo.totalHoldBuyNumber = Math.Max(0, holdInfo.totalHoldBuyNumber - num);
+                            }
+                            else
+                            {
+                                int yestodayNum = holdInfo.totalHoldSaleNumber - holdInfo.todayHoldSaleNumber;
+                                int todayReduce = info.addReduce == Constants.TRADE_KAIPING_PINGJIN ? num : num - Math.Min(num, Math.Max(0, yestodayNum));
+                                holdInfo.todayHoldSaleNumber = Math.Max(0, holdInfo.todayHoldSaleNumber - todayReduce);
+                                holdInfo.totalHoldSaleNumber = Math.Max(0, holdInfo.totalHoldSaleNumber - num);
+                            }
+                            if (holdInfo.totalHoldBuyNumber == 0 && holdInfo.totalHoldSaleNumber == 0)
+                            {
+                                holdDataListInner.Remove(holdInfo);
+                            }
+                        }
+                        if (holdInfo != null)
+                        {
+                            // 可平仓数量
+                            holdInfo.pingcangBuyNumber = holdInfo.totalHoldBuyNumber;
+                            holdInfo.pingcangSaleNumber = holdInfo.totalHoldSaleNumber;
+                        }
+                    }
+                }));
+
+                updateInnerHoldTotalInfo();
+                frush_ChiCang_Total_Hint();
+            }
+            catch (Exception ex)
+            {
+                logException(ex);
+            }
+        }
+
         private bool updateWeituoByChengjiaodetailInner(ChengJiaoDetailInfo info)
         {
             try

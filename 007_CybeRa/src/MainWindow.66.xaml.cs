@@ -828,7 +828,7 @@ namespace CybeRa
             try
             {
                 NetInfo info = e.EventArg as NetInfo;
-                InfoClass infoClass = new InfoClass();
+                ActivityLibraryComFunction.InfoClass infoClass = new ActivityLibraryComFunction.InfoClass();
                 infoClass.MesType = info.code;
                 infoClass.ob = info;
                 // Only SENDMSG frames of message type "M" are handled. The lock keeps the

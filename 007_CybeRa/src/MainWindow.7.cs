@@ -7,7 +7,6 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using CybeRa.common;
-using Wpf.Controls;
 using System.Media;
 using System.Windows.Threading;
 using CommonClassLib;

@@ -549,6 +549,21 @@ namespace CybeRa
 
         }
 
+        /// <summary>
+        /// 取得用户最后一次键盘、鼠标操作到现在的时间(毫秒)
+        /// </summary>
+        private static long GetLastInputTime()
+        {
+            LASTINPUTINFO vLastInputInfo = new LASTINPUTINFO();
+            vLastInputInfo.cbSize = Marshal.SizeOf(vLastInputInfo);
+            if (!GetLastInputInfo(ref vLastInputInfo))
+            {
+                return 0;
+            }
+            // 按无符号相减，计数器约49.7天回绕时结果仍正确
+            return (uint)Environment.TickCount - vLastInputInfo.dwTime;
+        }
+
         //控制定时处理事件
         private void timeTick_freshData(object sender, EventArgs e)
         {

@@ -163,10 +163,10 @@ namespace CybeRa
                     subTotalInfo.addReduce = info.addReduce;
                     // The new row is handed to the UI thread before its colours, account, name,
                     // time and premium are set. Those fields are filled in on this thread after
-                    // updateChengjiaoSubTotalData has returned.
+                    // updateChengjiaoSubTotalDataInner has returned.
                     this.Dispatcher.Invoke(new Action(() =>
                     {
-                        updateChengjiaoSubTotalData(subTotalInfo);
+                        updateChengjiaoSubTotalDataInner(subTotalInfo);
                     }));
 
 
@@ -279,12 +279,12 @@ namespace CybeRa
                     totalInfo.okNumber = info.okNumber;
                     totalInfo.ActOkAdvNumber = info.okNumber;
                     totalInfo.codeType = info.codeType;
-                    // The row is passed to updateChengjiaoTotalData while ActOkAdvPrice and
+                    // The row is passed to updateChengjiaoTotalDataInner while ActOkAdvPrice and
                     // ActOkAdvNumber are seeded. The display fields are set after the Invoke
                     // returns.
                     this.Dispatcher.Invoke(new Action(() =>
                     {
-                        updateChengjiaoTotalData(totalInfo);
+                        updateChengjiaoTotalDataInner(totalInfo);
                     }));
 
                     totalInfo.dataBackColor = other_brush_back_data;

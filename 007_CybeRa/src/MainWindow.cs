@@ -277,7 +277,7 @@ namespace CybeRa {
             DataGrid_ChengJiao_TiaoQi_ColumnDisplayOrderAndWidth();
             // The inner-market fund and position grids are set up only when canTradeInnerFlag is
             // set.
-            if (this.canTradeInnerFlag)
+            if (canTradeInnerFlag)
             {
                 DataGrid_ZiJinInner_ColumnDisplay();
                 DataGrid_ChiCangInner_ColumnDisplay();
@@ -367,9 +367,9 @@ namespace CybeRa {
                 // New plate grids get tab indexes above the highest existing TabIndex, so they
                 // never reuse the index of an existing tab.
                 int maxIndex = 0;
-                foreach (Wpf.Controls.TabItem t in ((TabControl)this.tabControl_HangQing).Items)
+                foreach (Wpf.Controls.TabItem tab in ((TabControl)this.tabControl_HangQing).Items)
                 {
-                    int index = t.TabIndex;
+                    int index = tab.TabIndex;
                     if (index > maxIndex)
                     {
                         maxIndex = index;
@@ -493,7 +493,7 @@ namespace CybeRa {
                 t.Start();
 
                 //start option connection info
-                if (this.canTradeOptionFlag && this.OptionMarketFlag)
+                if (canTradeOptionFlag && OptionMarketFlag)
                 {
                     // Option quotes connect only when option trading and the option market are
                     // both enabled.

@@ -574,7 +574,7 @@ namespace CybeRa
                     }
                 }
                 //处理正在显示的k线合约
-                if (this.KLineFlag)
+                if (KLineFlag)
                 {
                     // Charts are keyed by commodity number plus contract number. The visible chart
                     // is refreshed only when its key differs from the code, and the first visible

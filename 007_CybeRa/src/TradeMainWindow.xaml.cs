@@ -1026,7 +1026,7 @@ namespace CybeRa
                             "内盘交易登录提示",
                             MessageBoxButtons.OKCancel,
                             MessageBoxIcon.Question,
-                            MessageBoxDefaultButton.Button2) == DialogResult.OK)
+                            MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.OK)
                         {
                             this.MenuItem_DoAgain_Click(null, null);
                         }

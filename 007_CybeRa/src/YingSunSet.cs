@@ -281,6 +281,7 @@ namespace CybeRa
             currYingSunNo = Utils.nvl(info.yingsunNo);
             currLocalNo = Utils.nvl(info.localNo);
             oldInfo = cloneYingSunSetInfo(info);
+            info.oldInfo = oldInfo;
             ChiCangInfo item = chicangList.FirstOrDefault(p => p.code == info.contractNo && p.buySale == info.buySale);
             comboBox_ChiCang.SelectedItem = item;
             textBox_Quantity.Text = info.orderQuantity;

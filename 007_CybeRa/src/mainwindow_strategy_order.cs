@@ -32,7 +32,7 @@ namespace CybeRa
         /// <param name="stockInfo"></param>
         /// <param name="detailInfo"></param>
         /// <param name="weituoInfo"></param>
-        public void do_order_for_selfstrategy(StockInfo stockInfo, StrategyCombination strategyInfo, StrategyDetailDef detailInfo, WeiTuoInfo weituoInfo, decimal orderPrice, int orderNumber, WeiTuoInfo zhudongWeituo, Boolean isSafeOrder, Boolean isDirectOrder, Boolean isZhuiDan, WeiTuoInfo canceledWeituoInfo, string zhudongMin, string zhudongMax, int TimerOrderPriceTriggeredNum = 0)
+        public void do_order_for_selfstrategy(StockInfo stockInfo, StrategyCombination strategyInfo, StrategyDetailDef detailInfo, WeiTuoInfo weituoInfo, decimal orderPrice, int orderNumber, WeiTuoInfo zhudongWeituo, Boolean isSafeOrder, Boolean isDirectOrder, Boolean isZhuiDan, WeiTuoInfo canceledWeituoInfo, string zhudongMin = "", string zhudongMax = "", int TimerOrderPriceTriggeredNum = 0)
         {
             // Builds one leg from the strategy definition, fills in the price, account and
             // routing, registers it, shows it in the list, and sends it unless the login or

@@ -72,6 +72,21 @@ namespace CybeRa.bean
         /// </summary>
         public string chaodanSystemNo = "";
 
+        /// <summary>
+        /// 修改前的设置，修改失败时用它恢复
+        /// </summary>
+        public YingSunSetInfo oldInfo = null;
+
+        /// <summary>
+        /// 复制一份设置(info为空时复制自身)
+        /// </summary>
+        public YingSunSetInfo cloneYingSunSetInfo(YingSunSetInfo info)
+        {
+            YingSunSetInfo cinfo = (YingSunSetInfo)(info ?? this).MemberwiseClone();
+            cinfo.PropertyChanged = null;
+            return cinfo;
+        }
+
         private string LocalNo;
         public string localNo
         {

@@ -149,6 +149,16 @@ namespace CybeRa.common
         public static string TRADE_NETSTATUS_OK = "正常";
         public static string TRADE_NETSTATUS_FAIL = "断开";
 
+        // 服务器类型：0为前置服务器，1为行情服务器，2为消息服务器，3为内盘行情服务器
+        public static int TRADE_SERVER_FRONT = 0;
+        public static int TRADE_SERVER_MARKET = 1;
+        public static int TRADE_SERVER_MSG = 2;
+        public static int TRADE_SERVER_INNER_MarketData = 3;
+
+        // 当前连接的服务器：主服务器、备用服务器（0为还未连接）
+        public static int TRADE_SERVER_CURRENT_CONNETCTED_FALG_PRIMARY = 1;
+        public static int TRADE_SERVER_CURRENT_CONNETCTED_FALG_BACKUP = 2;
+
         public static string TRADE_HEYUE_TYPE_QIHUO = "期货";
         public static string TRADE_HEYUE_TYPE_QIQUAN = "期权";
         /// <summary>
@@ -189,6 +199,12 @@ namespace CybeRa.common
         public static string CONDITION_ORDER_STATUS_ORDER_OK = "下单成功";
 
         public static string CONDITION_ORDER_STATUS_ORDER_FAIL = "下单失败";
+
+        // 止损止盈设置失败的状态
+        public static string YINGSUN_STATUS_FAIL = "止损失败";
+
+        // 止损止盈设置窗口的标题
+        public static string OWNED_TITLE_YINGSUN = "止损止盈设置";
 
         public static string LOAD_DATA_ERROR_MSG = "交易数据加载错误，系统将自动关闭，请重新登录系统！";
 

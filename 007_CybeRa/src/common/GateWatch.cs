@@ -310,6 +310,35 @@ errorLogger.log(1, ex.Message + ex.ToString() + ex.StackTrace);
                     
             }
 
+            /// <summary>
+            /// 检查连接状态：本地端口的TCP连接已不是Established时认为socket已经假死，
+            /// 按连接断开处理（停止并通知重连）
+            /// </summary>
+            public void checkConnectStatus()
+            {
+                try
+                {
+                    bool established = false;
+                    TcpConnectionInformation[] connections = IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections();
+                    foreach (TcpConnectionInformation c in connections)
+                    {
+                        if (c.LocalEndPoint.ToString() == locanIpPort && c.State == TcpState.Established)
+                        {
+                            established = true;
+                            break;
+                        }
+                    }
+                    if (!established)
+                    {
+                        onConnectStateChange("Connection to Server broken! checkConnectStatus");
+                    }
+                }
+                catch (Exception ex)
+                {
+                    logException(ex);
+                }
+            }
+
             private int maxDelay = 0;
             /// <summary>
             /// Consumer for cq. Take blocks until an item arrives, and throws once stop has

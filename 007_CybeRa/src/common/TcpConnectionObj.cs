@@ -110,7 +110,7 @@ namespace CybeRa.common
         }
 
         //一条数据
-        private void Socket_infoEvent(Connection sender, NetInfoEventHandler e)
+        private void Socket_infoEvent(Connection sender, ClassLibrarySocket.NetInfoEventHandler e)
         {
             try
             {

@@ -1259,7 +1259,8 @@ namespace CybeRa.common
 
         /// <summary>
         /// 读取ini配置文件：节 -> (键 -> 值)；文件不存在时为空。
-        /// 配置文件按明文读取，needDecrypt不作解密。
+        /// needDecrypt为true时每行先经CommonClassLib.CommonFunction.DecryptDES解密(与frontserver.ini的读法相同)，
+        /// 节名和键值都按解密后的内容判断。
         /// </summary>
         public static Dictionary<string, Dictionary<string, string>> getIniFileContent(string fileName, bool needDecrypt)
         {
@@ -1273,6 +1274,10 @@ namespace CybeRa.common
             foreach (string l in lines)
             {
                 string line = l.Trim();
+                if (needDecrypt && line.Length > 0)
+                {
+                    line = CommonClassLib.CommonFunction.DecryptDES(line).Trim();
+                }
                 if (line.Length == 0 || line.StartsWith(";") || line.StartsWith("#"))
                 {
                     continue;
