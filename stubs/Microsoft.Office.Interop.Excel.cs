@@ -1,3 +1,5 @@
+// Stand-in for the Microsoft Office Excel interop assembly, for ExcelLib: only Excel's RTD callback
+// interface, which the Excel link calls back through. Excel itself is not here.
 using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Excel
