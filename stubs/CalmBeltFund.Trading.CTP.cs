@@ -86,6 +86,8 @@ namespace CalmBeltFund.Trading.CTP
 
         public event EventHandler<CTPEventArgs> ErrorResponse;
 
+        public event EventHandler<CTPEventArgs> HeartBeatWarningResponse;
+
         public event EventHandler<CTPEventArgs> UserLogoutResponse;
 
         public event EventHandler<CTPEventArgs<CThostFtdcRspAuthenticateField>> AuthenticateResponse;

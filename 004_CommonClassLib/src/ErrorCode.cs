@@ -11,11 +11,11 @@ namespace CommonClassLib
         /// <summary>
         /// 成功
         /// </summary>
-        public const string SUCCESS = "0000";
+        public const string SUCCESS = "00000";
 
         public const string ERR_COMMON_0001 = "COMMON_0001";
         public const string ERR_COMMON_0001_MSG = "指令执行失败！";
-        public const string ERR_COMMON_0002 = "COMMON_0002";
+        public const string ERR_COMMON_0002 = "00002";
         public const string ERR_COMMON_0002_MSG = "请求数据不正确！";
         public const string ERR_LOGIN_0001 = "LOGIN_0001";
         public const string ERR_LOGIN_0001_MSG = "用户不存在！";

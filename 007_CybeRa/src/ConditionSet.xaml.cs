@@ -1632,9 +1632,6 @@ namespace CybeRa
         }
 
         /// <summary>
-        /// 设置界面下部条件单和止损止盈也的背景色和字体显示
-        /// </summary>
-        /// <summary>
         /// 条件单状态变化后重新显示条件单列表
         /// </summary>
         public void loadData()
@@ -1649,6 +1646,9 @@ namespace CybeRa
             }
         }
 
+        /// <summary>
+        /// 设置界面下部条件单和止损止盈也的背景色和字体显示
+        /// </summary>
         public void setDataGridDisplay()
         {
             try

@@ -402,7 +402,7 @@ namespace CybeRa
                 true);
             CybeRa.common.Utils.updateDictionaryValue("Down",
                 "快速撤平仓单",//快速撤平仓单
-                textBox_Quick_Cancel_KaiCang.Text.ToString(),
+                textBox_Quick_Cancel_PingCang.Text.ToString(),
                 main.selfXiadanConfig,
                 true);
             #endregion

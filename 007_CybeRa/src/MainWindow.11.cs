@@ -1229,7 +1229,7 @@ namespace CybeRa
                         }
                         else if (MarketLib != null && currMarketRequestStrListInner.Count > 0)
                         {
-                            MarketLib.UnSubscribeMarketData(currMarketRequestStrListInner.ToArray());
+                            MarketLib.SubscribeMarketData(currMarketRequestStrListInner.ToArray());
                         }
 
                     }

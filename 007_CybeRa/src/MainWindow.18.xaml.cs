@@ -915,6 +915,18 @@ namespace CybeRa
                 if (!Quick_Cancel_PingCang.Trim().Equals(""))
                 {
                 }
+
+                //一键清仓
+                string Quick_QingCang = xiadanInfo.Others_Quick_QingCang;
+                if (!Quick_QingCang.Trim().Equals(""))
+                {
+                    Object key = null;
+                    if ((keybordMap.TryGetValue(Quick_QingCang, out key) || littleKeybordMap.TryGetValue(Quick_QingCang, out key))
+                        && key != null && e.Key == (Key)key)
+                    {
+                        do_QingCang();
+                    }
+                }
             }
             catch (Exception ex)
             {

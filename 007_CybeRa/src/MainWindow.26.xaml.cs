@@ -454,6 +454,8 @@ namespace CybeRa
                 {
                     saveXiaDanInfo(xiadanInfo);
                 }
+                // 保存当天的错误信息
+                saveErrorInfoListToFile();
                 
                 // When exitSaveDataFlag is false, only the strategy order list and the self-built
                 // model settings are saved; layout, settings and contract data are left as they

@@ -206,9 +206,9 @@ namespace CybeRa
                 {
                     if (obj.code == CommandCode.ORDER || obj.code == CommandCode.ORDER004)
                     {
-                        // The list is matched on localNo. If no entry matches, nothing is updated
-                        // or refreshed.
-                        YingSunSetInfo yinsun = yingsunsetDataList.FirstOrDefault(p => p.localNo.Equals(obj.localSystemCode));
+                        // The stop-loss/take-profit number is localSystemCode without its
+                        // two-character prefix. If no entry matches, nothing is updated or refreshed.
+                        YingSunSetInfo yinsun = yingsunsetDataList.FirstOrDefault(p => p.yingsunNo == obj.localSystemCode.Substring(2));
 
                         if (yinsun != null)
                         {
@@ -237,7 +237,7 @@ namespace CybeRa
                 {
                     if (obj.code == CommandCode.ORDER || obj.code == CommandCode.ORDER004)
                     {
-                        ConditionOrderInfo conditionInfo = conditionDataList.FirstOrDefault(p => p.localNo.Equals(obj.localSystemCode));
+                        ConditionOrderInfo conditionInfo = conditionDataList.FirstOrDefault(p => p.tjSequence == obj.localSystemCode.Replace(Constants.CONDITION_ORDER_LOCALNO_START, ""));
 
                         if (conditionInfo != null)
                         {
@@ -301,7 +301,7 @@ namespace CybeRa
                         {
                             for (int i = 0; i < OwnedWindows.Count; i++)
                             {
-                                if (OwnedWindows[i].Title == "出入金申请")
+                                if (OwnedWindows[i].Title == "出入金查询")
                                 {
                                     MoneyApply moneyApply = (MoneyApply)OwnedWindows[i];
 
@@ -426,11 +426,11 @@ namespace CybeRa
                                     // matched on tjSequence.
                                     if (Utils.isNull(((ConditionSet)OwnedWindows[i]).currentConditionNo))
                                     {
-                                        // On create failure, this marks the first entry of
-                                        // yingsunsetDataList, not conditionDataList.
-                                        if (yingsunsetDataList.Count > 0)
+                                        // On create failure, the new order put first in
+                                        // conditionDataList is marked failed.
+                                        if (conditionDataList.Count > 0)
                                         {
-                                            yingsunsetDataList[0].status = Constants.CONDITION_ORDER_STATUS_FAIL;
+                                            conditionDataList[0].tjStatus = Constants.CONDITION_ORDER_STATUS_FAIL;
                                         }
 
                                         ((ConditionSet)OwnedWindows[i]).showMessage("设置失败！");
@@ -476,7 +476,7 @@ namespace CybeRa
                                 if (OwnedWindows[i].Title == "条件单设置")
                                 {
                                     showflag = true;
-                                    ((YingSunSet)OwnedWindows[i]).showMessage("删除失败！");
+                                    ((ConditionSet)OwnedWindows[i]).showMessage("删除失败！");
 
                                     break;
                                 }

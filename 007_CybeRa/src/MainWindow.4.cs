@@ -509,6 +509,8 @@ namespace CybeRa
                 // The popup rows must exist before any quote update indexes popupList.
                 initPopupList();
                 errorInfoList = new ObservableCollection<CybeRa.bean.ErrorInfo>();
+                //加载当天保存的错误信息
+                loadErrorInfoFromFile();
                 WeiTuoDataList = new ObservableCollection<WeiTuoInfo>();
                 WeiTuoDataListDisplay = new ObservableCollection<WeiTuoInfo>();
                 GuaDanDataList = new ObservableCollection<GuaDanInfo>();

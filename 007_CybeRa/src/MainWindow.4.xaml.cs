@@ -155,6 +155,7 @@ namespace CybeRa
                 errorMsgLog.log(LogLevel.INFO, "开始innerMarketWin。。。");
 
                 Task t = new Task(() => CommonClassLib.CommonFunction.initClassExchange());
+                t.Start();
          
 
                 buyPrice1.DataContext = ButtonsMarketInfo;

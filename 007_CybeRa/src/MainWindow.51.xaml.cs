@@ -713,6 +713,23 @@ namespace CybeRa
                         this.connectCTPMarketInner(ipPort, BrokerId, userId, userPwd);
                     }
                 }
+                else//通过国内行情程序(innerMarketWin)接收CTP行情
+                {
+                    if (innerMarketWin == null)
+                    {
+                        innerMarketWin = new InnerMarketMsgWin();
+                        innerMarketWin.Owner = this;
+                        innerMarketWin.Left = -500;
+                        innerMarketWin.Show();
+                        innerMarketWin.Visibility = Visibility.Hidden;
+                    }
+                    if (MarketLib == null)
+                    {
+                        MarketLib = new common.ChinaLib(userId, userPwd, BrokerId, ipPort, this);
+                        MarketLib.start();
+                    }
+                    MarketLib.ConnectMarketServer();
+                }
             }
             catch (Exception ex)
             {
@@ -737,6 +754,7 @@ namespace CybeRa
                     marketInnerObj.FrontConnectedResponse += innerMarket_FrontConnectedResponse;
                     marketInnerObj.FrontDisconnectedResponse += innerMarket_FrontDisconnectedResponse;
                     marketInnerObj.ErrorResponse += innerMarket_ErrorResponse;
+                    marketInnerObj.HeartBeatWarningResponse += innerMarket_HeartBeatWarningResponse;
                     marketInnerObj.UserLoginResponse += innerMarket_UserLoginResponse;
                     marketInnerObj.UserLogoutResponse += innerMarket_UserLogoutResponse;
 

@@ -871,11 +871,15 @@ TcpConnectionObj connObj = marketConnectionList.FirstOrDefault(p => p.exchangeCo
             }
             finally
             {
-                // The CME reconnecting flag is cleared on every exit path, success or failure, so
-                // another reconnect can begin.
+                // The CME or KRX reconnecting flag is cleared on every exit path, success or
+                // failure, so another reconnect can begin.
                 if (exchangeCode == "CME")
                 {
                     reconnectingMarketServer_CME = false;
+                }
+                else if (exchangeCode == "KRX")
+                {
+                    reconnectingMarketServer_KRX = false;
                 }
             }
         }

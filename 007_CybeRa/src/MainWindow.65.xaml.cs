@@ -276,6 +276,8 @@ namespace CybeRa
                
                 ic++;
                 datagrid_SystemMsg.Columns[ic].Visible = false;//是否封死该窗口,msg.PUBLISH_TYPE ==  MSG_internal_urgent bClosed
+                //双击消息显示详情
+                datagrid_SystemMsg.CellDoubleClick += (sender, e) => DataGridRow_SystemMsg_MouseDoubleClick(sender, null);
                 // The menu is attached after the grid exists, because it is assigned to
                 // datagrid_SystemMsg.ContextMenuStrip.
                 initContentMenuMsg();

@@ -120,11 +120,12 @@ namespace CybeRa
 
         private void MenuItem_Connect_Market_KRX_Click(object sender, RoutedEventArgs e)
         {
-            // This only raises the KRX reconnect flag; no connection is made here. A second click
-            // while the flag is still set just shows a "connecting" notice.
+            // A second click while the KRX connection is still being made just shows a
+            // "connecting" notice.
             if (!reconnectingMarketServer_KRX)
             {
                 this.reconnectingMarketServer_KRX = true;
+                do_ConnectMarketServerByExchangeCode("KRX");
             }
             else
             {

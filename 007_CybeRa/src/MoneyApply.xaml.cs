@@ -341,6 +341,8 @@ namespace CybeRa {
                 moneyApplyDataList = new ObservableCollection<MoneyApplyDisplayInfo>();
                 dataGrid_MoneyAllpyList.ItemsSource = moneyApplyDataList;
                 reqMoneyApplyList();
+                //申请的默认选项（出金、现金、转账）
+                clearDataInput();
                 // The window opens on the new-request tab.
                 tabControl_moneyApply.SelectedIndex = 1;
             }

@@ -302,6 +302,11 @@ namespace CybeRa
                 {
                     marketData = data;
 
+                    //分析图(五档、当日K线)按合约取最新行情；行情分析未初始化时为null
+                    if (ClassLibraryGlobalValue.GlobalValue.gDIcMarketInfo != null)
+                    {
+                        ClassLibraryGlobalValue.GlobalValue.gDIcMarketInfo[data.code] = data;
+                    }
 
                 }
 

@@ -1032,6 +1032,8 @@ namespace CybeRa
                         }
                     }
                 }
+                //内盘已登录时才能登出
+                MenuItem_Inner_UnLogin.IsEnabled = !Utils.isNull(currentUserInner);
             }
             catch (Exception ex)
             {

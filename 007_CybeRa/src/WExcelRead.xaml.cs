@@ -36,8 +36,8 @@ namespace CybeRa
         private AdobeReaderControl pdfCtl = null;
 
         /// <summary>
-        /// Opens the XPS rendering of fileName. The isContractFile and title arguments are stored,
-        /// but this window's loading code never reads them.
+        /// Opens the XPS rendering of fileName, under the given title when there is one. The
+        /// isContractFile argument is stored, but this window's loading code never reads it.
         /// </summary>
         public WExcelRead(String fileName)
         {
@@ -129,6 +129,10 @@ namespace CybeRa
                 // The viewer is sized to the whole window, including its frame, at load time.
                 documentViewer1.Width = this.Width;
                 documentViewer1.Height = this.Height;
+                if (!Utils.isNull(title))
+                {
+                    this.Title = title;
+                }
                 // Derives the XPS path from the spreadsheet path, e.g. "C:\d\CU.xls" becomes
                 // "C:\d\CU.xps". Every ".xls" in the path is removed, not only the extension.
                 String xpsfile = fileName.Replace(".xls", "") + ".xps";

@@ -478,7 +478,7 @@ namespace CybeRa
                             File.Delete(this.window.window.selfDefineFrontServerSetInnerFile);
                         }
                         // 重新组装frontConfig_inner_selfDefine
-                        foreach (KeyValuePair<string, Dictionary<string, string>> selfDefine in this.window.window.frontConfig_inner_selfDefine)
+                        foreach (KeyValuePair<string, Dictionary<string, string>> selfDefine in this.window.window.frontConfig_inner_selfDefine.ToList())
                         {
                             // Sections of the current category are rewritten under consecutive
                             // indices in dictionary order; others keep their keys. Every section
@@ -500,6 +500,8 @@ namespace CybeRa
                                 Utils.updateDictionaryValue(selfDefine.Key, "NAME", selfDefine.Value["NAME"], this.window.window.frontConfig_inner_selfDefine, true);
                             }
                         }
+                        //删除重新编号后多出的最后一节
+                        this.window.window.frontConfig_inner_selfDefine.Remove(category + nIndex);
                         Utils.saveFileContent_UTF8(this.window.window.selfDefineFrontServerSetInnerFile, Utils.changeDictionaryToListString(this.window.window.frontConfig_inner_selfDefine));
 
                         // The parent is rebuilt before initData copies from it.

@@ -43,7 +43,7 @@ namespace CybeRa.common
         public string connection_status = Constants.TRADE_NETSTATUS_FAIL;
 
         /// <summary>
-        /// 登录后到beginDealTradeData之前为true：报单、成交回报先缓存，不交给主窗口
+        /// 内盘登录启动时，登录后到beginDealTradeData之前为true：报单、成交回报先缓存，不交给主窗口
         /// </summary>
         public bool isLoadDataFlag = false;
 
@@ -235,7 +235,8 @@ namespace CybeRa.common
                 mainWin.currentUserInnerBrokerId = brokerId;
                 MainWindow.isInnerTradeConnectedFlag = true;
                 MainWindow.isInnerTradeDisconnectedFlag = false;
-                isLoadDataFlag = true;
+                //只有内盘登录启动时主窗口才在加载数据(加载完调用beginDealTradeData)；从菜单登录时回报直接处理
+                isLoadDataFlag = MainWindow.InnerLoginFlag;
                 loginDataLoaded = false;
                 if (loginInner != null)
                 {

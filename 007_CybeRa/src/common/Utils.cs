@@ -176,39 +176,71 @@ namespace CybeRa.common
         }
 
         /// <summary>
-        /// 金额加千分位，例如"1234567.5"为"1,234,567.5"；不是数字时为空串
+        /// 金额转为中文大写，例如"1,234.56"为"壹仟贰佰叁拾肆元伍角陆分"，"100"为"壹佰元整"；
+        /// 可带千分位，按两位小数四舍五入；不是数字时为空串
         /// </summary>
         public static string SplikDocAndNum(string str)
         {
-            string value = nvl(str).Trim();
+            string value = nvl(str).Replace(",", "").Trim();
             if (!IsDecimal(value))
             {
                 return "";
             }
-            string intPart = value;
-            string docPart = "";
-            int dot = value.IndexOf('.');
-            if (dot >= 0)
-            {
-                intPart = value.Substring(0, dot);
-                docPart = value.Substring(dot);
-            }
-            string sign = "";
-            if (intPart.StartsWith("-"))
-            {
-                sign = "-";
-                intPart = intPart.Substring(1);
-            }
+            decimal money = Math.Round(decimal.Parse(value, CultureInfo.InvariantCulture), 2, MidpointRounding.AwayFromZero);
+            string sign = money < 0 ? "负" : "";
+            money = Math.Abs(money);
+            string num = "零壹贰叁肆伍陆柒捌玖";
+            string[] units = { "", "拾", "佰", "仟" };
+            string[] groups = { "", "万", "亿", "万亿" };
+            string intPart = decimal.Truncate(money).ToString(CultureInfo.InvariantCulture);
+            int cents = (int)((money - decimal.Truncate(money)) * 100);
             StringBuilder sb = new StringBuilder();
+            bool zero = false;
             for (int i = 0; i < intPart.Length; i++)
             {
-                if (i > 0 && (intPart.Length - i) % 3 == 0)
+                int pos = intPart.Length - 1 - i;
+                int d = intPart[i] - '0';
+                if (d == 0)
                 {
-                    sb.Append(',');
+                    zero = true;
                 }
-                sb.Append(intPart[i]);
+                else
+                {
+                    //中间有零时只读一个零
+                    if (zero && sb.Length > 0)
+                    {
+                        sb.Append('零');
+                    }
+                    zero = false;
+                    sb.Append(num[d]).Append(units[pos % 4]);
+                }
+                //万、亿：这四位不全为零时才读
+                if (pos % 4 == 0 && pos > 0 && intPart.Substring(Math.Max(0, i - 3), i - Math.Max(0, i - 3) + 1).Trim('0').Length > 0)
+                {
+                    sb.Append(groups[pos / 4]);
+                }
             }
-            return sign + sb.ToString() + docPart;
+            if (sb.Length > 0)
+            {
+                sb.Append('元');
+            }
+            if (cents == 0)
+            {
+                return sb.Length == 0 ? "零元整" : sign + sb.ToString() + "整";
+            }
+            if (cents >= 10)
+            {
+                sb.Append(num[cents / 10]).Append('角');
+            }
+            else if (sb.Length > 0)
+            {
+                sb.Append('零');
+            }
+            if (cents % 10 > 0)
+            {
+                sb.Append(num[cents % 10]).Append('分');
+            }
+            return sign + sb.ToString();
         }
 
         /// <summary>
