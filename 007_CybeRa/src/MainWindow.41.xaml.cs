@@ -116,11 +116,13 @@ namespace CybeRa
                 CommonClassLib.CancelResponseInfo responseInfo = new CommonClassLib.CancelResponseInfo();
                 responseInfo.MyReadString(obj.infoT);
 
-                // Pending auto-cancel and cancel-all entries for this order are cleared before the
-                // order lookup. They are cleared even when the order is not found.
+                // Pending auto-cancel, cancel-all and close-out entries for this order are cleared
+                // before the order lookup. They are cleared even when the order is not found.
                 resetAutoCancelList(obj.systemCode, responseInfo.code);
 
                 resetCancelAllDataList(obj.systemCode, responseInfo.code);
+
+                resetQingCangCancelList(responseInfo.systemNo);
 
                 WeiTuoInfo itemTmp = new WeiTuoInfo();
                 itemTmp.okNumber = responseInfo.filledNumber;

@@ -517,6 +517,11 @@ namespace CybeRa
                 info.closeFlag = "1";
                 info.openPrice = Utils.PaseDecimal(chicang.openPrice);
                 info.triggerCondition = 1;
+                //委托价格：持买平仓为卖，触发价减去超价点数；持卖平仓为买，加上超价点数
+                StockInfo stock = mainWin.getStockInfoByCode(chicang.code);
+                int direction = chicang.buySale == Constants.TRADE_BUYSALE_BUY ? -1 : 1;
+                info.stopLossOrderPrice = getOrderPrice(heyue, stock, info.stopLossPrice, info.stopLossDot, direction, dotLen);
+                info.stopProfitOrderPrice = getOrderPrice(heyue, stock, info.stopProfitPrice, info.stopProfitDot, direction, dotLen);
 
                 //新增的设置先加入列表，应答按本地号找到它
                 if (mainWin.yingsunsetDataList.FirstOrDefault(p => p.localNo == info.localNo) == null)
@@ -543,6 +548,24 @@ namespace CybeRa
             {
                 logException(ex);
             }
+        }
+
+        /// <summary>
+        /// 止损(止盈)委托价格：触发价按超价点数乘最小变动价位移动，价格为空时为0
+        /// </summary>
+        private decimal getOrderPrice(HeYueInfo heyue, StockInfo stock, string price, string dot, int direction, int dotLen)
+        {
+            decimal orderPrice = 0;
+            if (!Utils.isNull(price))
+            {
+                orderPrice = Utils.PaseDecimal(price);
+                if (!Utils.isNull(dot))
+                {
+                    string minPriceChange = stock != null ? Utils.getMinPriceChange(price, stock) : heyue.minPriceChange;
+                    orderPrice = Utils.getDisplayPrice(heyue, Utils.getRealPrice(heyue, orderPrice) + direction * Utils.getRealPrice(heyue, Utils.PaseDecimal(dot) * Utils.PaseDecimal(minPriceChange)));
+                }
+            }
+            return Utils.PaseDecimal(Utils.getFormatMoney_DotLenOld(orderPrice.ToString(), dotLen));
         }
 
         private void button_Cancel_Click(object sender, RoutedEventArgs e)

@@ -585,7 +585,7 @@ namespace CybeRa.common
         /// </summary>
         public static bool isInnerContractNengYuan(string jiaoyisuoCode)
         {
-            return nvl(jiaoyisuoCode).Trim().ToUpper() == "INE";
+            return nvl(jiaoyisuoCode).Trim().ToUpper() == "SHEN";
         }
 
         /// <summary>
@@ -599,7 +599,7 @@ namespace CybeRa.common
                 case "DCE": return "DS-";
                 case "CZCE": return "ZS-";
                 case "CFFEX": return "ZJ-";
-                case "INE": return "NY-";
+                case "SHEN": return "NY-";
                 default: return "";
             }
         }
@@ -766,8 +766,8 @@ namespace CybeRa.common
         //报价类型 1:限价 2:市价 3:限价止损 4:市价止损 5:冰山单
         private static readonly string[,] ORDERTYPE = { { "1", Constants.TRADE_ORDERTYPE_LIMIT }, { "2", Constants.TRADE_ORDERTYPE_MARKET }, { "3", Constants.TRADE_ORDERTYPE_STOPLIMIT }, { "4", Constants.TRADE_ORDERTYPE_STOPMARKET }, { "5", Constants.TRADE_ORDERTYPE_ICE } };
 
-        //委托有效期 1:当日有效 2:永久有效 3:IOC
-        private static readonly string[,] VALIDATE = { { "1", Constants.VALIDATE_TODAY }, { "2", Constants.VALIDATE_FOREVER }, { "3", Constants.VALIDATE_IOC } };
+        //委托有效期 1:当日有效 2:永久有效 4:IOC
+        private static readonly string[,] VALIDATE = { { "1", Constants.VALIDATE_TODAY }, { "2", Constants.VALIDATE_FOREVER }, { "4", Constants.VALIDATE_IOC } };
 
         //交易单类型
         private static readonly string[,] TRADETYPE = { { "C", Constants.TRADE_TRADETYPE_MARKET }, { "D", Constants.TRADE_TRADETYPE_DEALER }, { "F", Constants.TRADE_TRADETYPE_FORCE }, { "Y", Constants.TRADE_TRADETYPE_YINGSUN }, { "T", Constants.TRADE_TRADETYPE_TIAOJIAN }, { "M", Constants.TRADE_TRADETYPE_MANUAL }, { "R", Constants.TRADE_TRADETYPE_RECORD }, { "V", Constants.TRADE_TRADETYPE_MOVE } };
@@ -872,7 +872,7 @@ namespace CybeRa.common
         }
 
         /// <summary>
-        /// 条件单触发条件 1:大于等于 2:小于等于
+        /// 条件单触发条件 1:大于等于 2:小于等于 3:大于 4:小于
         /// </summary>
         public static string getConditionSetTriggerCompareNameByCode(string code)
         {
@@ -880,6 +880,8 @@ namespace CybeRa.common
             {
                 case "1": return ">=";
                 case "2": return "<=";
+                case "3": return ">";
+                case "4": return "<";
                 default: return "";
             }
         }
