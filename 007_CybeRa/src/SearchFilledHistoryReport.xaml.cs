@@ -409,11 +409,13 @@ namespace CybeRa
                             if (newAdd)
                             {
                                 tmp = new SettleTHold();
+                                tmp.FCodeNo = detailInfo.FCodeNo;
                                 tmp.FCommdityNm = detailInfo.FCommdityNm;
                                 tmp.FCommodityNo = detailInfo.FCommodityNo;
                                 tmp.FCommodityType = detailInfo.FCommodityType;
                                 tmp.FContractNo = detailInfo.FContractNo;
                                 tmp.FCurrencyNo = detailInfo.FCurrencyNo;
+                                tmp.FDeliveryPeriod = detailInfo.FDeliveryPeriod;
                                 tmp.FDirect = detailInfo.FDirect;
                                 tmp.FExchangeNo = detailInfo.FExchangeNo;
                                 tmp.FHoldPrice = detailInfo.FHoldPrice;

@@ -479,7 +479,8 @@ namespace CybeRa
                     drawPic(e.Graphics);
                     if (!canceledFlag)
                     {
-                        button_cancel_Click(null, null);
+                        canceledFlag = true;
+                        groupbox_msg.Visibility = Visibility.Collapsed;
                     }
                 }
             }

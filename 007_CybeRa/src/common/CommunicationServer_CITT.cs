@@ -663,11 +663,13 @@ namespace CybeRa.common
                 {
                     hold.totalHoldBuyNumber = position.Position;
                     hold.todayHoldBuyNumber = position.TodayPosition;
+                    hold.useMarginBuy = Utils.ChinaRound(hold.useMargin, mainWin.moneyDotLen).ToString();
                 }
                 else
                 {
                     hold.totalHoldSaleNumber = position.Position;
                     hold.todayHoldSaleNumber = position.TodayPosition;
+                    hold.useMarginSale = Utils.ChinaRound(hold.useMargin, mainWin.moneyDotLen).ToString();
                 }
                 hold.headerBackColor = mainWin.other_brush_back_header;
                 hold.headerFontColor = mainWin.other_brush_font_header;
