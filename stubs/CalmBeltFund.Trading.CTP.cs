@@ -22,6 +22,9 @@ namespace CalmBeltFund.Trading.CTP
     public class CTPEventArgs : EventArgs
     {
         public CTPResponseInfo ResponseInfo;
+
+        //查询应答的最后一条为true
+        public bool IsLast;
     }
 
     /// <summary>

@@ -5,11 +5,13 @@ namespace CybeRa
 {
     /// <summary>
     /// 显示PDF文件的WinForms控件(WPDFRead、WExcelRead用WindowsFormsHost承载)，
-    /// 内含Acrobat阅读器控件，构造时打开指定文件。
+    /// 内含Acrobat阅读器控件，控件创建后(Load)打开指定文件。
     /// </summary>
     public class AdobeReaderControl : UserControl
     {
         private AxAcroPDFLib.AxAcroPDF axAcroPDF;
+
+        private string fileName;
 
         public AdobeReaderControl(string fileName)
         {
@@ -17,6 +19,13 @@ namespace CybeRa
             axAcroPDF.Dock = DockStyle.Fill;
             this.Controls.Add(axAcroPDF);
             this.Dock = DockStyle.Fill;
+            this.fileName = fileName;
+        }
+
+        //Acrobat控件创建之前不能打开文件
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
             axAcroPDF.LoadFile(fileName);
         }
 

@@ -305,6 +305,7 @@ namespace CybeRa
                 }
                 else
                 {
+                    window.frontServerConnectionObj_CITT.loginInner = this;
                     window.frontServerConnectionObj_CITT.tradeInnerObj.canLogin = true;
                     window.frontServerConnectionObj_CITT.userId = textBox_UserId.Text.Trim();
                     window.frontServerConnectionObj_CITT.pwd = passwordBox_Pwd.Password.Trim();

@@ -416,7 +416,8 @@ namespace CybeRa
         /// </summary>
         /// <param name="type">type：0为前置服务器，1为行情服务器，2为消息服务器，3为内盘行情服务器</param>
         /// <param name="status"></param>
-        public void freshConnectStatus(int type, string status)
+        /// <param name="exchangeCode">行情服务器(type 1)连接的交易所：CME或KRX</param>
+        public void freshConnectStatus(int type, string status, string exchangeCode = "CME")
         {
             try
             {
@@ -514,9 +515,8 @@ namespace CybeRa
                             }
                             reconnectingMarketServer_CME = false;
                         }
-                        // Type 1 always acts on the CME connection, no matter which exchange
-                        // reported the change.
-                        TcpConnectionObj connectionObjTemp = marketConnectionList.FirstOrDefault(p => p.exchangeCode == "CME");
+                        // Type 1 acts on the connection of the exchange that reported the change.
+                        TcpConnectionObj connectionObjTemp = marketConnectionList.FirstOrDefault(p => p.exchangeCode == exchangeCode);
 
                         if (connectionObjTemp != null)
                         {
@@ -527,7 +527,7 @@ namespace CybeRa
                             {
                                 connectionObjTemp.shutDown();
                                 // The failed connection is removed from the list, so later lookups
-                                // by "CME" return null until a new connection is added.
+                                // by its exchange code return null until a new connection is added.
                                 marketConnectionList.Remove(connectionObjTemp);
                             }
                         }
@@ -591,7 +591,7 @@ namespace CybeRa
         /// Background callers pass true so that title and menu changes run on the UI thread through
         /// Dispatcher.Invoke. UI-thread callers pass false to avoid a nested dispatch.
         /// </summary>
-        public void freshConnectStatus(int type, string status, bool isBackGround)
+        public void freshConnectStatus(int type, string status, bool isBackGround, string exchangeCode = "CME")
         {
             try
             {
@@ -599,12 +599,12 @@ namespace CybeRa
                 {
                     this.Dispatcher.Invoke(new Action(delegate()
                     {
-                        freshConnectStatus(type, status);
+                        freshConnectStatus(type, status, exchangeCode);
                     }));
                 }
                 else
                 {
-                    freshConnectStatus(type, status);
+                    freshConnectStatus(type, status, exchangeCode);
                 }
             }
             catch (Exception e)

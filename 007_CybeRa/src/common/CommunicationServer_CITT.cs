@@ -16,7 +16,7 @@ namespace CybeRa.common
     /// 下单、撤单、查询持仓和资金。交易接口的报单、成交、错误回报转为NetInfo交给主窗口的内盘处理
     /// (generateOrderDataInner、generateFilledDataInner、updateCancelDataInner、do_ErrorDataInner)，
     /// 持仓和资金写入主窗口的内盘持仓列表和内盘资金列表，结算单内容保存在settleInfoList。
-    /// 主窗口加载数据期间(isLoadDataFlag)收到的报单和成交回报先缓存，beginDealTradeData时再处理。
+    /// 主窗口加载数据期间(isLoadDataFlag)收到的回报和持仓先缓存，beginDealTradeData时(合约列表已加载)再转换处理。
     /// </summary>
     public class CommunicationServer_CITT : CommunicationServer
     {
@@ -43,7 +43,7 @@ namespace CybeRa.common
         public string connection_status = Constants.TRADE_NETSTATUS_FAIL;
 
         /// <summary>
-        /// 内盘登录启动时，登录后到beginDealTradeData之前为true：报单、成交回报先缓存，不交给主窗口
+        /// 内盘登录启动时，登录后到beginDealTradeData之前为true：回报和持仓先缓存，不交给主窗口
         /// </summary>
         public bool isLoadDataFlag = false;
 
@@ -62,8 +62,8 @@ namespace CybeRa.common
         /// </summary>
         public List<string> settleInfoList = new List<string>();
 
-        //加载数据期间缓存的回报
-        private List<NetInfo> waitDealDataList = new List<NetInfo>();
+        //加载数据期间缓存的回报和持仓
+        private List<Action> waitDealDataList = new List<Action>();
 
         private bool loginDataLoaded = false;
 
@@ -160,6 +160,7 @@ namespace CybeRa.common
             try
             {
                 connection_status = Constants.TRADE_NETSTATUS_FAIL;
+                MainWindow.isInnerTradeConnectedFlag = false;
                 showLoginErrorMsg("与内盘交易服务器连接失败，请确认网络正常后重新登录！");
             }
             catch (Exception ex)
@@ -174,6 +175,7 @@ namespace CybeRa.common
             {
                 isShutdown = true;
                 connection_status = Constants.TRADE_NETSTATUS_FAIL;
+                MainWindow.isInnerTradeConnectedFlag = false;
                 if (tradeInnerObj != null)
                 {
                     tradeInnerObj.Dispose();
@@ -226,11 +228,13 @@ namespace CybeRa.common
                 if (e.ResponseInfo != null && e.ResponseInfo.ErrorID != 0)
                 {
                     tradeInnerObj.canLogin = false;
+                    MainWindow.isInnerTradeConnectedFlag = false;
                     showLoginErrorMsg("登录失败：" + e.ResponseInfo.Message);
                     return;
                 }
                 connection_status = Constants.TRADE_NETSTATUS_OK;
                 mainWin.currentUserInner = userId;
+                mainWin.currentUserInnerTmp = userId;
                 mainWin.currentUserInnerPwd = pwd;
                 mainWin.currentUserInnerBrokerId = brokerId;
                 MainWindow.isInnerTradeConnectedFlag = true;
@@ -370,16 +374,16 @@ namespace CybeRa.common
         {
             try
             {
-                List<NetInfo> list;
+                List<Action> list;
                 lock (waitDealDataList)
                 {
                     isLoadDataFlag = false;
-                    list = new List<NetInfo>(waitDealDataList);
+                    list = new List<Action>(waitDealDataList);
                     waitDealDataList.Clear();
                 }
-                foreach (NetInfo info in list)
+                foreach (Action deal in list)
                 {
-                    dealTradeData(info);
+                    deal();
                 }
                 requestData(CommandCode.ACCOUNTSEARCH, "");
             }
@@ -436,18 +440,17 @@ namespace CybeRa.common
             }
         }
 
-        //加载数据期间缓存，之后交给主窗口
-        private void addTradeData(NetInfo info)
+        //加载数据期间缓存，合约列表加载后(beginDealTradeData)再处理，合约代码才能转换
+        private bool waitDealData(Action deal)
         {
             lock (waitDealDataList)
             {
                 if (isLoadDataFlag)
                 {
-                    waitDealDataList.Add(info);
-                    return;
+                    waitDealDataList.Add(deal);
                 }
+                return isLoadDataFlag;
             }
-            dealTradeData(info);
         }
 
         private void dealTradeData(NetInfo info)
@@ -496,6 +499,10 @@ namespace CybeRa.common
         {
             try
             {
+                if (waitDealData(() => trade_OrderReturn(sender, e)))
+                {
+                    return;
+                }
                 CThostFtdcOrderField order = e.Value;
                 string code = getZdCode(order.InstrumentID, order.ExchangeID);
                 string buySale = order.Direction == '0' ? "1" : "2";
@@ -518,7 +525,7 @@ namespace CybeRa.common
                     cancel.FIsRiskOrder = "C";
                     NetInfo cancelInfo = createNetInfo(CommandCode.CANCEL, order.OrderRef, order.ExchangeID);
                     cancelInfo.infoT = cancel.MyToString();
-                    addTradeData(cancelInfo);
+                    dealTradeData(cancelInfo);
                     return;
                 }
                 OrderResponseInfo response = new OrderResponseInfo();
@@ -555,7 +562,7 @@ namespace CybeRa.common
                 }
                 NetInfo info = createNetInfo(CommandCode.ORDER, order.OrderRef, order.ExchangeID);
                 info.infoT = response.MyToString();
-                addTradeData(info);
+                dealTradeData(info);
             }
             catch (Exception ex)
             {
@@ -570,6 +577,10 @@ namespace CybeRa.common
         {
             try
             {
+                if (waitDealData(() => trade_TradeReturn(sender, e)))
+                {
+                    return;
+                }
                 CThostFtdcTradeField trade = e.Value;
                 FilledResponseInfo filled = new FilledResponseInfo();
                 filled.userId = userId;
@@ -588,7 +599,7 @@ namespace CybeRa.common
                 filled.addReduce = getAddReduce(trade.OffsetFlag);
                 NetInfo info = createNetInfo(CommandCode.FILLEDCAST, trade.OrderRef, trade.ExchangeID);
                 info.infoT = filled.MyToString();
-                addTradeData(info);
+                dealTradeData(info);
             }
             catch (Exception ex)
             {
@@ -603,14 +614,14 @@ namespace CybeRa.common
         {
             try
             {
-                if (e.ResponseInfo == null || e.ResponseInfo.ErrorID == 0)
+                if (e.ResponseInfo == null || e.ResponseInfo.ErrorID == 0 || waitDealData(() => trade_OrderInsertResponse(sender, e)))
                 {
                     return;
                 }
                 NetInfo info = createNetInfo(CommandCode.ORDER, e.Value.OrderRef, e.Value.ExchangeID);
                 info.errorCode = ErrorCode.ERR_ORDER_0000;
                 info.errorMsg = e.ResponseInfo.Message;
-                addTradeData(info);
+                dealTradeData(info);
             }
             catch (Exception ex)
             {
@@ -625,9 +636,14 @@ namespace CybeRa.common
         {
             try
             {
+                if (waitDealData(() => trade_InvestorPositionResponse(sender, e)))
+                {
+                    return;
+                }
                 CThostFtdcInvestorPositionField position = e.Value;
                 if (Utils.isNull(position.InstrumentID))
                 {
+                    endFreshHold(e.IsLast);
                     return;
                 }
                 HoldInfoInner hold = new HoldInfoInner();
@@ -694,11 +710,30 @@ namespace CybeRa.common
                         }
                     }
                 }));
+                endFreshHold(e.IsLast);
             }
             catch (Exception ex)
             {
                 logException(ex);
             }
+        }
+
+        //最后一条持仓之后结束持仓刷新：清除刷新标志，关闭加载界面(排在持仓更新之后)
+        private void endFreshHold(bool isLast)
+        {
+            if (!isLast)
+            {
+                return;
+            }
+            mainWin.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                isFreshHoldFlag = false;
+                if (mainWin.isFrushHoldDataListInner)
+                {
+                    mainWin.isFrushHoldDataListInner = false;
+                    mainWin.endLoadData();
+                }
+            }));
         }
 
         /// <summary>

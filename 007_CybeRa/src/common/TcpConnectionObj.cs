@@ -686,7 +686,7 @@ namespace CybeRa.common
                 }
                 reconnecFlag = true;
 
-                mainWin.freshConnectStatus(type, Constants.TRADE_NETSTATUS_FAIL, true);
+                mainWin.freshConnectStatus(type, Constants.TRADE_NETSTATUS_FAIL, true, exchangeCode);
 
                 if (this.type == Constants.TRADE_SERVER_FRONT)
                 {
@@ -775,7 +775,7 @@ namespace CybeRa.common
                         mainWin.errorMsgLog.log(LogLevel.SYSTEMERROR, "行情服务器第" + mainWin.reconnectedNum_Market + "次重连！" + currServerIpPort);
                         mainWin.Dispatcher.Invoke(new Action(() =>
                         {
-                            mainWin.do_ConnectMarketServer();
+                            mainWin.do_ConnectMarketServerByExchangeCode(exchangeCode);
 
                         }));
                     }
