@@ -1,5 +1,7 @@
-// Stand-in for the Microsoft Office Excel interop assembly, for ExcelLib: only Excel's RTD callback
-// interface, which the Excel link calls back through. Excel itself is not here.
+// Stand-in for the Microsoft Office Excel interop assembly, for ExcelLib: only Excel's RTD interfaces,
+// the server Excel loads (IRtdServer) and the callback the Excel link calls back through. Excel itself
+// is not here.
+using System;
 using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Excel
@@ -15,5 +17,28 @@ namespace Microsoft.Office.Interop.Excel
 	{
 		[DispId(10)]
 		void UpdateNotify();
+	}
+
+	/// <summary>
+	/// Excel's RTD server interface, as Excel's type library declares it: Excel calls it on the
+	/// server named by a worksheet's =RTD(ProgId,,topic strings...).
+	/// </summary>
+	[ComImport]
+	[Guid("EC0E6191-DB51-11D3-8F3E-00C04F3651B8")]
+	public interface IRtdServer
+	{
+		[DispId(10)]
+		int ServerStart([In, MarshalAs(UnmanagedType.Interface)] IRTDUpdateEvent CallbackObject);
+		[DispId(11)]
+		object ConnectData([In] int TopicID, [In, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_VARIANT)] ref Array Strings, [In, Out] ref bool GetNewValues);
+		[DispId(12)]
+		[return: MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_VARIANT)]
+		Array RefreshData([In, Out] ref int TopicCount);
+		[DispId(13)]
+		void DisconnectData([In] int TopicID);
+		[DispId(14)]
+		int Heartbeat();
+		[DispId(15)]
+		void ServerTerminate();
 	}
 }

@@ -47,31 +47,38 @@ namespace CybeRa.Tests
             return string.Join("@", f);
         }
 
+        // Excel's part: ServerStart hands its callback to ExcelValue, a cell names the next order's
+        // status, the client's record comes in, RefreshData gives the cell the value once.
         [Fact]
         public void RecordsFromClientAreStoredAndExcelNotified()
         {
+            ExcelRtdServer server = new ExcelRtdServer();
+            Notify excel = new Notify();
             using (Receiver form = new Receiver())
             {
-                Notify order = new Notify(), filled = new Notify(), market = new Notify(), error = new Notify();
-                ExcelValue.m_OrderCallback = order;
-                ExcelValue.m_FilledCallback = filled;
-                ExcelValue.m_MarketCallback = market;
-                ExcelValue.m_ErrorCallback = error;
-                int orders = ExcelValue.clientOrderIn.Count, index = ExcelValue.orderIndex;
+                Assert.Equal(1, server.ServerStart(excel));
+                int orders = ExcelValue.clientOrderIn.Count, index = ExcelValue.orderIndex, count = 0;
+                bool getNew = true;
+                Array topic = new object[] { "ORDER001", (index + 1).ToString(), "orderStatus" };
+                Assert.Equal("", server.ConnectData(7, ref topic, ref getNew));
 
                 form.Receive("ORDER001@L1@S1@O1@CME@6E1509@1@2@1.125@20150901@10:00:00@queued");
                 ExcelInfo info = ExcelValue.clientOrderIn[orders];
                 InfoOrder o = (InfoOrder)info.InfoValue;
                 Assert.Equal(index + 1, info.InfoIndex);
-                Assert.Equal(-1, info.TopicId);
                 Assert.Equal(new[] { "L1", "6E1509", "1.125", "queued" }, new[] { o.localNo, o.code, o.orderPrice, o.orderStatus });
-                Assert.Equal(1, order.count);
+                Assert.Equal(1, excel.count);
+                Array data = server.RefreshData(ref count);
+                Assert.Equal(new object[] { 7, "queued" }, new[] { data.GetValue(0, 0), data.GetValue(1, 0) });
+                Assert.Equal(7, info.TopicId);
+                server.RefreshData(ref count);
+                Assert.Equal(0, count);
 
                 // FILCST01 starts with the fill number; the local number is the fourth field.
                 form.Receive("FILCST01@F1@O1@S1@L1@CME@6E1509@1@2@1.125@20150901@10:00:01");
                 InfoFilled f = (InfoFilled)ExcelValue.filledOederIn[ExcelValue.filledOederIn.Count - 1].InfoValue;
                 Assert.Equal(new[] { "F1", "L1", "2", "10:00:01" }, new[] { f.fillNo, f.localNo, f.filledNum, f.filledTime });
-                Assert.Equal(1, filled.count);
+                Assert.Equal(2, excel.count);
 
                 // A new contract is appended; a later quote of the same contract overwrites it in place.
                 int quotes = ExcelValue.marketInfo.Count;
@@ -83,11 +90,12 @@ namespace CybeRa.Tests
                 Assert.Equal(quotes + 1, ExcelValue.changeIndex);
                 InfoMarket q = ExcelValue.marketInfo[quotes];
                 Assert.Equal(new[] { "CME", "T_A", "1.3", "f37", "1" }, new[] { q.exchangeCode, q.code, q.currPrice, q.type, q.update });
-                Assert.Equal(3, market.count);
+                Assert.Equal(5, excel.count);
 
                 form.Receive("00002@no right");
                 Assert.Equal("no right", ExcelValue.errorContent);
-                Assert.Equal(1, error.count);
+                Assert.Equal(6, excel.count);
+                server.ServerTerminate();
             }
         }
 
@@ -106,11 +114,13 @@ namespace CybeRa.Tests
                 form.Receive("ORDER002@L1@S1@O1@CME@6E1509@1@2@1.125@20150901@10:00:00@queued");
                 form.Receive("");
                 form.Receive(null);
-
-                Assert.Equal(orders, ExcelValue.clientOrderIn.Count);
-                Assert.Equal(index, ExcelValue.orderIndex);
                 Assert.Equal(quotes, ExcelValue.marketInfo.Count);
-                Assert.Equal(0, order.count);
+
+                // none of them was counted or stored: the next whole order gets the next index
+                form.Receive("ORDER001@L2@S2@O2@CME@6E1509@1@2@1.125@20150901@10:00:00@queued");
+                Assert.Equal(orders + 1, ExcelValue.clientOrderIn.Count);
+                Assert.Equal(index + 1, ExcelValue.clientOrderIn[orders].InfoIndex);
+                Assert.Equal(1, order.count);
             }
         }
     }
