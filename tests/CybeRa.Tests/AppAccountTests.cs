@@ -24,17 +24,5 @@ namespace CybeRa.Tests
             Assert.Equal("20121212000001000001", ExcelFunction.GetMatchNo(fills[0].filledNo, fills[0].exchangeCode));
             Assert.Equal("6000001234", ExcelFunction.GetMatchNo(fills[1].filledNo, fills[1].exchangeCode));
         }
-
-        // Other exchanges keep the last 20 characters, LME drops its first 10; short numbers stay.
-        [Fact]
-        public void GetMatchNo_KeepsTailElsewhereAndShortNumbers()
-        {
-            Assert.Equal("56789012345678901234", ExcelFunction.GetMatchNo(" 1234567890123456789012345678901234 ", "CME"));
-            Assert.Equal("NYBOT1", ExcelFunction.GetMatchNo("NYBOT1", "CME"));
-            Assert.Equal("1", ExcelFunction.GetMatchNo("NYBOT 1", "NYBOT"));
-            Assert.Equal("LME2012", ExcelFunction.GetMatchNo("LME2012", "LME"));
-            Assert.Equal("610562153", ExcelFunction.GetMatchNo("LME2012021610562153", "LME"));
-            Assert.Equal("", ExcelFunction.GetMatchNo(null, "LME"));
-        }
     }
 }

@@ -74,7 +74,7 @@ namespace CybeRa.Tests
         }
 
         // A link that is not up, or a cut frame, must not throw into the connection's send path or
-        // the receive thread, and nothing half-read is queued.
+        // the receive thread; nothing half-read is queued, and the next whole frame is.
         [Fact]
         public void GateWatch_UnconnectedSendAndCutFrameAreDropped()
         {
@@ -84,7 +84,8 @@ namespace CybeRa.Tests
             byte[] cut = new byte[frame.Length - 3];
             System.Array.Copy(frame, cut, cut.Length);
             gate.onMsgReady(cut);
-            Assert.True(gate.receiveDataQueue.IsEmpty);
+            gate.onMsgReady(frame);
+            Assert.Single(gate.receiveDataQueue);
             gate.stop();
             gate.stop();
         }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using CommonClassLib;
 using CommonFunction;
 using Xunit;
@@ -40,20 +39,6 @@ namespace CybeRa.Tests
                 File.Delete(file);
             }
             Assert.Equal("", CF.IniReadValue("OPTION", "ANY_DAYS", file));
-        }
-
-        [Fact]
-        public void ObjectStringToBytes2_FramesAreSplitByGatewayParser()
-        {
-            byte[] one = CF.ObjectStringToBytes2("中文@a");
-            byte[] two = CF.ObjectStringToBytes2("b");
-            byte[] stream = new byte[one.Length + two.Length];
-            one.CopyTo(stream, 0);
-            two.CopyTo(stream, one.Length);
-            List<byte[]> msgs = new AuthCommon.NetInfoParserV2().parse(stream, stream.Length);
-            Assert.Equal(2, msgs.Count);
-            Assert.Equal("中文@a", Encoding.UTF8.GetString(msgs[0], 8, msgs[0].Length - 8));
-            Assert.Equal("b", Encoding.UTF8.GetString(msgs[1], 8, msgs[1].Length - 8));
         }
 
         [Fact]

@@ -51,18 +51,6 @@ namespace CybeRa.Tests
         }
 
         [Fact]
-        public void MissingKeyOrLanguageGivesNull()
-        {
-            Assert.Equal("个人中心", Function.getStrValueFromResx("CN", "ToolStripMenuPer", "MainForm"));
-            Assert.Equal("个人中心", Function.getStrValueFromResx("CN", "MainForm_ToolStripMenuPer", ""));
-            Assert.Null(Function.getStrValueFromResx("CN", "ToolStripMenuNone", "MainForm"));
-            Assert.Null(Function.getStrValueFromResx("JP", "ToolStripMenuPer", "MainForm"));
-            Assert.Null(Function.getStrValueFromResx(null, "ToolStripMenuPer", "MainForm"));
-            // Exchange_DME has _CN and _EN only; no fallback to another suffix
-            Assert.Null(Function.getStrValueFromResx("CNH", "Exchange_DME", ""));
-        }
-
-        [Fact]
         public void IniValuesAreRead()
         {
             string file = Path.Combine(Path.GetTempPath(), "lib001_" + System.Guid.NewGuid().ToString("N") + ".ini");

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using AuthCommon;
@@ -110,14 +111,22 @@ namespace CybeRa.Tests
                 typeof(ModifyClientPWS), typeof(MoneyApplyInfo), typeof(MoneyApplyResponseInfo), typeof(CurrencyInfo), typeof(QuestionInfo),
                 typeof(PlateCommodityInfo), typeof(SettleDailyReqInfo), typeof(SettleMonthlyReqInfo), typeof(SettlePriceInfo),
                 typeof(SettleClientBaseInfo), typeof(SettleMatch), typeof(SettleTHold), typeof(SettleTyHold), typeof(SettleDelivery) };
+            // 每个字段一个不同的值：字段在报文中的位置须与 MyPropToString 的字段名一致，读回不串位
             foreach (Type t in types)
             {
-                NetParent info = (NetParent)Activator.CreateInstance(t);
-                string header = (string)t.GetMethod("MyPropToString").Invoke(null, null);
-                string wire = info.MyToString();
-                Assert.True(header.Split('@').Length == wire.Split('@').Length, t.Name);
-                info.MyReadString(wire);
-                Assert.Equal(wire, info.MyToString());
+                NetParent info = (NetParent)Activator.CreateInstance(t), back = (NetParent)Activator.CreateInstance(t);
+                string[] header = ((string)t.GetMethod("MyPropToString").Invoke(null, null)).Split('@');
+                PropertyInfo[] props = header.Select(t.GetProperty).ToArray();
+                for (int i = 0; i < props.Length; i++)
+                    props[i].SetValue(info, props[i].PropertyType == typeof(DateTime) ? new DateTime(2024, 1, 1).AddDays(i) : Convert.ChangeType(i + 1, props[i].PropertyType));
+                string[] wire = info.MyToString().Split('@');
+                Assert.True(header.Length == wire.Length, t.Name);
+                back.MyReadString(info.MyToString());
+                for (int i = 0; i < props.Length; i++)
+                {
+                    Assert.True(props[i].PropertyType == typeof(DateTime) || wire[i] == (i + 1).ToString(), t.Name + "." + header[i]);
+                    Assert.Equal(props[i].GetValue(info), props[i].GetValue(back));
+                }
             }
         }
 

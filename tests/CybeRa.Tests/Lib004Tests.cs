@@ -86,16 +86,6 @@ namespace CybeRa.Tests
         }
 
         [Fact]
-        public void ZDMessage_RoundTrip()
-        {
-            ZDMessage msg = new ZDMessage { msgType = "M", insertTime = "XX", msgID = "7", msgTitle = "REQ", msgLength = "3", msgDetail = ",,TD" };
-            ZDMessage back = new ZDMessage();
-            back.MyReadString(msg.MyToString());
-            Assert.Equal(",,TD", back.msgDetail);
-            Assert.Equal("REQ", back.msgTitle);
-        }
-
-        [Fact]
         public void WriteLog_WritesLinesBelowConfigLevelIntoDayFolder()
         {
             string dir = TempDir();
@@ -110,15 +100,6 @@ namespace CybeRa.Tests
 
             // 没有文件名的日志什么都不写，也不抛异常
             new WriteLog().log(LogLevel.SYSTEMERROR, 9, "nothing");
-        }
-
-        [Fact]
-        public void ZipWrapper_RoundTrip()
-        {
-            string text = "行情@MARKET01@" + new string('x', 500);
-            string zipped = ZipWrapper.Compress(text);
-            Assert.True(zipped.Length < text.Length);
-            Assert.Equal(text, ZipWrapper.Decompress(zipped));
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+// Border, Borders and Font are the program's own embedded Excel interop types; the rest of this
+// file (Interior to Range) was added as a stand-in for the Excel interop types the exports use.
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

@@ -1,3 +1,4 @@
+// Added stand-in for Excel's interop enum XlBordersIndex; Excel itself is not here.
 using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Excel
