@@ -27,5 +27,17 @@ namespace CybeRa.Tests
                 Assert.Contains(startup.ToLowerInvariant().Replace(".xaml", ".baml"), reader.Cast<DictionaryEntry>().Select(e => (string)e.Key));
             }
         }
+
+        // Job 5: each chart form's designer reads its wait image from the form's own resources
+        // (ComponentResourceManager by the form's class name); with none the form cannot be made.
+        [Fact]
+        public void ChartFormsFindTheirWaitImage()
+        {
+            foreach (string form in new[] { "MarketPicForm", "MarketPicKlineForm", "MarketPicMinute" })
+            {
+                ResourceManager resources = new ResourceManager("ActivityLibraryMarket." + form, typeof(GateWatch).Assembly);
+                Assert.IsType<System.Drawing.Bitmap>(resources.GetObject("lblWait.Image"));
+            }
+        }
     }
 }
