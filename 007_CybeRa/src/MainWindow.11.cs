@@ -486,9 +486,9 @@ namespace CybeRa
                         {
                             if (dataGrid_HangQing != null && dataGrid_HangQing.SelectedRows != null && dataGrid_HangQing.SelectedRows.Count > 0)
                             {
-                                if (WinForm_KLine.Visibility == System.Windows.Visibility.Collapsed
-                                    && WinForm_Minute.Visibility == System.Windows.Visibility.Collapsed
-                                    && WinForm_Tick.Visibility == System.Windows.Visibility.Collapsed)
+                                if (WinForm_KLine.Visibility != System.Windows.Visibility.Visible
+                                    && WinForm_Minute.Visibility != System.Windows.Visibility.Visible
+                                    && WinForm_Tick.Visibility != System.Windows.Visibility.Visible)
                                 {
                                     toolStripMenuItem_Minute_Click(null, null);
                                     e.Handled = true;

@@ -681,7 +681,8 @@ namespace CybeRa
             TabItem obj = null;
             try
             {
-                // Matches the tab's Name, not its Header. Returns null when no tab has that name.
+                // Matches the tab's Name, not its Header. Returns null when no tab has that name
+                // and none is built below.
                 for (int i = 0; i < this.tabControl_HangQing.Items.Count; i++)
                 {
                     // An item that is not a TabItem throws here. The catch logs it, and null is
@@ -691,6 +692,14 @@ namespace CybeRa
                         obj = this.tabControl_HangQing.Items[i] as TabItem;
                         break;
                     }
+                }
+                // An exchange tab is built as its list is filled, while the strip is under its
+                // limit and the exchange has contracts (the CMECBT tab lists CME_CBT).
+                if (obj == null && this.tabControl_HangQing.Items.Count < maxHangQingTabListNum
+                    && this.StockDataList.Exists(p => p.jiaoyisuo == (header == "CMECBT" ? "CME_CBT" : header)))
+                {
+                    addHangQingTab(header, ++TabIndexCount);
+                    obj = this.tabControl_HangQing.Items[this.tabControl_HangQing.Items.Count - 1] as TabItem;
                 }
             }
             catch (Exception ex)

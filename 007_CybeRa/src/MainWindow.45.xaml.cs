@@ -61,7 +61,7 @@ namespace CybeRa
                 // Tag holds the tab's index number. Contracts in the list file refer to their tab
                 // through this number, so it must stay stable once saved.
                 tabitem.Tag = TabIndexCount;
-                tabitem.Header = TabName;
+                tabitem.Header = new TextBlock() { Text = TabName };
 
                 tabControl_HangQing.Items.Add(tabitem);
                 tabitem.Focus();
@@ -281,12 +281,12 @@ namespace CybeRa
             System.Windows.Controls.TabItem currenttab = (System.Windows.Controls.TabItem)tabControl_HangQing.SelectedItem;
             WPFTabNameInput wptni = new WPFTabNameInput();
 
-            wptni.textBox1.Text = currenttab.Header.ToString();
+            wptni.textBox1.Text = (currenttab.Header as TextBlock).Text;
             // Cancelling keeps the old name. Only Header changes, so Tag and the contracts linked
             // to it are unaffected.
             if (wptni.ShowDialog() == false) return;
             string TabName = wptni.textBox1.Text;
-            currenttab.Header = TabName;
+            (currenttab.Header as TextBlock).Text = TabName;
         }
         #endregion
 

@@ -159,10 +159,9 @@ namespace CybeRa.bean
                     return;
                 }
 
-                // Leg prices are looked up once, by the codes of selfList[0..2], and cached. After
-                // that they are never refreshed, so changing the codes in selfList later has no
-                // effect on the cached legs. selfList must hold at least two entries, or the index
-                // throws and the catch below logs it.
+                // Leg prices are looked up by the codes of selfList[0..2] and cached until
+                // AddStrategy clears them when it changes the legs. selfList must hold at least
+                // two entries, or the index throws and the catch below logs it.
                 if (zhudong == null) { zhudong = strategyStockInfo.mainWin.getStockInfoByCode(selfList[0].code); }
                 if (beidong1 == null) { beidong1 = strategyStockInfo.mainWin.getStockInfoByCode(selfList[1].code); }
                 // The third leg is looked up only for three-leg strategies. Any other count leaves
