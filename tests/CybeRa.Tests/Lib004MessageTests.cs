@@ -124,7 +124,7 @@ namespace CybeRa.Tests
                 back.MyReadString(info.MyToString());
                 for (int i = 0; i < props.Length; i++)
                 {
-                    Assert.True(props[i].PropertyType == typeof(DateTime) || wire[i] == (i + 1).ToString(), t.Name + "." + header[i]);
+                    Assert.True(wire[i] == props[i].GetValue(info).ToString(), t.Name + "." + header[i]);
                     Assert.Equal(props[i].GetValue(info), props[i].GetValue(back));
                 }
             }
