@@ -59,7 +59,7 @@ namespace CybeRa
                     // closes. When focus is on an order item, Enter is left to that item.
                     if (!isFocusAtOrderItem() && KLineFlag)
                     {
-                        if (WinForm_KLine.Visibility == Visibility.Collapsed && WinForm_Minute.Visibility == Visibility.Collapsed && WinForm_Tick.Visibility == Visibility.Collapsed)
+                        if (WinForm_KLine.Visibility != Visibility.Visible && WinForm_Minute.Visibility != Visibility.Visible && WinForm_Tick.Visibility != Visibility.Visible)
                         {
                             toolStripMenuItem_Minute_Click(null, null);
                         }
