@@ -749,8 +749,12 @@ namespace CybeRa
                     {
                         this.Dispatcher.Invoke(new Action(delegate()
                         {
-                            MenuItem_Connect_Market_CME.IsEnabled = true;           // 连接行情服务器
-                            MenuItem_disConnect_Market_CME.IsEnabled = false;       // 断开行情服务器
+                            // The CME menu items are left alone when the KRX link fails.
+                            if (exchangeCode != "KRX")
+                            {
+                                MenuItem_Connect_Market_CME.IsEnabled = true;           // 连接行情服务器
+                                MenuItem_disConnect_Market_CME.IsEnabled = false;       // 断开行情服务器
+                            }
                             if (noticeFlag && !marketServerFailNoticed)
                             {
                                 marketServerFailNoticed = true;
@@ -785,7 +789,7 @@ namespace CybeRa
                             {
                                 for (int i = 0; i < OwnedWindows.Count; i++)
                                 {
-                                    if (OwnedWindows[i].Title == "连接行情服务器")
+                                    if (exchangeCode != "KRX" && OwnedWindows[i].Title == "连接行情服务器")
                                     {
                                         ((ConnectMarketWin)OwnedWindows[i]).showErrorMsg("行情服务器连接失败！");
                                         break;

@@ -304,7 +304,7 @@ namespace CybeRa.common
                 {
                     field.OrderPriceType = '2';
                     field.LimitPrice = (double)Utils.PaseDecimal(order.orderPrice);
-                    field.TimeCondition = order.validDate == "3" ? '1' : '3';
+                    field.TimeCondition = order.validDate == "4" ? '1' : '3';
                 }
                 tradeInnerObj.OrderInsert(field);
             }
