@@ -239,8 +239,8 @@ namespace CybeRa.common
                 mainWin.currentUserInnerBrokerId = brokerId;
                 MainWindow.isInnerTradeConnectedFlag = true;
                 MainWindow.isInnerTradeDisconnectedFlag = false;
-                //只有内盘登录启动时主窗口才在加载数据(加载完调用beginDealTradeData)；从菜单登录时回报直接处理
-                isLoadDataFlag = MainWindow.InnerLoginFlag;
+                //只有内盘登录启动时(主窗口的loginInner尚未关闭)主窗口才在加载数据(加载完调用beginDealTradeData)；从菜单登录或重新登录时回报直接处理
+                isLoadDataFlag = MainWindow.InnerLoginFlag && mainWin.loginInner != null;
                 loginDataLoaded = false;
                 if (loginInner != null)
                 {
