@@ -239,8 +239,8 @@ namespace CybeRa.common
                 mainWin.currentUserInnerBrokerId = brokerId;
                 MainWindow.isInnerTradeConnectedFlag = true;
                 MainWindow.isInnerTradeDisconnectedFlag = false;
-                //只有内盘登录启动时主窗口才在加载数据(加载完调用beginDealTradeData)；从菜单登录时回报直接处理
-                isLoadDataFlag = MainWindow.InnerLoginFlag;
+                //只有内盘登录启动时(主窗口的loginInner尚未关闭)主窗口才在加载数据(加载完调用beginDealTradeData)；从菜单登录或重新登录时回报直接处理
+                isLoadDataFlag = MainWindow.InnerLoginFlag && mainWin.loginInner != null;
                 loginDataLoaded = false;
                 if (loginInner != null)
                 {
@@ -304,7 +304,7 @@ namespace CybeRa.common
                 {
                     field.OrderPriceType = '2';
                     field.LimitPrice = (double)Utils.PaseDecimal(order.orderPrice);
-                    field.TimeCondition = order.validDate == "3" ? '1' : '3';
+                    field.TimeCondition = order.validDate == "4" ? '1' : '3';
                 }
                 tradeInnerObj.OrderInsert(field);
             }
