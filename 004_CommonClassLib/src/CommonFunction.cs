@@ -157,11 +157,12 @@ namespace CommonClassLib
         }
 
         /// <summary>
-        /// 解密配置文件的一行。加密密钥不在本工程中，这里不解密：总是抛出异常，调用方按读取失败处理
+        /// 解密配置文件的一行。加密密钥不在本工程中，这里不解密：原样返回该行，
+        /// 程序自己以明文保存的配置照常读出，产品加密的行仍是密文，不匹配任何节或键
         /// </summary>
         public static string DecryptDES(string str)
         {
-            throw new NotSupportedException("DecryptDES");
+            return str;
         }
 
         /// <summary>

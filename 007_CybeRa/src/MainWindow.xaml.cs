@@ -191,11 +191,11 @@ namespace CybeRa
         #endregion
         DataReadWrite datareadwriteSendToFront;
         public DataReadWrite datareadwriteSendToMarket;
-        public WriteLog errorMsgLog;
+        public WriteLog errorMsgLog = new WriteLog();
         WriteLog tradeInfoLog;//交易时所发送的消息
         public WriteLog orderInfoLog;
 
-        public WriteLog exceptionMsgLog;
+        public WriteLog exceptionMsgLog = new WriteLog();
 
         public ZDLogger gatewayErrorLog;
 
