@@ -92,6 +92,7 @@ namespace CommonFunction
             {
                 lines.Insert(insertIndex, key + "=" + value);
             }
+            Directory.CreateDirectory(Path.GetDirectoryName(filePath));
             File.WriteAllLines(filePath, lines.ToArray(), Encoding.Default);
         }
         #endregion

@@ -91,6 +91,35 @@ namespace CybeRa.Tests
             }
         }
 
+        // A first start (initMarketAnalyze) copies the shipped config/style.ini into a personal
+        // config folder not made yet; the chart forms then find every colour of the style hei.
+        [Fact]
+        public void ShippedStyleGivesEveryChartColour()
+        {
+            string old = GlobalValue.selfSetting;
+            try
+            {
+                GlobalValue.selfSetting = Path.Combine(Path.GetTempPath(), "lib002_" + Guid.NewGuid().ToString("N"));
+                WFAClient.FormFunction.createSelfStyle(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config", "style.ini"), GlobalValue.selfSetting + "\\config\\style.ini");
+                GlobalFunction.createSetting();
+                List<string> keys = new List<string> { "PIC_FONT_COLOR", "PIC_BACK_COLOR", "XY_LINE_COLOR", "CROSS_COLOR", "XY_LINE_TIPS_COLOR", "PIC_NO_CHANGE_COLOR", "UP_COLOR", "DOWN_COLOR",
+                    "MIN_LINE1_COLOR", "MIN_LINE2_COLOR", "TRADE_VOL_COLOR", "PIC_UP_COLOR", "PIC_DOWN_COLOR", "K_HIGH_LOW_PRICE_COLOR", "FIVE_PRICE_TITLE" };
+                for (int i = 1; i <= 10; i++)
+                {
+                    keys.Add("K_LINE" + i + "_COLOR");
+                }
+                foreach (string key in keys)
+                {
+                    Assert.NotEqual(System.Drawing.Color.Empty, System.Drawing.ColorTranslator.FromHtml(GlobalFunction.getDIcSettingValue("hei", key)));
+                }
+                Assert.True(float.Parse(GlobalFunction.getDIcSettingValue("hei", "PIC_FONT_STYLE_NEW").Split(',')[2]) > 0);
+            }
+            finally
+            {
+                GlobalValue.selfSetting = old;
+            }
+        }
+
         [Fact]
         public void ExceptionLogWritesBelowItsLevel()
         {
