@@ -467,8 +467,7 @@ namespace ClassLibrarySocket
                 if (socket==null || !socket.Connected)
                 { return; }
                 bytesRead = receiveInfoReadWrite.ns.EndRead(iar);
-                // Zero bytes means the peer closed. Reading still continues, and the following
-                // EndRead throws into the catch.
+                // Zero bytes means the peer closed. Reading stops here and a reconnect begins.
                 if (bytesRead > 0)
                 {
                     // Incoming data also counts as link activity and holds off the heartbeat.
@@ -495,6 +494,8 @@ namespace ClassLibrarySocket
                 {
                     string msg = "TelnoRioClientSocket|endSendInfo|receive=0error";
                     throwMsg(msg, false);
+                    re_Start();
+                    return;
                 }
                 // Chains the next read. Any exception above skips this and stops receiving until a
                 // reconnect.
@@ -652,6 +653,7 @@ namespace ClassLibrarySocket
             {
                 HeartTimer.Stop();
                 HeartTimer.Dispose();
+                HeartTimer = null;
             }
            
             String exceptionmsg = "TelnoRioClientSocket|Close|Close socket";
