@@ -28,10 +28,13 @@ class AppTest
                 Console.Error.WriteLine("Bad URL " + e.ToString());
             }
         }
-        string file = "";
-        FileInfo FTPfile = new FileInfo(file);
-        StreamReader sr =
-            new StreamReader(file, ie.GetEncoding(ie.GetEncodingName(FTPfile)));
+        else
+        {
+            string file = argc[0];
+            FileInfo FTPfile = new FileInfo(file);
+            StreamReader sr =
+                new StreamReader(file, ie.GetEncoding(ie.GetEncodingName(FTPfile)));
+        }
         Console.Out.WriteLine(encoding);
     }
 }
