@@ -50,8 +50,7 @@ namespace CommonClassLib.ContractTransfer
         public static Dictionary<string, CodeBean> zd2UpperDetailDict = new Dictionary<string, CodeBean>();
 
         /// <summary>
-        /// The lock guards building entries and adding them; the lookups before the lock are done
-        /// without it.
+        /// The lock guards the cache lookups, building entries and adding them.
         /// </summary>
         public static object myLock = new object();
 
@@ -60,8 +59,11 @@ namespace CommonClassLib.ContractTransfer
         {
             // Cache hit returns the shared instance, so callers that change it change it for every
             // later lookup.
-            if (zd2UpperDetailDict.ContainsKey(zdCode))
-                return zd2UpperDetailDict[zdCode];
+            lock (myLock)
+            {
+                if (zd2UpperDetailDict.ContainsKey(zdCode))
+                    return zd2UpperDetailDict[zdCode];
+            }
 
             CodeBean code = null;
             lock (myLock)
@@ -232,8 +234,11 @@ namespace CommonClassLib.ContractTransfer
         {
             // Cache key is product plus contract, matching the key built in the reverse direction.
             string key = productCd + upperContractNo;
-            if (upper2ZDDetailDict.ContainsKey(key))
-                return upper2ZDDetailDict[key];
+            lock (myLock)
+            {
+                if (upper2ZDDetailDict.ContainsKey(key))
+                    return upper2ZDDetailDict[key];
+            }
 
             CodeBean code =null;
             lock (myLock)
@@ -287,8 +292,8 @@ namespace CommonClassLib.ContractTransfer
                             string[] parts = upperContractNo.Split(' ');
                             // The upstream option date starts with a 3-letter month and a 2-digit
                             // year, for example "JUN24", giving year 24 followed by the mapped
-                            // month; the strike after the space is kept.
-                            code.zdContractDate = upperContractNo.Substring(3, 2) + CodeTransfer_MIRIVO.monthDict[upperContractNo.Substring(0, 3)] + " " + parts[1];
+                            // month; the strike that follows the year is kept.
+                            code.zdContractDate = upperContractNo.Substring(3, 2) + CodeTransfer_MIRIVO.monthDict[upperContractNo.Substring(0, 3)] + parts[0].Substring(5);
                             code.zdCode = code.zdProduct + code.zdContractDate;
                         }
                     }
@@ -450,11 +455,14 @@ namespace CommonClassLib.ContractTransfer
         public static void resetSessionPhase()
         {
             //清空所有旧的交易阶段信息
-            foreach (CodeBean code in upper2ZDDetailDict.Values)
+            lock (myLock)
             {
-                //如果所属交易阶段正在进行之中，则接触盘条件
-                if (code.isT_Session == 1)
-                    code.isT_Session = 0;      
+                foreach (CodeBean code in upper2ZDDetailDict.Values)
+                {
+                    //如果所属交易阶段正在进行之中，则接触盘条件
+                    if (code.isT_Session == 1)
+                        code.isT_Session = 0;
+                }
             }
         }
 
@@ -464,11 +472,14 @@ namespace CommonClassLib.ContractTransfer
         /// </summary>
         public static void setT1Session(string productCd)
         {
-            foreach (CodeBean code in zd2UpperDetailDict.Values)
+            lock (myLock)
             {
-                if (code.isT_Session == 0 && code.upperProduct == productCd)
+                foreach (CodeBean code in zd2UpperDetailDict.Values)
                 {
-                    code.isT_Session = 1;
+                    if (code.isT_Session == 0 && code.upperProduct == productCd)
+                    {
+                        code.isT_Session = 1;
+                    }
                 }
             }
         }
