@@ -211,9 +211,22 @@ namespace ActivityLibraryMarket
                 }
                 else if (info.MesType == "7") //背景颜色
                 {
-                    lock (lockUpdate)
+                    if (this.InvokeRequired)
                     {
-                        setKlineColor();
+                        this.Invoke(new System.Action(() =>
+                        {
+                            lock (lockUpdate)
+                            {
+                                setKlineColor();
+                            }
+                        }));
+                    }
+                    else
+                    {
+                        lock (lockUpdate)
+                        {
+                            setKlineColor();
+                        }
                     }
                 }
                 else if (info.MesType == "key_Press")
@@ -414,9 +427,10 @@ namespace ActivityLibraryMarket
                     try
                     {
                         // Saving runs on a pool thread so the chart is not held up by disk writes.
+                        List<MarketDataForAly> lstSave = new List<MarketDataForAly>(lstAll);
                         System.Threading.ThreadPool.QueueUserWorkItem((object state) =>
                         {
-                            marketDataAnalysis.saveMarketDataToFile(lstAll, dataFile);
+                            marketDataAnalysis.saveMarketDataToFile(lstSave, dataFile);
                         }, null);
                     }
                     catch
@@ -433,7 +447,7 @@ namespace ActivityLibraryMarket
                     while (queMarket.Count > 0)
                     {
                         MarketDataForAly lstTData = marketDataAnalysis.convertMinfoToMAly(queMarket.Dequeue(), MarketConst.FILE_LOC_MARKET);
-                        if (lstAll == null)
+                        if (lstAll == null || lstAll.Count == 0)
                         {
                             lstAll = new List<MarketDataForAly>();
                             lstAll.Add(lstTData);
