@@ -1668,6 +1668,7 @@ namespace ActivityLibraryMarket
                     lstAttachAll.AddRange(lstMessage);
                 }
                 int msgFill = 0;
+                Queue<MarketInfo> queAttach = new Queue<MarketInfo>();
                 lock (queMarket)
                 {
                     if ((MarketConst.DAY.Equals(kAttachInfo.klineType) || MarketConst.ANY_DAYS.Equals(kAttachInfo.klineType) || MarketConst.WEEK.Equals(kAttachInfo.klineType) || MarketConst.MONTH.Equals(kAttachInfo.klineType) || MarketConst.YEAR.Equals(kAttachInfo.klineType)))
@@ -1675,19 +1676,19 @@ namespace ActivityLibraryMarket
                         if ((AttachStockInfo != null))
                         {
                             MarketInfo info = GlobalFunction.getMarketData(kAttachInfo.commodityNo + kAttachInfo.contactNo);
-                            if (info.time != null && !string.IsNullOrEmpty(info.currPrice))
+                            if (info != null && info.time != null && !string.IsNullOrEmpty(info.currPrice))
                             {
                                 if (GlobalFunction.compareTradeDay(DateTime.Parse(info.time), todayfrom)) //日期为当日交易日
                                 {
-                                    queMarket.Enqueue(info);
+                                    queAttach.Enqueue(info);
                                     msgFill = int.Parse(info.filledNum);
                                 }
                             }
                         }
                     }
-                    while (queMarket.Count > 0)
+                    while (queAttach.Count > 0)
                     {
-                        attachDataAnalysis.getDataFromMarket(ref lstAttachAll, queMarket.Dequeue(), kAttachInfo.klineType);
+                        attachDataAnalysis.getDataFromMarket(ref lstAttachAll, queAttach.Dequeue(), kAttachInfo.klineType);
                     }
                 }
                 if ((lstAttachAll != null) && (lstAttachAll.Count > 0))
@@ -1752,8 +1753,8 @@ namespace ActivityLibraryMarket
                     this.kLineCanvas.DrawBackIamge();
                 }
 
-                // The same isCreate flag gates both main and overlay updates.
-                isCreate = true;
+                // The same isCreate flag gates both main and overlay updates; it is set by the
+                // main reply.
 
                 if ((isRefresh || lstAttachFile == null) || (lstAttachFile != null && lstAttachFile.Count == 0))
                 {
