@@ -521,6 +521,14 @@ namespace CybeRa
                     if (System.Windows.Forms.MessageBox.Show(msg, "条件单设置确认", System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1)
                         == System.Windows.Forms.DialogResult.Cancel)
                     {
+                        if (!isNew)
+                        {
+                            int oldIndex = mainWin.conditionDataList.IndexOf(cInfo);
+                            if (oldIndex >= 0)
+                            {
+                                mainWin.conditionDataList[oldIndex] = this.oldInfo;
+                            }
+                        }
                         this.button_Set.IsEnabled = true;
                         return;
                     }
@@ -587,6 +595,7 @@ namespace CybeRa
                 cinfo.userId = info.userId;
                 cinfo.yingsunNo = info.yingsunNo;
                 cinfo.closeFlag = info.closeFlag;
+                cinfo.isPermanent = info.isPermanent;
                 cinfo.accountNo = info.accountNo;
                 cinfo.cellFontColor = info.cellFontColor;
                 cinfo.frontId = info.frontId;
@@ -944,7 +953,7 @@ namespace CybeRa
                     }
 
                     if (!Utils.isNull(this.textBox_stopProfitPrice.Text)
-                        && Utils.PaseDecimal(this.textBox_stopProfitPrice.Text) % 1 % Utils.PaseDecimal(Utils.getMinPriceChange(this.textBox_stopProfitPrice.Text, heyue)) != 0)
+                        && Utils.PaseDecimal(this.textBox_stopProfitPrice.Text) % Utils.PaseDecimal(Utils.getMinPriceChange(this.textBox_stopProfitPrice.Text, heyue)) != 0)
                     {
                         mainWin.errorMsgLog.log(LogLevel.IMPORTANT, "平仓触发价必须是该合约价格最小变动数的整数倍"
                             + ".平仓触发价=" + this.textBox_stopProfitPrice.Text + ";最小跳点=" + Utils.getMinPriceChange(this.textBox_stopProfitPrice.Text, heyue));
