@@ -350,13 +350,15 @@ namespace CybeRa
 
         /// <summary>
         /// Adds the same built-in entries as the static constructor to the shared static lists and
-        /// dictionary. These are class-wide, so the effect reaches every grid instance, not only
+        /// dictionary, unless they are already there. These are class-wide, so the effect reaches
+        /// every grid instance, not only
         /// this one.
         /// </summary>
         public void initColumnsFuture()
         {
             try
             {
+                if (headerTitleDic.ContainsKey("jiaoyisuo_name")) return;
                 DataGridView_Columns_HeaderText_List.Add("交易所");
                 DataGridView_Columns_DataSourceName_List.Add("jiaoyisuo_name");
                 headerTitleDic.Add("jiaoyisuo_name", DataGridView_Columns_HeaderText_List[DataGridView_Columns_HeaderText_List.Count - 1]);
