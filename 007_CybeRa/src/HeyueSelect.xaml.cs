@@ -698,7 +698,15 @@ namespace CybeRa
             // The owner's TabIndexFlag picks the quote tab whose rows are replaced in the file.
             MainWindow a = (MainWindow)this.Owner;
             int index = a.TabIndexFlag;
-            updateData(index);
+            try
+            {
+                updateData(index);
+            }
+            catch (Exception)
+            {
+                System.Windows.MessageBox.Show("保存失败！");
+                return false;
+            }
             // Tells Window_Closing to refresh the main window's quotes from the saved file.
             needReloadMarketDataFlag = true;
             return true;
@@ -846,6 +854,8 @@ namespace CybeRa
             catch (Exception ex)
             {
                 (Owner as MainWindow).exceptionMsgLog.log(LogLevel.SYSTEMERROR, ex.ToString());
+                if (System.IO.File.Exists(HeYueSelectedListFile))
+                    throw;
             }
         }
 
