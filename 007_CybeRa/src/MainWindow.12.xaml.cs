@@ -300,6 +300,7 @@ namespace CybeRa
             catch (Exception ex)
             {
                 logException(ex);
+                return false;
             }
             return true;
         }
