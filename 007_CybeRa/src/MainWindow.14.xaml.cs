@@ -548,8 +548,8 @@ namespace CybeRa
                     // must fall inside a window. With the 09:01:00–10:14:00 window, server times
                     // from 09:00:00 to 10:14:50 pass. Example: server 09:00:30 gives time1
                     // 09:01:30 and time2 08:59:40, so it passes.
-                    time1 = time.AddSeconds(60).ToString("HH:mm:ss");
-                    time2 = time.AddSeconds(-50).ToString("HH:mm:ss");
+                    time1 = time.AddSeconds(60).Date > time.Date ? "23:59:59" : time.AddSeconds(60).ToString("HH:mm:ss");
+                    time2 = time.AddSeconds(-50).Date < time.Date ? "00:00:00" : time.AddSeconds(-50).ToString("HH:mm:ss");
                 }
                 // In local mode there is no shift, so local checks use the unshifted windows
                 // exactly as written.
