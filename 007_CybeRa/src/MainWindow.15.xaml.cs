@@ -787,6 +787,7 @@ namespace CybeRa
                         // be closed is sent as 5.
                         if (theNumber < tradeNumber)
                         {
+                            tradeNumber = theNumber;
                             weituo.tradeNumber = theNumber.ToString();
                         }
 
