@@ -116,7 +116,7 @@ namespace CybeRa
                             // offset leaves 4.
                             for (int i = 0; i < chicangInitList.Count; i++)
                             {
-                                if (chicangInitList[i].code.Equals(info.code) && Utils.PaseInt(chicangInitList[i].totalHoldSaleNumber) > 0)
+                                if (chicangInitList[i].accountNo.Equals(info.accountNo) && chicangInitList[i].code.Equals(info.code) && Utils.PaseInt(chicangInitList[i].totalHoldSaleNumber) > 0)
                                 {
                                     // The initial short covers the whole remaining buy, so this
                                     // entry absorbs it and the loop stops.
@@ -214,15 +214,16 @@ namespace CybeRa
                             #region 冲抵成交记录中的空头持仓
                             // This only runs when the initial positions did not cover the whole
                             // buy.
-                            if (!info.pingcangNumber.Equals(info.okNumber))
+                            if (!Utils.nvl(info.pingcangNumber).Equals(info.okNumber))
                             {
                                 // Earlier sell fills are scanned from the end of the list, so the
                                 // most recently listed open sells are offset first. Only fills of
-                                // the same contract with lots still open qualify.
+                                // the same account and contract with lots still open qualify.
                                 for (int i = chengjiaoList.Count - 1; i >= 0; i--)
                                 {
                                     if (chengjiaoList[i].code.Equals(info.code) 
                                         && chengjiaoList[i].buySale.Equals(Constants.TRADE_BUYSALE_SALE) 
+                                        && chengjiaoList[i].accountNo.Equals(info.accountNo)
                                         && !chengjiaoList[i].pingcangNumber.Equals(chengjiaoList[i].okNumber))
                                     {
 
@@ -321,7 +322,7 @@ namespace CybeRa
                             // first, then earlier buy fills, then any remainder opens a short.
                             for (int i = 0; i < chicangInitList.Count; i++)
                             {
-                                if (chicangInitList[i].code.Equals(info.code) && Utils.PaseInt(chicangInitList[i].totalHoldBuyNumber) > 0)
+                                if (chicangInitList[i].accountNo.Equals(info.accountNo) && chicangInitList[i].code.Equals(info.code) && Utils.PaseInt(chicangInitList[i].totalHoldBuyNumber) > 0)
                                 {
                                     if (Utils.PaseInt(chicangInitList[i].totalHoldBuyNumber) >= Utils.PaseInt(info.okNumber) - Utils.PaseInt(info.pingcangNumber))
                                     {
@@ -405,13 +406,13 @@ namespace CybeRa
 
                             // Earlier buy fills are used only for lots the initial positions did
                             // not cover.
-                            if (!info.pingcangNumber.Equals(info.okNumber))
+                            if (!Utils.nvl(info.pingcangNumber).Equals(info.okNumber))
                             {
                                 // Earlier buy fills are scanned from the end of the list, the same
                                 // order as the buy side.
                                 for (int i = chengjiaoList.Count - 1; i >= 0; i--)
                                 {
-                                    if (chengjiaoList[i].code.Equals(info.code) && chengjiaoList[i].buySale.Equals(Constants.TRADE_BUYSALE_BUY) && !chengjiaoList[i].pingcangNumber.Equals(chengjiaoList[i].okNumber))
+                                    if (chengjiaoList[i].accountNo.Equals(info.accountNo) && chengjiaoList[i].code.Equals(info.code) && chengjiaoList[i].buySale.Equals(Constants.TRADE_BUYSALE_BUY) && !chengjiaoList[i].pingcangNumber.Equals(chengjiaoList[i].okNumber))
                                     {
 
                                         if (Utils.PaseInt(chengjiaoList[i].okNumber) - Utils.PaseInt(chengjiaoList[i].pingcangNumber) >= Utils.PaseInt(info.okNumber) - Utils.PaseInt(info.pingcangNumber))
