@@ -103,7 +103,7 @@ namespace CybeRa
                         {
                             if (!isCanMakeOrder(data.jiaoyisuo_code, true))
                             {
-                                return;
+                                break;
                             }
 
                             if (!data.localNo.StartsWith(Constants.STRATEGY_ORDER_LOCALNO_START))
