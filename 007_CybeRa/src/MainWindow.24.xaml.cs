@@ -85,15 +85,18 @@ namespace CybeRa
             {
                 // Every row is passed to cancelSelectedWeiTuoData, with no status filter as the
                 // single-row cancel has.
+                bool noticeFlag = true;
                 for (int i = 0; i < dataGrid_WeiTuo.Items.Count; i++)
                 {
                     WeiTuoInfo weituoInfo = dataGrid_WeiTuo.Items[i] as WeiTuoInfo;
 
-                    // The exchange check runs per row; the first row whose exchange fails stops
-                    // the loop, so rows before it are already cancelled and rows after it are not.
-                    if (false == isCanMakeOrder(weituoInfo.jiaoyisuo_code, true))
+                    // The exchange check runs per row; a row whose exchange fails is skipped and
+                    // the loop goes on with the rows after it. Only the first refusal shows its
+                    // message.
+                    if (false == isCanMakeOrder(weituoInfo.jiaoyisuo_code, noticeFlag))
                     {
-                        return;
+                        noticeFlag = false;
+                        continue;
                     }
 
                     cancelSelectedWeiTuoData(weituoInfo, false);
@@ -679,14 +682,12 @@ namespace CybeRa
                             int index_cur = datagridDetail.Columns[j].DisplayIndex;
                             int index_new = datagrid.Columns[i].DisplayIndex;
                             // index_new can be beyond the detail grid's column count when the main
-                            // grid has more columns; the search then finds no column to swap and
-                            // the assignment throws, which ends the whole sync in the catch,
-                            // widths included.
+                            // grid has more columns; such a column is left where it is.
                             if (index_new < 0)
                             {
                                 break;
                             }
-                            else
+                            else if (index_new <= datagridDetail.Columns.Count - 1)
                             {
                                 for (int k = 0; k < datagridDetail.Columns.Count; k++)
                                 {
