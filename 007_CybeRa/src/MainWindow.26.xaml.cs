@@ -796,7 +796,7 @@ namespace CybeRa
             // Nothing is added while loadDataFlag is set.
             if (!loadDataFlag)
             {
-                int startInex = orderLoadedNumber - 1;
+                int startInex = orderLoadedNumber;
                 if (orderLoadedNumber == 0)
                 {
                     startInex = 0;
