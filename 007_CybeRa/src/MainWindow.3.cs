@@ -143,6 +143,11 @@ namespace CybeRa
                     // Market data supplies the decimal places used to format the price and the
                     // other money fields below.
                     StockInfo st = getStockInfoByCode(w.code);//获得行情信息
+                    if (st == null)
+                    {
+                        exceptionMsgLog.log(CommonClassLib.LogLevel.SYSTEMERROR, "do_QingCang: no market data for " + w.code);
+                        continue;
+                    }
 
                     // Marks the position as being closed, which blocks the stop-profit and
                     // stop-loss buttons for it; the comment says it is set back to 0 once the
