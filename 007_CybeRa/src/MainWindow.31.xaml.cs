@@ -62,6 +62,7 @@ namespace CybeRa
                     this.Dispatcher.Invoke(new Action(() =>
                     {
                         this.ZiJinDataList.Clear();
+                        this.listCurrStatus.Clear();
                     }), null);
                 }
 
