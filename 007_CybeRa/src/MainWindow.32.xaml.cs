@@ -199,6 +199,13 @@ namespace CybeRa
                             {
                                 chicangTotalSale.todayHoldSaleNumber = responseInfo.saleHoldNumber;
                             }
+                            else
+                            {
+                                chicangTotalSale.openPriceSaleActYestoday = responseInfo.saleHoldOpenPrice;
+                                chicangTotalSale.totalHoldSaleAdvPriceActYestoday = responseInfo.saleHoldPrice;
+                                chicangTotalSale.useMarginSaleYestoday = responseInfo.holdMarginSale;
+                                chicangTotalSale.totalHoldSaleNumberYestoday = responseInfo.saleHoldNumber;
+                            }
 
                         }
                     }
@@ -443,13 +450,13 @@ namespace CybeRa
                             {
                                 // 增量(今持)
                                 chicangTotalBuy.totalHoldSaleAdvPriceAct
-                                    = (responseInfo.saleHoldPrice * responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleAdvPriceActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
+                                    = (responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleNumberYestoday) == 0 ? 0 : (responseInfo.saleHoldPrice * responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleAdvPriceActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
                                         / (responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleNumberYestoday);
                                 chicangTotalBuy.useMarginSale
                                     = Utils.ChinaRound(chicangTotalBuy.useMarginSaleYestoday + responseInfo.holdMarginSale, moneyDotLen).ToString();
                                 // 均价按数量加权重新计算
                                 chicangTotalBuy.openPriceSaleAct
-                                    = (responseInfo.saleHoldOpenPrice * responseInfo.saleHoldNumber + chicangTotalBuy.openPriceSaleActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
+                                    = (responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleNumberYestoday) == 0 ? 0 : (responseInfo.saleHoldOpenPrice * responseInfo.saleHoldNumber + chicangTotalBuy.openPriceSaleActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
                                         / (responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleNumberYestoday);
 
 
@@ -460,13 +467,13 @@ namespace CybeRa
                             {
                                 // 增量
                                 chicangTotalBuy.totalHoldSaleAdvPriceAct
-                                    = (responseInfo.saleHoldPrice * responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleAdvPriceAct * chicangTotalBuy.totalHoldSaleNumber - chicangTotalBuy.totalHoldSaleAdvPriceActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
+                                    = (responseInfo.saleHoldNumber + chicangTotalBuy.todayHoldSaleNumber) == 0 ? 0 : (responseInfo.saleHoldPrice * responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleAdvPriceAct * chicangTotalBuy.totalHoldSaleNumber - chicangTotalBuy.totalHoldSaleAdvPriceActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
                                         / (responseInfo.saleHoldNumber + chicangTotalBuy.todayHoldSaleNumber);
                                 chicangTotalBuy.useMarginSale
                                     = Utils.ChinaRound(responseInfo.holdMarginSale + Utils.PaseDecimal(chicangTotalBuy.useMarginSale) - chicangTotalBuy.useMarginSaleYestoday, moneyDotLen).ToString();
                                 // 均价按数量加权重新计算
                                 chicangTotalBuy.openPriceSaleAct
-                                   = (responseInfo.saleHoldOpenPrice * responseInfo.saleHoldNumber + chicangTotalBuy.openPriceSaleAct * chicangTotalBuy.totalHoldSaleNumber - chicangTotalBuy.openPriceSaleActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
+                                   = (responseInfo.saleHoldNumber + chicangTotalBuy.todayHoldSaleNumber) == 0 ? 0 : (responseInfo.saleHoldOpenPrice * responseInfo.saleHoldNumber + chicangTotalBuy.openPriceSaleAct * chicangTotalBuy.totalHoldSaleNumber - chicangTotalBuy.openPriceSaleActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
                                        / (responseInfo.saleHoldNumber + chicangTotalBuy.todayHoldSaleNumber);
 
                                 chicangTotalBuy.openPriceSaleActYestoday = responseInfo.saleHoldOpenPrice;
