@@ -455,12 +455,22 @@ namespace CybeRa
                         // fills, when it reports a cancellation.
                         if (Utils.PaseInt(weituo_memo.okNumber) < Utils.PaseInt(weituo.okNumber))//如果成交数多说明最新
                         {
+                            lock (yingsunWeiTuoInfoList)
+                            {
+                                int memoIndex = yingsunWeiTuoInfoList.IndexOf(weituo_memo);
+                                if (memoIndex >= 0) yingsunWeiTuoInfoList[memoIndex] = weituo;
+                            }
                             weituo_memo = weituo;
                         }
                         else if (Utils.PaseInt(weituo_memo.okNumber) == Utils.PaseInt(weituo.okNumber))
                         {
                             if (weituo.status == Constants.TRADE_STATUS_YICHEDAN || weituo.status == Constants.TRADE_STATUS_YICHEYUDAN)
                             {
+                                lock (yingsunWeiTuoInfoList)
+                                {
+                                    int memoIndex = yingsunWeiTuoInfoList.IndexOf(weituo_memo);
+                                    if (memoIndex >= 0) yingsunWeiTuoInfoList[memoIndex] = weituo;
+                                }
                                 weituo_memo = weituo;
                             }
                         }
