@@ -312,8 +312,12 @@ namespace CybeRa
                         }
 
                         //更新持仓统计界面
-                        ChiCangInfo existChiCangInfoAct = ChiCangDataList.FirstOrDefault(p => p.code == tempTotal.code && p.jiaoyisuo_code == tempTotal.jiaoyisuo_code);
-                        if (existChiCangInfoAct != null)
+                        ChiCangInfo existChiCangInfoAct = tempAllChicangList.FirstOrDefault(p => p.code == tempTotal.code && p.jiaoyisuo_code == tempTotal.jiaoyisuo_code && p.holdType == tempTotal.holdType);
+                        if (existChiCangInfoAct != null && !chicangTotalList.Contains(tempChiCangTotal))
+                        {
+                            tempAllChicangList.Remove(existChiCangInfoAct);
+                        }
+                        else if (existChiCangInfoAct != null)
                         {
                             #region
                             // The display precision comes from the instrument's money digit
@@ -628,17 +632,17 @@ namespace CybeRa
                             tmptotal.useMarginBuyYestoday = tmptotal.useMarginBuyYestoday + tmpInfo.holdMargin;
                             tmptotal.totalHoldBuyNumberYestoday = tmptotal.totalHoldBuyNumberYestoday + tmpInfo.FHoldVol;
 
-                            // This blends the total and yesterday averages, weighted by the total
-                            // count (not yet increased) and the yesterday count (already
-                            // increased). For example, 2 today at 100 and a first yesterday lot of
+                            // This adds the new yesterday lot to the total average, weighted by
+                            // the total count (not yet increased) and the lot's volume. For
+                            // example, 2 today at 100 and a first yesterday lot of
                             // 3 at 110 gives (200 + 330) / 5 = 106, and the total then becomes 5.
                             tmptotal.totalHoldBuyAdvPriceAct =
                             (tmptotal.totalHoldBuyAdvPriceAct * tmptotal.totalHoldBuyNumber
-                            + tmptotal.totalHoldBuyAdvPriceActYestoday * tmptotal.totalHoldBuyNumberYestoday) / (tmptotal.totalHoldBuyNumber + tmptotal.totalHoldBuyNumberYestoday);
+                            + tmpInfo.FForciblyClosePrice * tmpInfo.FHoldVol) / (tmptotal.totalHoldBuyNumber + tmpInfo.FHoldVol);
 
                             tmptotal.openPriceBuyAct =
                                 (tmptotal.openPriceBuyAct * tmptotal.totalHoldBuyNumber
-                                + tmptotal.openPriceBuyActYestoday * tmptotal.totalHoldBuyNumberYestoday) / (tmptotal.totalHoldBuyNumber + tmptotal.totalHoldBuyNumberYestoday);
+                                + tmpInfo.FHoldPrice * tmpInfo.FHoldVol) / (tmptotal.totalHoldBuyNumber + tmpInfo.FHoldVol);
 
                             // The total count is increased only after both blended averages have
                             // used the old value.
@@ -687,10 +691,10 @@ namespace CybeRa
 
                             tmptotal.totalHoldSaleNumberYestoday = tmptotal.totalHoldSaleNumberYestoday + tmpInfo.FHoldVol;
 
-                            // This blends the total and yesterday short averages, using the short
-                            // total before its increase on the following line.
-                            tmptotal.totalHoldSaleAdvPriceAct = (tmptotal.totalHoldSaleAdvPriceAct * tmptotal.totalHoldSaleNumber + tmptotal.totalHoldSaleAdvPriceActYestoday * tmptotal.totalHoldSaleNumberYestoday) / (tmptotal.totalHoldSaleNumber + tmptotal.totalHoldSaleNumberYestoday);
-                            tmptotal.openPriceSaleAct = (tmptotal.openPriceSaleAct * tmptotal.totalHoldSaleNumber + tmptotal.openPriceSaleActYestoday * tmptotal.totalHoldSaleNumberYestoday) / (tmptotal.totalHoldSaleNumber + tmptotal.totalHoldSaleNumberYestoday);
+                            // This adds the new yesterday lot to the total short averages, using
+                            // the short total before its increase on the following line.
+                            tmptotal.totalHoldSaleAdvPriceAct = (tmptotal.totalHoldSaleAdvPriceAct * tmptotal.totalHoldSaleNumber + tmpInfo.FForciblyClosePrice * tmpInfo.FHoldVol) / (tmptotal.totalHoldSaleNumber + tmpInfo.FHoldVol);
+                            tmptotal.openPriceSaleAct = (tmptotal.openPriceSaleAct * tmptotal.totalHoldSaleNumber + tmpInfo.FHoldPrice * tmpInfo.FHoldVol) / (tmptotal.totalHoldSaleNumber + tmpInfo.FHoldVol);
                             tmptotal.totalHoldSaleNumber = tmptotal.totalHoldSaleNumber + tmpInfo.FHoldVol;
                         }
 
