@@ -375,9 +375,12 @@ namespace CybeRa
                             {
                                 (this.OwnedWindows[i] as YingSunSet).updateSetQuantity();//数量更新
                                 (this.OwnedWindows[i] as YingSunSet).showMessage(msg);
-                                // The loop stops at the first settings window, so a "炒单手" window
-                                // listed after it is not visited for this reply.
-                                break;
+                                // The loop stops at the first settings window unless the setting is
+                                // tied to a scalping order, whose "炒单手" window may be listed later.
+                                if (Utils.isNull(yingsunset.chaodanSystemNo))
+                                {
+                                    break;
+                                }
                             }
                             else if (!Utils.isNull(yingsunset.chaodanSystemNo) && this.OwnedWindows[i].Title == "炒单手") //炒单手
                             {
