@@ -83,7 +83,7 @@ namespace CybeRa
                         }
 
                         //强制平仓价与加权平均价
-                        if (allForPrice == 0)
+                        if (allHoldVol == 0)
                         {
                             allForPrice = checkedForciblyClosePrice;
                             allPrice = pingCangprice;
@@ -215,10 +215,9 @@ namespace CybeRa
                     }
 
 
-                    // chicangdetailInfo comes from the lookup just above and is not null-checked
-                    // here, so this lookup assumes a detail row carrying the roll's filledNo
-                    // exists whenever a cloned detail was produced.
-                    ChiCangInfo tmpInfoSelf = chicangTotalList.FirstOrDefault(p => p.code == chicangdetailInfo.code && p.jiaoyisuo_code == chicangdetailInfo.jiaoyisuo_code
+                    // chicangdetailInfo comes from the lookup just above. When no detail row
+                    // carries the roll's filledNo, no total is looked up.
+                    ChiCangInfo tmpInfoSelf = chicangdetailInfo == null ? null : chicangTotalList.FirstOrDefault(p => p.code == chicangdetailInfo.code && p.jiaoyisuo_code == chicangdetailInfo.jiaoyisuo_code
                        && p.buySale == responseInfo.buySale && p.holdType == chicangdetailInfo.chicangType);
                     if(tmpInfoSelf !=null)
                     {
@@ -523,7 +522,7 @@ namespace CybeRa
                 chicangInfo.fuying = "";
                 chicangInfo.headerBackColor = other_brush_back_header;
                 chicangInfo.headerFontColor = other_brush_font_header;
-                chicangInfo.openPrice = detailInfo.okAdvPrice;
+                chicangInfo.openPrice = detailInfo.openPrice;
                 chicangInfo.tradeAddress = chicangTotalInfo.tradeAddress;
                 chicangInfo.jiaoyisuo_code = chicangTotalInfo.jiaoyisuo_code;
                 chicangInfo.totalHoldBuyAdvPrice = "0";
