@@ -586,7 +586,7 @@ namespace CybeRa
                     }
                 }
                 info.zuheType = common.Constants.TRADE_ZUHETYPE_DANTUI_HEYUE;
-                if (common.Utils.isInnerContractNew(heyueInfo.jiaoyisuo_code))
+                if (heyueInfo != null && common.Utils.isInnerContractNew(heyueInfo.jiaoyisuo_code))
                 {
                     info.addReduce = common.Utils.getAddReduceByCode(responseInfo.addReduce);
                     info.cellFontColor2 = common.Utils.getAddReduceColor(info.addReduce);
@@ -604,7 +604,7 @@ namespace CybeRa
                     info.royalty = common.Utils.getFormatMoney_DotLenOld(calPrice.ToString(), this.moneyDotLen);
                 }
                 //更新持仓
-                if (common.Utils.isInnerContractNew(heyueInfo.jiaoyisuo_code))
+                if (heyueInfo == null || common.Utils.isInnerContractNew(heyueInfo.jiaoyisuo_code))
                 {
                 }
                 else
