@@ -77,7 +77,7 @@ namespace CybeRa
                 weituoInfo.reduceType = "";
                 weituoInfo.triggerMethod = "无";
                 weituoInfo.triggerCondition = "无";
-                weituoInfo.triggerPrice = Utils.getFormatMoney_DotLenOld("0", heyueInfo.dotLength);
+                weituoInfo.triggerPrice = heyueInfo != null ? Utils.getFormatMoney_DotLenOld("0", heyueInfo.dotLength) : "0";
                 weituoInfo.xiadanUser = currentUser;
                 weituoInfo.chedanUser = "";
                 weituoInfo.chedanTime = "";
@@ -169,8 +169,8 @@ namespace CybeRa
                 weituoInfo.tradeNumber = responseInfo.orderNumber;//tradeNumber
                 weituoInfo.MaxShow = responseInfo.MaxShow;
                 weituoInfo.tradePrice = responseInfo.orderPrice;
-                weituoInfo.triggerPrice = Utils.getFormatMoney_DotLenOld(responseInfo.triggerPrice, heyueInfo.dotLength);
-                weituoInfo.triggerPrice = Utils.isNull(weituoInfo.triggerPrice) ? Utils.getFormatMoney_DotLenOld("0", heyueInfo.dotLength) : weituoInfo.triggerPrice;
+                weituoInfo.triggerPrice = heyueInfo != null ? Utils.getFormatMoney_DotLenOld(responseInfo.triggerPrice, heyueInfo.dotLength) : responseInfo.triggerPrice;
+                weituoInfo.triggerPrice = Utils.isNull(weituoInfo.triggerPrice) ? (heyueInfo != null ? Utils.getFormatMoney_DotLenOld("0", heyueInfo.dotLength) : "0") : weituoInfo.triggerPrice;
                 weituoInfo.priceType = responseInfo.priceType;
                 weituoInfo.orderType = Utils.getOrderTypeByCd(weituoInfo.priceType);
                 if (weituoInfo.priceType == "2" || weituoInfo.priceType == "4")
@@ -187,7 +187,7 @@ namespace CybeRa
                     weituoInfo.cellFontColor4 = Brushes.Red;
                 }
                 weituoInfo.ActOkAdvPrice = "0";
-                weituoInfo.okAdvPrice = Utils.getFormatMoney_DotLenForDealer("0", heyueInfo.dotLength);
+                weituoInfo.okAdvPrice = heyueInfo != null ? Utils.getFormatMoney_DotLenForDealer("0", heyueInfo.dotLength) : "0";
                 weituoInfo.shouxufei = Utils.getFormatMoney_DotLenOld("0", moneyDotLen);
                 if (heyueInfo != null)
                 {
