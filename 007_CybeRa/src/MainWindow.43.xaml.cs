@@ -197,10 +197,10 @@ namespace CybeRa
                                 info.MinQty = "";
                             }
                             // For price types "2" and "4" the display price is blanked.
-                            // info.orderPrice was already copied from weituo.tradePrice above, so
-                            // the outgoing price is not affected by this line.
+                            // The outgoing price in info.orderPrice is blanked as well.
                             if ((weituo.priceType == "2") || (weituo.priceType == "4"))
                             {
+                                info.orderPrice = "";
                                 weituo.tradePrice = "";//市价单价格不能传，所以传的时候给价格为空
                             }
                             CommonClassLib.NetInfo net = new CommonClassLib.NetInfo();
