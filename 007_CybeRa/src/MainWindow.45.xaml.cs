@@ -412,7 +412,10 @@ namespace CybeRa
                     }
                 }
 
-                // The read buffer is reset and the read is re-armed whether or not bytes arrived.
+                // A zero-byte read means the server closed the connection and ends the loop.
+                if (recv <= 0) return;
+
+                // The read buffer is reset and the read is re-armed after bytes arrived.
                 // An exception ends the loop for this connection.
                 datareadwritetmp.InitReadArray();
                 datareadwritetmp.ns.BeginRead(datareadwritetmp.read, 0, datareadwritetmp.read.Length, new AsyncCallback(ReadCallBack), datareadwritetmp);
@@ -443,6 +446,8 @@ namespace CybeRa
                     }
                 }
                 
+                if (recv <= 0) { do_lostTradeBackupConnect(); return; }
+
                 datareadwritetmp.InitReadArray();
                 // This re-arms with ReadBackupCallBack so the loop stays on the backup handler.
                 datareadwritetmp.ns.BeginRead(datareadwritetmp.read, 0, datareadwritetmp.read.Length, new AsyncCallback(ReadBackupCallBack), datareadwritetmp);
@@ -552,14 +557,16 @@ namespace CybeRa
                     write.ClearList();
                 }
 
-                // The flag is reset only on the normal path. The catch blocks below leave it set.
+                // The flag is reset here and also in the catch blocks below.
                 write.existDealThread = false;
             }
             catch (ZDException eod)
             {
                 exceptionMsgLog.log(LogLevel.SYSTEMERROR, eod.TargetSite + eod.Message +  eod.StackTrace + eod.ToString());
+                write.ClearList();
+                write.existDealThread = false;
             }
-            catch (Exception ecp_md) { exceptionMsgLog.log(LogLevel.SYSTEMERROR, ecp_md.TargetSite + ecp_md.Message + ecp_md.StackTrace + ecp_md.ToString());}
+            catch (Exception ecp_md) { exceptionMsgLog.log(LogLevel.SYSTEMERROR, ecp_md.TargetSite + ecp_md.Message + ecp_md.StackTrace + ecp_md.ToString()); write.ClearList(); write.existDealThread = false; }
         }
 
         public void do_ReceiveMSGData(CommonClassLib.DataReadWrite write)
@@ -658,7 +665,7 @@ namespace CybeRa
                                 {
                                     if (this.OwnedWindows[i].Title == "连接交易服务器")
                                     {
-                                        (this.OwnedWindows[i] as ConnectFrontWin).showErrorMsg(ErrorCode.ERR_LOGIN_0001_MSG);
+                                        (this.OwnedWindows[i] as ConnectFrontWin).showErrorMsg(ErrorCode.ERR_LOGIN_0002_MSG);
                                         break;
                                     }
                                 }
@@ -689,7 +696,7 @@ namespace CybeRa
                                 {
                                     if (this.OwnedWindows[i].Title == "连接交易服务器")
                                     {
-                                        (this.OwnedWindows[i] as ConnectFrontWin).showErrorMsg(ErrorCode.ERR_LOGIN_0001_MSG);
+                                        (this.OwnedWindows[i] as ConnectFrontWin).showErrorMsg(ErrorCode.ERR_LOGIN_0003_MSG);
                                         break;
                                     }
                                 }
@@ -720,7 +727,7 @@ namespace CybeRa
                                 {
                                     if (this.OwnedWindows[i].Title == "连接交易服务器")
                                     {
-                                        (this.OwnedWindows[i] as ConnectFrontWin).showErrorMsg(ErrorCode.ERR_LOGIN_0001_MSG);
+                                        (this.OwnedWindows[i] as ConnectFrontWin).showErrorMsg(ErrorCode.ERR_LOGIN_0004_MSG);
                                         break;
                                     }
                                 }
