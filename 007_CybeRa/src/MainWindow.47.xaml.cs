@@ -133,7 +133,7 @@ namespace CybeRa
                                 anyNotDeal = false;
                             }
                             // 被动腿，如果指令拒绝或者资金不足，需要确认另外一腿的委托状态
-                            else if (weituo.WeiTuoDataList[j].zhudongWeituoInfo == null && (weituo.WeiTuoDataList[j].status == Constants.TRADE_STATUS_ZHILING_FAIL || weituo.WeiTuoDataList[j].status == Constants.TRADE_STATUS_ZIJIN_LESS))
+                            else if (weituo.WeiTuoDataList[j].zhudongWeituoInfo != null && (weituo.WeiTuoDataList[j].status == Constants.TRADE_STATUS_ZHILING_FAIL || weituo.WeiTuoDataList[j].status == Constants.TRADE_STATUS_ZIJIN_LESS))
                             {
                                 hasZhiLingJuJueOrLowMoney = true;
                             }
