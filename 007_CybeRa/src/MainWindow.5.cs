@@ -748,6 +748,14 @@ namespace CybeRa
                             // inserts at the very front.
                             if (Utils.nvl(p.time).CompareTo(WeiTuoDataList[i].time) > 0)//p时间比i的晚，再与前一条比较
                             {
+                                if (i == 0) //插到最前面
+                                {
+                                    lock (this.WeiTuoDataList)
+                                    {
+                                        WeiTuoDataList.Insert(0, p);	//插入在最前面
+                                    }
+                                    break;
+                                }
                                 continue;
                             }
                             else if (Utils.nvl(p.time).CompareTo(WeiTuoDataList[i].time) == 0)//如果时间相同，再根据orderNo排序记录。
