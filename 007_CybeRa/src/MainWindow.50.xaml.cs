@@ -822,8 +822,8 @@ namespace CybeRa
         }
 
         /// <summary>
-        /// This finds the panel's cell by reading single characters at fixed offsets of its
-        /// "row{r}col{c}" name. Each of r and c is read from one character.
+        /// This finds the panel's cell by parsing its "row{r}col{c}" name. r is the text between
+        /// "row" and "col", and c is the text after "col".
         /// </summary>
         private bool isOnMainMarketSelectedPanel(Point point, DockPanel upPanel)
         {
@@ -835,8 +835,9 @@ namespace CybeRa
                 double top = this.mainMarketMenuHost.Margin.Top;
 
                 string name = upPanel.Name;
-                int row = CybeRa.common.Utils.PaseInt(name.Substring(3, 1));
-                int col = CybeRa.common.Utils.PaseInt(name.Substring(7, 1));
+                int index = name.IndexOf("col");
+                int row = CybeRa.common.Utils.PaseInt(name.Substring(3, index - 3));
+                int col = CybeRa.common.Utils.PaseInt(name.Substring(index + 3));
 
                 left += (col - 1) * upPanel.Width;
                 top += (row - 1) * upPanel.Height;
