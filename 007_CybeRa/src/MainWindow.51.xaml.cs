@@ -405,7 +405,7 @@ namespace CybeRa
                             msg.insertTime = strs[1];
                         }
                         //dispatcher invoke;
-                        this.Dispatcher.Invoke(new Action(() =>
+                        this.Dispatcher.BeginInvoke(new Action(() =>
                         {
                             if (!loadDataFlag)
                             {
