@@ -88,7 +88,9 @@ namespace CybeRa
                 //输出log
                 errorMsgLog.log(LogLevel.IMPORTANT, "国内行情连接登陆成功！");
                 //注册行情的处理方法
+                marketInnerObj.DepthMarketDataResponse -= new System.EventHandler<CTPEventArgs<CThostFtdcDepthMarketDataField>>(innerMarket_DepthMarketDataResponse);
                 marketInnerObj.DepthMarketDataResponse += new System.EventHandler<CTPEventArgs<CThostFtdcDepthMarketDataField>>(innerMarket_DepthMarketDataResponse);
+                marketInnerObj.UserLoginResponse -= new EventHandler<CTPEventArgs<CThostFtdcRspUserLoginField>>(innerMarket_UserLoginResponse);
                 marketInnerObj.UserLoginResponse += new EventHandler<CTPEventArgs<CThostFtdcRspUserLoginField>>(innerMarket_UserLoginResponse);
 
                 //更改窗口标题显示
@@ -623,7 +625,7 @@ namespace CybeRa
 
                 n = datareadwritetmp.ns.EndRead(iar);
 
-                // A read of 0 bytes adds nothing, yet the loop still issues another read.
+                // A read of 0 bytes means the server closed the connection.
                 if (n > 0)
                 {
                     datareadwritetmp.addData(n);
@@ -638,13 +640,19 @@ namespace CybeRa
                         receiveThread.Start();
                     }
                 }
+                else
+                {
+                    //主服务器连接关闭
+                    do_lostMarketConnect();
+                    return;
+                }
 
                 // The read array is reset before reuse so stale bytes from this read do not leak
                 // into the next one.
                 datareadwritetmp.InitReadArray();
 
-                // The next read is posted whatever n was, keeping one receive outstanding per
-                // connection until an exception ends the loop.
+                // The next read is posted after data arrives, keeping one receive outstanding per
+                // connection until the server closes it or an exception ends the loop.
                 datareadwritetmp.ns.BeginRead(datareadwritetmp.read, 0, datareadwritetmp.read.Length, new AsyncCallback(ReadMarketServerCallBack), datareadwritetmp);
             }
             catch (Exception exp)
@@ -685,6 +693,12 @@ namespace CybeRa
                         receiveThread.IsBackground = true;
                         receiveThread.Start();
                     }
+                }
+                else
+                {
+                    //主服务器连接关闭
+                    do_lostMarketConnect();
+                    return;
                 }
 
                 datareadwritetmp.InitReadArray();
@@ -796,19 +810,20 @@ TcpConnectionObj connObj = marketConnectionList.FirstOrDefault(p => p.exchangeCo
                         }
                     }
 
-                    // The list is cleared only after every package has been dispatched, so an
-                    // exception mid-loop leaves it uncleared.
+                    // The list is cleared after every package has been dispatched; on an
+                    // exception mid-loop it is cleared in the catch below.
                     write.ClearList();
                 }
 
-                // Reset only on success; if an exception is thrown above, existDealThread stays
-                // true and ReadMarketServerCallBack will not start another parser for this
-                // connection.
+                // Reset here on success and in the catch on failure, so ReadMarketServerCallBack
+                // can start another parser for this connection.
                 write.existDealThread = false;
             }
             catch (Exception ex)
             {
                 exceptionMsgLog.log(LogLevel.SYSTEMERROR, ex.TargetSite + ex.Message + ex.StackTrace + ex.ToString());
+                write.ClearList();
+                write.existDealThread = false;
             }
         }
         #endregion
