@@ -338,6 +338,8 @@ namespace CybeRa
                                         }
                                         heyue.oldClose = Utils.getFormatMoney_DotLenOld(contract.FPrice.ToString(), heyue.dotLength);
                                         heyue.unit = contract.FLowerTick;
+                                        heyue.FExpireDay = messages[16].Trim();
+                                        heyue.FFirstNoticeDay = messages[17].Trim();
                                         heyue.maxOrderNumber = messages[18].Trim();
                                         heyue.freezenPercent = messages[20].Trim();
                                         heyue.freezenMoney = messages[21].Trim();
