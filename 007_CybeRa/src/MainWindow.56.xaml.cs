@@ -377,6 +377,7 @@ namespace CybeRa
                 int weituoCount = WeiTuoDataList.Count;
                 if (weituo != null)
                 {
+                    bool autoModify = weituo.isAutoModify;
                     weituo.tradeNumber = obj2.orderNumber;
                     // Price type "2" is what market orders use (see doMarketPingCang); for it and
                     // for "4" the displayed price is left as it was, not overwritten by the
@@ -512,7 +513,7 @@ namespace CybeRa
 
                     // Automatic modifies never show the success box, even when the user's notice
                     // setting is on.
-                    if (this.xiadanInfo.Normal_Modify_Notice_Flag == "1" && !weituo.isAutoModify)
+                    if (this.xiadanInfo.Normal_Modify_Notice_Flag == "1" && !autoModify)
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
