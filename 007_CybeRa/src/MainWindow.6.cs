@@ -210,8 +210,8 @@ namespace CybeRa
         /// </summary>	2013-08-02-增加
         private void updateChiCangDataByTiaoQiData_PingOld(ChangeDateResponseInfo responseInfo, int dotLength)
         {
-            // Closes the changeNumber lots against the first hold detail on the old delivery date,
-            // then updates its total and its display rows.
+            // Closes the changeNumber lots against the hold details on the old delivery date,
+            // then updates their totals and their display rows.
             try
             {
                 int pingcangQuantity = Utils.PaseInt(responseInfo.changeNumber);
@@ -222,9 +222,8 @@ namespace CybeRa
                         holdDetailList[i].FDirect == responseInfo.buySale &&
                         holdDetailList[i].deliveryDate == responseInfo.oldDeliveryDate)
                     {
-                        // Only the first matching detail is processed (see the break below).
-                        // Quantity that detail cannot cover is not carried over to any other
-                        // detail.
+                        // Matching details are processed in order until the roll quantity is
+                        // used up (see the break below).
                         CommonClassLib.HoldDetailResponseInfo tmpInfo = holdDetailList[i];
 
                         //显示的内容.
@@ -247,6 +246,7 @@ namespace CybeRa
                         {
                             needRemove = true;
                             pingcangNum = tmpInfo.FHoldVol;
+                            pingcangQuantity -= tmpInfo.FHoldVol;
                         }
                         else
                         {
@@ -254,6 +254,7 @@ namespace CybeRa
                             tmpInfo.FHoldVol -= pingcangQuantity;
                             //持仓明细.
                             detailInfo.okNumber = (Utils.PaseInt(detailInfo.okNumber) - pingcangQuantity) + "";
+                            pingcangQuantity = 0;
                         }
 
                         if (chicangTotalInfo != null)
@@ -287,9 +288,16 @@ namespace CybeRa
                             );
                         }
 
-                        // Stops after the first match, so the loop index never goes stale after
-                        // the removal.
-                        break;
+                        // Stops once the roll quantity is used up; after a removal the index
+                        // steps back so the next detail is not skipped.
+                        if (needRemove)
+                        {
+                            i--;
+                        }
+                        if (pingcangQuantity <= 0)
+                        {
+                            break;
+                        }
                     }
                 }
             }
