@@ -184,6 +184,7 @@ namespace CybeRa
         /// <param name="refrushFlag"></param>
         private void frushChiCangTotalListByChiCangDetailList(bool refrushFlag)
         {
+            bool ownsFrushFlag = false;
             try
             {
                 // Skip the rebuild when no fill has arrived since the last refresh.
@@ -192,8 +193,8 @@ namespace CybeRa
                     return;
                 }
 
-                // Skip if a rebuild is already running; the finally block always clears this flag,
-                // even after an exception.
+                // Skip if a rebuild is already running; the finally block clears this flag only for
+                // the call that set it, even after an exception.
                 if (isOnDoingFrushChicangTotal)
                 {
                     return;
@@ -204,6 +205,7 @@ namespace CybeRa
                 lastFrushChiCangTime = new TimeSpan(DateTime.Now.Ticks);
 
                 isOnDoingFrushChicangTotal = true;
+                ownsFrushFlag = true;
                 ChiCangTotalListNew.Clear();
 
                 for (int i = 0; i < ChiCangDetailDataList.Count; i++)
@@ -296,7 +298,10 @@ namespace CybeRa
             }
             finally
             {
-                isOnDoingFrushChicangTotal = false; 
+                if (ownsFrushFlag)
+                {
+                    isOnDoingFrushChicangTotal = false;
+                }
             }
         }
 
