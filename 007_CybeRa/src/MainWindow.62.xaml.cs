@@ -630,7 +630,7 @@ namespace CybeRa
                     // filledNos is a ";"-joined string. A fill whose number is already in it is
                     // treated as applied and skipped, so an order is never counted twice for one
                     // fill.
-                    if(weituo.filledNos.IndexOf(info.filledNo) >= 0)
+                    if((";" + weituo.filledNos).IndexOf(";" + info.filledNo + ";") >= 0)
                     {
                         return true;
                     }
@@ -788,8 +788,8 @@ namespace CybeRa
                         {
                             // 当前成交数据完全配完
                             this.ChengJiaoDetailDataList[i].selfFilledNum += tradeNum;
-                            // The new fill's own selfFilledNum is raised only in this full-match
-                            // case.
+                            // The new fill's own selfFilledNum is raised here and in each partial
+                            // step.
                             info.selfFilledNum += tradeNum; // 注意配对成功的相加
                             selfInfo.dataBackColor = this.other_brush_back_data;
                             selfInfo.dataFontColor = this.other_brush_font_data;
@@ -823,6 +823,7 @@ namespace CybeRa
                         {
                             // 当前成交数据部分配对
                             this.ChengJiaoDetailDataList[i].selfFilledNum += len1;
+                            info.selfFilledNum += len1;
                             // A partial match marks the counterpart as paired but produces no
                             // self-match row by itself.
                             tradeNum -= len1;
