@@ -611,11 +611,10 @@ namespace CybeRa
                 //获取期权月份
                 if (tmp.FCommodityType == "O" && !Utils.isNull(tmp.FOptionMonth))
                 {
-                    // For KRX the month is built from the second character of FContractNo. For
-                    // example, "A5xx" gives "1505". FContractNo must have at least two characters.
+                    // For KRX the month is taken as sent by the server in FOptionMonth.
                     if (tmp.FExchangeNo == "KRX")
                     {
-                        tmp2.FOptionMonth = "150" + tmp.FContractNo.Substring(1, 1);
+                        tmp2.FOptionMonth = tmp.FOptionMonth;
                     }
                     else
                     {
