@@ -165,7 +165,7 @@ namespace CybeRa
         /// in order: the visible rows of the exchange tab, the selected row if it is off screen,
         /// held contracts, and legs of strategy orders that are still active. A strategy row
         /// (productType "D") is replaced by its leg contracts, and legs with no contract info are
-        /// skipped. Duplicates are dropped with a substring test, so "DCE,a1" is kept out when it
+        /// skipped. Duplicates are dropped by matching whole entries, so "DCE,a1" is kept out when it
         /// is already in the string. Returns "" when nothing qualifies or on an exception.
         /// </summary>
         private string generateMarketRequestString(string name, int selectedRowIndex, StockInfo selectedDataInfo)
@@ -198,7 +198,7 @@ namespace CybeRa
                                             if (divHeyue == null)
                                                 continue;
                                             string temp = divHeyue.jiaoyisuo_code + "," + scobj.selfList[j].code;
-                                            if (reqStr.IndexOf(temp) < 0)
+                                            if ((";" + reqStr + ";").IndexOf(";" + temp + ";") < 0)
                                             {
                                                 if (reqStr == "")
                                                     reqStr += temp;
@@ -211,7 +211,7 @@ namespace CybeRa
                                 else
                                 {
                                     string temp = dataGridInfo.StockDataCollection[i].jiaoyisuo + "," + dataGridInfo.StockDataCollection[i].code;
-                                    if (reqStr.IndexOf(temp) < 0)
+                                    if ((";" + reqStr + ";").IndexOf(";" + temp + ";") < 0)
                                     {
                                         if (reqStr == "")
                                             reqStr += temp;
@@ -239,7 +239,7 @@ namespace CybeRa
                                             if (divHeyue == null)
                                                 continue;
                                             string temp = divHeyue.jiaoyisuo_code + "," + scobj.selfList[j].code;
-                                            if (reqStr.IndexOf(temp) < 0)
+                                            if ((";" + reqStr + ";").IndexOf(";" + temp + ";") < 0)
                                             {
                                                 if (reqStr == "")
                                                     reqStr += temp;
@@ -252,7 +252,7 @@ namespace CybeRa
                                 else
                                 {
                                     string temp = selectedDataInfo.jiaoyisuo + "," + selectedDataInfo.code;
-                                    if (reqStr.IndexOf(temp) < 0)
+                                    if ((";" + reqStr + ";").IndexOf(";" + temp + ";") < 0)
                                     {
                                         if (reqStr == "")
                                             reqStr += temp;
@@ -270,13 +270,13 @@ namespace CybeRa
                 {
                     for (int i = 0; i < ChiCangDataList.Count; i++)
                     {
-                        // This first test looks for the bare code. A held contract whose code
-                        // already appears anywhere, even under another exchange, is not added
+                        // This first test looks for the whole code. A held contract whose code
+                        // is already an entry, even under another exchange, is not added
                         // again.
-                        if (reqStr.IndexOf(ChiCangDataList[i].code) < 0)
+                        if ((";" + reqStr + ";").IndexOf("," + ChiCangDataList[i].code + ";") < 0)
                         {
                             string temp = ChiCangDataList[i].jiaoyisuo_code + "," + ChiCangDataList[i].code;
-                            if (reqStr.IndexOf(temp) < 0)
+                            if ((";" + reqStr + ";").IndexOf(";" + temp + ";") < 0)
                             {
                                 if (reqStr == "")
                                     reqStr += temp;
@@ -303,7 +303,7 @@ namespace CybeRa
                                 continue;
 
                             string temp = divHeyue.jiaoyisuo_code + "," + divHeyue.code;
-                            if (reqStr.IndexOf(temp) < 0)
+                            if ((";" + reqStr + ";").IndexOf(";" + temp + ";") < 0)
                             {
                                 if (reqStr == "")
                                     reqStr += temp;
