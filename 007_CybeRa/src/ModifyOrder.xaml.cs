@@ -215,7 +215,7 @@ namespace CybeRa
                         }
                         // The product type TRADE_HEYUE_TYPE_KUAQI may carry zero or negative
                         // prices, so only other types must be above 0.
-                        if (si.productType != Constants.TRADE_HEYUE_TYPE_KUAQI
+                        if ((si == null || si.productType != Constants.TRADE_HEYUE_TYPE_KUAQI)
                             && orderPriceDecimal <= 0)
                         {
                             System.Windows.Forms.MessageBox.Show("委托价格必须大于0！");
@@ -260,7 +260,7 @@ namespace CybeRa
                             this.textBox_ModifyTriggerPrice.Focus();
                             return r;
                         }
-                        if (si.productType != Constants.TRADE_HEYUE_TYPE_KUAQI
+                        if ((si == null || si.productType != Constants.TRADE_HEYUE_TYPE_KUAQI)
                             && triggerPriceDecimal <= 0)
                         {
                             System.Windows.Forms.MessageBox.Show("触发价格必须大于0！");
@@ -273,9 +273,10 @@ namespace CybeRa
                         // sell quote and a sell uses the buy quote, and checkPrice names whichever
                         // one was used in the message. For example, a buy with last 0 and sell
                         // 100.5 is checked against 100.5.
-                        price = Utils.PaseDecimal(Utils.getMarketHideData(si.currPrice));
+                        if (si != null)
+                            price = Utils.PaseDecimal(Utils.getMarketHideData(si.currPrice));
                         String checkPrice = "最新价";
-                        if (price == 0)
+                        if (price == 0 && si != null)
                         {
                             if (weituo.buySale == Constants.TRADE_BUYSALE_BUY)
                             {
@@ -290,7 +291,7 @@ namespace CybeRa
                         }
                         // Without any quote a stop order cannot be checked, except for the product
                         // type that is exempt from the positive-price rules.
-                        if (si.productType != Constants.TRADE_HEYUE_TYPE_KUAQI
+                        if ((si == null || si.productType != Constants.TRADE_HEYUE_TYPE_KUAQI)
                             && price == 0)
                         {
                             System.Windows.Forms.MessageBox.Show("没有行情最新价和对盘价不能下限价止损单和市价止损单！");
