@@ -33,9 +33,10 @@ namespace CybeRa
             // partly written sheet and no error.
             try
             {
-                // dateTo must parse as a date even when month is set; if it does not, the
-                // exception skips the whole sheet and nothing after this point is written.
-                DateTime dtBusiness = DateTime.Parse(dateTo);
+                // dateTo is parsed when it holds a date; if it does not, dtBusiness keeps its
+                // default value and the sheet is still written.
+                DateTime dtBusiness;
+                DateTime.TryParse(dateTo, out dtBusiness);
 
                 //第7行为标题
                 if (month != null && month.Trim().Length > 0)
