@@ -96,9 +96,9 @@ namespace CybeRa
                         {
                             currectRow += 1;
                             // These are the records merged into one line. The filter compares
-                            // FOpenDate with its full value, time included, and does not filter on
+                            // FOpenDate with its full value, time included, and also matches
                             // FDirect.
-                            var d = from p in a where p.FOpenDate == bb.FOpenDate && p.FExchangeNo == bb.FExchangeNo && p.FCodeNo == bb.FCodeNo && p.FHoldPrice == bb.FHoldPrice && p.FSettlePrice == bb.FSettlePrice select p;//同一天合约合并
+                            var d = from p in a where p.FOpenDate == bb.FOpenDate && p.FExchangeNo == bb.FExchangeNo && p.FCodeNo == bb.FCodeNo && p.FDirect == bb.FDirect && p.FHoldPrice == bb.FHoldPrice && p.FSettlePrice == bb.FSettlePrice select p;//同一天合约合并
                             // FDirect "1" adds to counterSell, and that value is written to column
                             // E. FDirect "2" adds to counterBuy, which goes to column F.
                             counterSell += bb.FDirect == "1" ? (from p in d select p.FholdVol).Sum() : 0;
@@ -286,7 +286,7 @@ namespace CybeRa
                                 select new
                                 {
                                     FDate = p.FDate,
-                                    FOpenDate = p.FOpenDate,
+                                    FOpenDate = p.FOpenDate.Date,
                                     FCodeNo = p.FCodeNo,
                                     FCodeNm = p.FCodeNm,
                                     FClientNo = p.FClientNo,
