@@ -70,11 +70,10 @@ namespace CybeRa
                         foreach (var var1 in varSettleTHoldList3)
                         {
                             currectRow = currectRow + 1;
-                            // This match leaves out direction and prices, so two projected rows
-                            // with the same open date but different direction or price each sum
-                            // all holdings for that date. The totals then count those volumes once
-                            // per such row.
-                            var varSettle0 = varSettleTHoldList2.Where(q => q.FDate == var1.FDate && q.FClientNo == var1.FClientNo && q.FExchangeNo == var1.FExchangeNo && q.FCommodityNo == var1.FCommodityNo && q.FContractNo == var1.FContractNo && q.FDeliveryPeriod == var1.FDeliveryPeriod && q.FOpenDate == var1.FOpenDate);
+                            // This match covers every projected field, so each printed row sums
+                            // only the holdings it stands for and the totals count each volume
+                            // once.
+                            var varSettle0 = varSettleTHoldList2.Where(q => q.FDate == var1.FDate && q.FClientNo == var1.FClientNo && q.FExchangeNo == var1.FExchangeNo && q.FCommodityNo == var1.FCommodityNo && q.FContractNo == var1.FContractNo && q.FDeliveryPeriod == var1.FDeliveryPeriod && q.FOpenDate == var1.FOpenDate && q.FDirect == var1.FDirect && q.FHoldPrice == var1.FHoldPrice && q.FSettlePrice == var1.FSettlePrice && q.FCurrencyNo == var1.FCurrencyNo && q.FCodeNo == var1.FCodeNo && q.FCodeNm == var1.FCodeNm && q.FCommodityType == var1.FCommodityType);
                             // Direction "1" adds to the buy total and "2" to the sell total. Any
                             // other direction code adds nothing to either total but still counts
                             // in the profit, deposit and money totals.
