@@ -74,13 +74,13 @@ namespace CybeRa
                     // together. The index can still hold the same contract once per direction, and
                     // once more for deliveries. Every matching fill is removed from lstMatch the
                     // first time the contract is written, so a later entry for that contract finds
-                    // no fills and is skipped at the Count == 0 check. Its deliveries are then
-                    // never written.
+                    // no fills and is skipped at the Count == 0 check unless deliveries remain for
+                    // it.
                     IOrderedEnumerable<FilledDetailInfo> orderedMatchs = allMatchs.OrderBy(p => p.FClientNo+p.FExchangeNo+p.FCommodityNo+p.FContractNo+p.FDeliveryPeriod);
                     foreach (FilledDetailInfo currentMatch in orderedMatchs)
                     {
                         List<SettleMatch> subMatchs = (from f in lstMatch where (f.FClientNo == currentMatch.FClientNo && f.FExchangeNo == currentMatch.FExchangeNo && f.FCommodityNo == currentMatch.FCommodityNo && f.FContractNo == currentMatch.FContractNo && f.FDeliveryPeriod == currentMatch.FDeliveryPeriod) select f).ToList();
-                        if (subMatchs.Count == 0)
+                        if (subMatchs.Count == 0 && !lstDelivery.Exists(f => f.FClientNo == currentMatch.FClientNo && f.FExchangeNo == currentMatch.FExchangeNo && f.FCommodityNo == currentMatch.FCommodityNo && f.FContractNo == currentMatch.FContractNo && f.FDeliveryPeriod.ToString("yyyyMMdd") == currentMatch.FDeliveryPeriod))
                         {
                             continue;
                         }
@@ -102,7 +102,7 @@ namespace CybeRa
                         // The starting holding for the contract comes from SettleTyHoldList. The
                         // volumes of all its rows are summed, and the direction is taken from the
                         // first row only, with "1" mapped to "B". With no holding rows, the
-                        // contract starts at zero in the direction of the index entry.
+                        // contract starts at zero with no direction.
                         if (tyHold.Count() > 0)
                         {
                             prePlanVol = tyHold.Sum(y => y.FholdVol);
@@ -111,7 +111,7 @@ namespace CybeRa
                         else
                         {
                             prePlanVol = 0;
-                            lastFDirect = currentMatch.FDirect;
+                            lastFDirect = "";
                         }
                         #region 化分成交子记录
                         
