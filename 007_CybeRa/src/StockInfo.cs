@@ -815,6 +815,8 @@ namespace CybeRa
                         // Rows whose holdType matches the code-"0" hold type go to
                         // latestOldChiCang; all others go to latestChiCang. If several rows of one
                         // kind exist, the last one in the list wins.
+                        latestOldChiCang = null;
+                        latestChiCang = null;
                         for (int i = 0; i < chiCangInfoList.Count; i++)
                         {
                             if (chiCangInfoList[i].holdType == Utils.getHoldTypeByCode("0"))
@@ -1148,7 +1150,7 @@ namespace CybeRa
                     info.okNumber = "0";
                     info.cellFontColor4 = mainWin.other_brush_font_data;
                     info.code2 = "";
-                    info.okAdvPrice = Utils.getFormatMoney_DotLenForDealer("0", heyue.dotLength);
+                    info.okAdvPrice = Utils.getFormatMoney_DotLenForDealer("0", heyue != null ? heyue.dotLength : this.dotLength);
                     info.toubao = mainWin.xiadanInfo.Normal_WeiTuo_Type;
                     info.orderType = Utils.getOrderTypeByCd(info.priceType);
                     info.reduceType = "";
@@ -5030,7 +5032,7 @@ namespace CybeRa
                 if (compare != 0)
                     return compare;
                 else
-                    return -1;
+                    return 0;
             }
             catch
             {
