@@ -523,8 +523,9 @@ namespace CybeRa
                     updateInfo.responseInfo = Constants.TRADE_RESPONSE_SUCCESS_CANCELED;
 
                     // The follow-up actions (chase order, repeated close, price chase, reorder)
-                    // are started before the status change below. They run even when the status
-                    // check later returns early.
+                    // are started before the status change below. The chase, repeated-close and
+                    // price-chase flags are cleared as they run, so a repeated reply does not
+                    // start them again.
                     if (updateInfo.isZhuiDan)
                     {
                         updateInfo.isZhuiDan = false;
@@ -534,6 +535,7 @@ namespace CybeRa
                     //出发平仓止盈的反复报单
                     if (updateInfo.isPingZhuDong)
                     {
+                        updateInfo.isPingZhuDong = false;
                         updateInfo.PingCangZhuDong();
                     }
 
@@ -863,11 +865,6 @@ namespace CybeRa
                 {
                     if (weituoInfo != null)
                     {
-                        if (!Utils.isNull(weituoInfo.strategyId))
-                        {
-                            this.updateStrategyOrderDataByDetailWeiTuoInfo(weituoInfo);
-                        }
-
                         if (obj.errorCode == ErrorCode.ERR_ORDER_0000)
                         {
                             weituoInfo.status = Constants.TRADE_STATUS_ZHILING_FAIL;
@@ -901,6 +898,11 @@ namespace CybeRa
                                 weituoInfo.cellFontColor = Utils.getStatusColor(weituoInfo.status);
                                 weituoInfo.responseInfo = obj.errorCode;
                             }
+                        }
+
+                        if (!Utils.isNull(weituoInfo.strategyId))
+                        {
+                            this.updateStrategyOrderDataByDetailWeiTuoInfo(weituoInfo);
                         }
                     }
                 }
