@@ -35,6 +35,8 @@ namespace CybeRa
 
         private AdobeReaderControl pdfCtl = null;
 
+        private System.Windows.Xps.Packaging.XpsDocument xpsDoc = null;
+
         /// <summary>
         /// Opens the XPS rendering of fileName, under the given title when there is one. The
         /// isContractFile argument is stored, but this window's loading code never reads it.
@@ -92,6 +94,11 @@ namespace CybeRa
                     pdfCtl.Dispose();
                     pdfCtl = null;
                 }
+                if (xpsDoc != null)
+                {
+                    xpsDoc.Close();
+                    xpsDoc = null;
+                }
                 // The two collect-and-wait passes let objects freed by finalizers in the first
                 // pass be reclaimed in the second.
                 GC.Collect();
@@ -140,7 +147,8 @@ namespace CybeRa
                 // with an empty viewer.
                 if (System.IO.File.Exists(xpsfile))
                 {
-                    using (System.Windows.Xps.Packaging.XpsDocument doc = new System.Windows.Xps.Packaging.XpsDocument(xpsfile, FileAccess.Read))
+                    System.Windows.Xps.Packaging.XpsDocument doc = new System.Windows.Xps.Packaging.XpsDocument(xpsfile, FileAccess.Read);
+                    xpsDoc = doc;
                     {
                         System.Windows.Documents.FixedDocumentSequence docSeq1 = doc.GetFixedDocumentSequence();
                         documentViewer1.Document = docSeq1;
