@@ -597,9 +597,9 @@ namespace CybeRa
                 //生成option自选合约列表，向服务端发送更新合约请求信息
                 maiWin.needAddOptionSelectList = true;
                 // optionSelectList is rebuilt from scratch on every change. It covers rows from
-                // newBeginRow up to, but not including, newEndRow.
+                // newBeginRow up to and including newEndRow.
                 maiWin.optionSelectList.Clear();
-                for (int i = newBeginRow; i < newEndRow; i++)
+                for (int i = newBeginRow; i <= newEndRow; i++)
                 {
                     if (StockDataCollection.Count > i)
                     {
@@ -667,7 +667,7 @@ namespace CybeRa
                             p.pCode = tmp.productCode;
                             p.pName = f.CommodityFName.Replace(Constants.TRADE_HEYUE_TYPE_QIHUO, "") + Constants.TRADE_HEYUE_TYPE_QIQUAN;
 
-                            p.OF = tmp.productType;
+                            p.OF = Constants.TRADE_HEYUE_TYPE_QIQUAN;
                             p.exchangeCode = tmp.jiaoyisuo_code;
                             p.pCodeQihuo = tmp.FOptionCommodityNo;
                             pList.Add(p);
@@ -1169,6 +1169,10 @@ namespace CybeRa
                                     for (int j = 0; j < item.callList.Count; j++)
                                     {
                                         StockInfo stocktmp = item.callList[j];
+                                        while (index < callMonthList.Count - 1 && Utils.PaseInt(expectMonth) < Utils.PaseInt(stocktmp.FOptionMonth))
+                                        {
+                                            expectMonth = callMonthList[++index];
+                                        }
                                         if (expectMonth == stocktmp.FOptionMonth)
                                         {
                                             // Red marks a contract found in activeOptionList by
@@ -1270,6 +1274,10 @@ namespace CybeRa
                                     for (int j = 0; j < item.putList.Count; j++)
                                     {
                                         StockInfo stocktmp = item.putList[j];
+                                        while (index < putMonthList.Count - 1 && Utils.PaseInt(expectMonth) < Utils.PaseInt(stocktmp.FOptionMonth))
+                                        {
+                                            expectMonth = putMonthList[++index];
+                                        }
                                         if (expectMonth == stocktmp.FOptionMonth)
                                         {
                                             ActiveOptionInfo activeoption = maiWin.activeOptionList.FirstOrDefault(p => p.exchangeNo == stocktmp.jiaoyisuo && p.commodityNo == stocktmp.commodityNo && p.contractNo == stocktmp.code);
