@@ -2470,11 +2470,11 @@ namespace CybeRa
                     priceHandle = (Utils.PaseDecimal(Utils.getMarketHideData(stockInfoZhudong.buyPrice)) - Utils.PaseDecimal(Utils.getMinPriceChange(stockInfoZhudong)) * countBetondNum).ToString();
                 }
                 // On inner contracts the price is replaced by maxAddPrice or minReducePrice when
-                // present. Which one is chosen follows this row's buySale, and the exchange test
-                // uses this row's jiaoyisuo_code.
+                // present. Which one is chosen follows the close order's buySale, and the exchange
+                // test uses this row's jiaoyisuo_code.
                 if (Utils.isInnerContractNew(weituo.jiaoyisuo_code))//内盘取最大最小值
                 {
-                    if (weituo.buySale == Constants.TRADE_BUYSALE_BUY)
+                    if (weituoPingcang.buySale == Constants.TRADE_BUYSALE_BUY)
                     {
                         if (!Utils.isNull(stockInfoZhudong.maxAddPrice))
                         {
