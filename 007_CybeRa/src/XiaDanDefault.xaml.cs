@@ -67,9 +67,9 @@ namespace CybeRa
            {
                using (StreamReader reader = new StreamReader(stream, Encoding.GetEncoding("GB2312")))
                {
-                   // Splitting only on '\n' leaves a trailing '\r' on CRLF files, which the Trim
-                   // on each field removes. Blank lines are dropped by RemoveEmptyEntries.
-                   String[] lineValue = reader.ReadToEnd().Split(new Char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                   // Splitting on both '\r' and '\n' handles CRLF and LF files alike.
+                   // Blank lines are dropped by RemoveEmptyEntries.
+                   String[] lineValue = reader.ReadToEnd().Split(new Char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                    ObservableCollection<XiaDanDefaultInfo> XiaDanDefaultInfo = new ObservableCollection<XiaDanDefaultInfo>();
                    for (int i = 0; i < lineValue.Length; i++)
                    {
