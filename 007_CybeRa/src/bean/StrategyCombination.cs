@@ -89,6 +89,8 @@ namespace CybeRa.bean
 
         private int nums = 0;
 
+        private readonly object freshLock = new object();
+
         //方法调用
         public void initMarketInfo(StockInfo mainInfo, List<StockInfo> detailInfoList)
         {
@@ -152,6 +154,7 @@ namespace CybeRa.bean
 
         public void updateStrategyMarketInfo(StockInfo detailStockInfo, StockInfo strategyStockInfo)
         {
+            bool ownsFreshFlag = false;
             try
             {
                 if (strategyStockInfo == null)
@@ -170,13 +173,17 @@ namespace CybeRa.bean
 
 
                 // 若上次策略数据正在计算，则直接放弃本次计算，并记录有新行情的标志位
-                if (isFreshFlag)
+                lock (freshLock)
                 {
-                    needFreshNew = true;
-                    return;
-                }
+                    if (isFreshFlag)
+                    {
+                        needFreshNew = true;
+                        return;
+                    }
 
-                isFreshFlag = true;
+                    isFreshFlag = true;
+                    ownsFreshFlag = true;
+                }
 
                 ZDMathExpr formulaValidate = new ZDMathExpr();
 
@@ -1438,7 +1445,10 @@ namespace CybeRa.bean
                 // The same flag is reset in the catch and in the finally block, so it never stays
                 // set and block all later updates. The finally block alone would already cover
                 // every path out of the method.
-                isFreshFlag = false;
+                if (ownsFreshFlag)
+                {
+                    isFreshFlag = false;
+                }
                 // The log uses only the stack trace, not the exception message. If
                 // strategyStockInfo is null this method has already returned, so the string
                 // concatenation here can dereference it.
@@ -1446,7 +1456,10 @@ namespace CybeRa.bean
             }
             finally
             {
-                isFreshFlag = false;
+                if (ownsFreshFlag)
+                {
+                    isFreshFlag = false;
+                }
             }
         }
 
