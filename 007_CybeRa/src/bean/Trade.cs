@@ -170,9 +170,9 @@ namespace CybeRa.bean
         {
             if (latestStatus == 3 || latestStatus == 4)//已报盘或者已成交
             {
-                // At most one fill is consumed per pass, so fills stored before acceptance are
-                // taken one per later call.
-                if (FilledInfoList != null && FilledInfoList.Count > filledNumber)
+                // All stored fills are consumed in one pass, so fills stored before acceptance are
+                // taken together once the order is accepted.
+                while (latestStatus != 6 && FilledInfoList != null && FilledInfoList.Count > filledNumber)
                 {
                     CommonClassLib.FilledResponseInfo filledInfo = new CommonClassLib.FilledResponseInfo();
                     filledInfo.MyReadString(FilledInfoList[filledNumber].infoT);
