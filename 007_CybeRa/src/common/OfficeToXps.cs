@@ -103,7 +103,7 @@ namespace CybeRa.common
                         {
                             try
                             {
-                                ((_Workbook)workbook).Close(Type.Missing, Type.Missing, Type.Missing);
+                                ((_Workbook)workbook).Close(false, Type.Missing, Type.Missing);
                             }
                             finally
                             {
