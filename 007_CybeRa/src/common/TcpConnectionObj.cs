@@ -639,8 +639,17 @@ namespace CybeRa.common
                     // Incoming traffic counts as activity, which delays the next idle heartbeat.
                     lastTime = new TimeSpan(System.DateTime.Now.ToLocalTime().Ticks);
                 }
+                else
+                {
+                    if (canReadWrite)
+                    {
+                        do_lostConnect();
+                    }
+                    return;
+                }
 
-                // canReadWrite is cleared by stop(), and that is what ends the chain of reads.
+                // canReadWrite is cleared by stop(), which ends the chain of reads; a closed or
+                // failed stream ends it too.
                 if (canReadWrite)
                 {
                     //如果关闭，不能继续读取
