@@ -759,6 +759,7 @@ namespace CybeRa
         /// </summary>
         public void updateStrategyOrderStatusQueue()
         {
+            bool ownsDrain = false;
             try
             {
                 // Only one caller drains the queue at a time. A call that arrives while draining
@@ -769,6 +770,7 @@ namespace CybeRa
                 }
 
                 queueOnDoingStrategyOrderFlag = true;
+                ownsDrain = true;
                 // Count is read again on every pass. Items queued while this loop runs are drained
                 // in the same call, not left for the next one.
                 while (needFreshStatusStrategyWeituoInfoList.Count > 0)
@@ -790,7 +792,10 @@ namespace CybeRa
             {
                 // Cleared in finally so an exception thrown while updating an order cannot leave
                 // the flag set and block every later drain.
-                queueOnDoingStrategyOrderFlag = false;
+                if (ownsDrain)
+                {
+                    queueOnDoingStrategyOrderFlag = false;
+                }
             }
         }
         #endregion
