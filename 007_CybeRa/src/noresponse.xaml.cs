@@ -40,7 +40,7 @@ namespace CybeRa
                         Close();
                         return;
                     }
-                    System.IO.FileStream stream = new System.IO.FileStream(noResppnsePath, System.IO.FileMode.Open);
+                    System.IO.FileStream stream = new System.IO.FileStream(noResppnsePath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     System.IO.StreamReader sreader = new System.IO.StreamReader(stream, System.Text.Encoding.UTF8);
                     sreader.BaseStream.Seek(0, System.IO.SeekOrigin.Begin);
                     System.Text.StringBuilder content = new System.Text.StringBuilder();
