@@ -674,7 +674,7 @@ namespace CybeRa
                 writer.Flush();
                 writer.Close();
             }
-            catch (Exception ex) { exceptionMsgLog.log(LogLevel.SYSTEMERROR, ex.Message); }
+            catch (Exception ex) { exceptionMsgLog.log(LogLevel.SYSTEMERROR, ex.Message); throw; }
         }
 
 
