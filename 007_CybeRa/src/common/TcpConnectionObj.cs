@@ -1038,6 +1038,14 @@ namespace CybeRa.common
                     }
                     lastTime = new TimeSpan(System.DateTime.Now.ToLocalTime().Ticks);
                 }
+                else
+                {
+                    if (canReadWrite)
+                    {
+                        do_lostBackupConnect();
+                    }
+                    return;
+                }
 
                 if (canReadWrite)
                 {
