@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using ClassLibrarySocket;
 using CommonClassLib;
 using Xunit;
@@ -73,6 +74,16 @@ namespace CybeRa.Tests
                     while (sys.TryTake(out msg, 5000) && !msg.StartsWith("数据未解析")) { }
                     Assert.StartsWith("数据未解析", msg);
                     Assert.False(received.TryTake(out got, 300));
+                }
+
+                // 服务端正常关闭连接：读到0字节后重新连接
+                Task<TcpClient> again = listener.AcceptTcpClientAsync();
+                Assert.True(again.Wait(5000));
+                using (again.Result)
+                {
+                    string back = null;
+                    while (sys.TryTake(out back, 5000) && back != TelnoRioClientSocket.success_msg) { }
+                    Assert.Equal(TelnoRioClientSocket.success_msg, back);
                 }
             }
             finally
