@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using CommonClassLib;
+using CommonClassLib.ContractTransfer;
 using Xunit;
 
 namespace CybeRa.Tests
@@ -122,6 +123,18 @@ namespace CybeRa.Tests
                 Assert.Equal(text, sr.ReadToEnd());
             }
             Assert.Throws<FileNotFoundException>(() => ie.GetEncodingName(new FileInfo(Path.Combine(dir, "none.txt"))));
+        }
+
+        [Fact]
+        public void CodeTransferTemplate_OptionCodeKeepsStrikeBothWays()
+        {
+            string file = Path.Combine(TempDir(), "CommuSvrSecurity.ini");
+            File.WriteAllText(file, "# zd:upper\nTST,#TOP:UPT,UOP\n");
+            Assert.True(CodeTransferTemplate.initCommuSvrSecurity(file));
+
+            Assert.Equal("JUN24100 C", CodeTransferTemplate.getUpperCodeInfoByZDCode("TOP_C2406100", "TST").upperContractDate);
+            // 上手期权合约反查：月份、年份后的行权价留在本系统代码里
+            Assert.Equal("TOP_P2406150", CodeTransferTemplate.getZDCodeInfoByUpperCode("JUN24150 P", "UOP", "UPT").zdCode);
         }
     }
 }
