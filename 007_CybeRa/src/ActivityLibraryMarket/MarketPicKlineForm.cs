@@ -663,6 +663,11 @@ namespace ActivityLibraryMarket
                 }
                 else if (info.MesType =="7")//刷新界面
                 {
+                    if (this.InvokeRequired)
+                    {
+                        this.Invoke(new Action(() => SetInInfo(info)));
+                        return;
+                    }
                     // Held so a restyle does not interleave with a trade update that holds the
                     // same lock.
                     lock (lockUpdate)
