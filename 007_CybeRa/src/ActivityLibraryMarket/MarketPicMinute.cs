@@ -429,6 +429,11 @@ namespace ActivityLibraryMarket
                 }
                 else if (info.MesType == "7")
                 {
+                    if (this.InvokeRequired)
+                    {
+                        this.Invoke(new Action(() => SetInInfo(info)));
+                        return;
+                    }
                     lock (lockUpdate)
                     {
                         setKlineColor();
