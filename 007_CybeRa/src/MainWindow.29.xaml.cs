@@ -202,6 +202,7 @@ namespace CybeRa
 
         public void do_ReceiveDataQueue()
         {
+            bool ownsDrain = false;
             try
             {
                 // Re-entry guard: a second caller returns at once while a drain is running. The
@@ -212,6 +213,7 @@ namespace CybeRa
                     return;
                 }
                 queueOnDoingFlag = true;
+                ownsDrain = true;
                 // Drains everything queued so far, including items added while earlier ones are
                 // being handled; a failed TryDequeue just retries the loop.
                 while (receiveDataQueue.Count > 0)
@@ -236,7 +238,10 @@ namespace CybeRa
             {
                 // Cleared in finally so that an exception from do_ReceiveData cannot leave the
                 // queue permanently marked as busy.
-                queueOnDoingFlag = false;
+                if (ownsDrain)
+                {
+                    queueOnDoingFlag = false;
+                }
             }
         }
 
