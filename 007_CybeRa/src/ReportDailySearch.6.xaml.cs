@@ -310,7 +310,7 @@ namespace CybeRa
                             // Here open dates are compared only by their yyyyMMdd text. Records
                             // opened on the same day at different times therefore merge into one
                             // line.
-                            var d = from p in a where p.FOpenDate.ToString("yyyyMMdd") == bb.FOpenDate.ToString("yyyyMMdd") && p.FExchangeNo == bb.FExchangeNo && p.FCodeNo == bb.FCodeNo && p.FHoldPrice == bb.FHoldPrice && p.FSettlePrice == bb.FSettlePrice select p;//同一天合约合并
+                            var d = from p in a where p.FOpenDate.ToString("yyyyMMdd") == bb.FOpenDate.ToString("yyyyMMdd") && p.FExchangeNo == bb.FExchangeNo && p.FCodeNo == bb.FCodeNo && p.FDirect == bb.FDirect && p.FHoldPrice == bb.FHoldPrice && p.FSettlePrice == bb.FSettlePrice select p;//同一天合约合并
                             counterSell += (bb.FDirect == "1" ? (from p in d select p.FHoldVol).Sum() : 0);
                             counterBuy += (bb.FDirect == "2" ? (from p in d select p.FHoldVol).Sum() : 0);
                             // priceVolume is accumulated the same way as for open positions, but
