@@ -66,8 +66,7 @@ namespace CybeRa
                         if (cancelAllDataList.Count == 0)
                         {
                             // If the exchange's status forbids orders, the whole request stops
-                            // here; in the cancel-all path this also skips every order after this
-                            // one.
+                            // here.
                             if (!isCanMakeOrder(data.jiaoyisuo_code, true))
                             {
                                 return;
@@ -96,14 +95,18 @@ namespace CybeRa
                 else
                 {
                     int n = WeiTuoDataList.Count;
+                    bool noticeFlag = true;
                     for (int i = 0; i < n; i++)
                     {
                         WeiTuoInfo data = WeiTuoDataList[i];
                         if (data != null && (data.status.Equals(Constants.TRADE_STATUS_YIPAIDUI) || data.status.Equals(Constants.TRADE_STATUS_BUFEN)))
                         {
-                            if (!isCanMakeOrder(data.jiaoyisuo_code, true))
+                            // An order whose exchange forbids orders is skipped; only the first
+                            // refusal shows its message.
+                            if (!isCanMakeOrder(data.jiaoyisuo_code, noticeFlag))
                             {
-                                break;
+                                noticeFlag = false;
+                                continue;
                             }
 
                             if (!data.localNo.StartsWith(Constants.STRATEGY_ORDER_LOCALNO_START))
