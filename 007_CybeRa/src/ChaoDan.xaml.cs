@@ -1807,19 +1807,21 @@ namespace CybeRa
         }
 
         /// <summary>
-        /// Stops at the first order whose exchange does not allow orders, leaving the rest
-        /// uncancelled.
+        /// Skips an order whose exchange does not allow orders and goes on with the rest; only
+        /// the first refusal shows its message.
         /// </summary>
         private void cancelAllWeiTuoData()
         {
             try
             {
+                bool noticeFlag = true;
                 for (int i = 0; i < dataGrid_WeiTuo.Items.Count; i++)
                 {
                     WeiTuoInfo info = dataGrid_WeiTuo.Items[i] as WeiTuoInfo;
-                    if (!mainWin.isCanMakeOrder(info.jiaoyisuo_code, true))
+                    if (!mainWin.isCanMakeOrder(info.jiaoyisuo_code, noticeFlag))
                     {
-                        return;
+                        noticeFlag = false;
+                        continue;
                     }
                     mainWin.cancelSelectedWeiTuoData(info, false);
                 }
