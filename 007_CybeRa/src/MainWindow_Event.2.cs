@@ -380,6 +380,7 @@ namespace CybeRa
                 filledDataList.Clear();//从交易获取的成交数据
 
                 ZiJinDataList.Clear();
+                listCurrStatus.Clear();
                 ChiCangDataList.Clear();
                 ChiCangDetailDataList.Clear();
                 holdDetailList.Clear();
