@@ -338,6 +338,13 @@ namespace CybeRa
                             {
                                 chicangTotalBuy.todayHoldBuyNumber = responseInfo.buyHoldNumber;
                             }
+                            else
+                            {
+                                chicangTotalBuy.openPriceBuyActYestoday = responseInfo.buyHoldOpenPrice;
+                                chicangTotalBuy.totalHoldBuyAdvPriceActYestoday = responseInfo.buyHoldPrice;
+                                chicangTotalBuy.useMarginBuyYestoday = responseInfo.holdMarginBuy;
+                                chicangTotalBuy.totalHoldBuyNumberYestoday = responseInfo.buyHoldNumber;
+                            }
                         }
                     }
 
@@ -537,6 +544,13 @@ namespace CybeRa
                             {
                                 chicangTotalBuy.todayHoldBuyNumber = responseInfo.buyHoldNumber;
                             }
+                            else
+                            {
+                                chicangTotalBuy.openPriceBuyActYestoday = responseInfo.buyHoldOpenPrice;
+                                chicangTotalBuy.totalHoldBuyAdvPriceActYestoday = responseInfo.buyHoldPrice;
+                                chicangTotalBuy.useMarginBuyYestoday = responseInfo.holdMarginBuy;
+                                chicangTotalBuy.totalHoldBuyNumberYestoday = responseInfo.buyHoldNumber;
+                            }
 
                             // The short figures are filled from the same report, so a new combined
                             // row shows both sides at once.
@@ -553,6 +567,13 @@ namespace CybeRa
                             if (Utils.getHoldTypeByCode(responseInfo.holdType) == Constants.TRADE_CHICANG_TYPE_TODAY)
                             {
                                 chicangTotalBuy.todayHoldSaleNumber = responseInfo.saleHoldNumber;
+                            }
+                            else
+                            {
+                                chicangTotalBuy.openPriceSaleActYestoday = responseInfo.saleHoldOpenPrice;
+                                chicangTotalBuy.totalHoldSaleAdvPriceActYestoday = responseInfo.saleHoldPrice;
+                                chicangTotalBuy.useMarginSaleYestoday = responseInfo.holdMarginSale;
+                                chicangTotalBuy.totalHoldSaleNumberYestoday = responseInfo.saleHoldNumber;
                             }
 
                         }
