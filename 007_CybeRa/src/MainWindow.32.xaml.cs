@@ -406,13 +406,13 @@ namespace CybeRa
                             {
                                 // 增量(今持)
                                 chicangTotalBuy.totalHoldBuyAdvPriceAct
-                                    = (responseInfo.buyHoldPrice * responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyAdvPriceActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
+                                    = (responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyNumberYestoday) == 0 ? 0 : (responseInfo.buyHoldPrice * responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyAdvPriceActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
                                         / (responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyNumberYestoday);
                                 chicangTotalBuy.useMarginBuy
                                     = Utils.ChinaRound(chicangTotalBuy.useMarginBuyYestoday + responseInfo.holdMarginBuy, moneyDotLen).ToString();
                                 // 均价按数量加权重新计算
                                 chicangTotalBuy.openPriceBuyAct
-                                    = (responseInfo.buyHoldOpenPrice * responseInfo.buyHoldNumber + chicangTotalBuy.openPriceBuyActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
+                                    = (responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyNumberYestoday) == 0 ? 0 : (responseInfo.buyHoldOpenPrice * responseInfo.buyHoldNumber + chicangTotalBuy.openPriceBuyActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
                                         / (responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyNumberYestoday);
 
 
@@ -423,13 +423,13 @@ namespace CybeRa
                             {
                                 // 增量
                                 chicangTotalBuy.totalHoldBuyAdvPriceAct
-                                    = (responseInfo.buyHoldPrice * responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyAdvPriceAct * chicangTotalBuy.totalHoldBuyNumber - chicangTotalBuy.totalHoldBuyAdvPriceActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
+                                    = (responseInfo.buyHoldNumber + chicangTotalBuy.todayHoldBuyNumber) == 0 ? 0 : (responseInfo.buyHoldPrice * responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyAdvPriceAct * chicangTotalBuy.totalHoldBuyNumber - chicangTotalBuy.totalHoldBuyAdvPriceActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
                                         / (responseInfo.buyHoldNumber + chicangTotalBuy.todayHoldBuyNumber);
                                 chicangTotalBuy.useMarginBuy
                                     = Utils.ChinaRound(responseInfo.holdMarginBuy + Utils.PaseDecimal(chicangTotalBuy.useMarginBuy) - chicangTotalBuy.useMarginBuyYestoday, moneyDotLen).ToString();
                                 // 均价按数量加权重新计算
                                 chicangTotalBuy.openPriceBuyAct
-                                   = (responseInfo.buyHoldOpenPrice * responseInfo.buyHoldNumber + chicangTotalBuy.openPriceBuyAct * chicangTotalBuy.totalHoldBuyNumber - chicangTotalBuy.openPriceBuyActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
+                                   = (responseInfo.buyHoldNumber + chicangTotalBuy.todayHoldBuyNumber) == 0 ? 0 : (responseInfo.buyHoldOpenPrice * responseInfo.buyHoldNumber + chicangTotalBuy.openPriceBuyAct * chicangTotalBuy.totalHoldBuyNumber - chicangTotalBuy.openPriceBuyActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
                                        / (responseInfo.buyHoldNumber + chicangTotalBuy.todayHoldBuyNumber);
 
                                 chicangTotalBuy.openPriceBuyActYestoday = responseInfo.buyHoldOpenPrice;
