@@ -961,10 +961,12 @@ namespace CybeRa
                             {
                                 if (datagrid.Columns[j].Header.ToString() == cell.Header.ToString())
                                 {
-                                    // DisplayIndex is copied as a number, so this assumes the
-                                    // nested grid has the same column count and layout as the
-                                    // outer grid.
-                                    datagrid.Columns[j].DisplayIndex = cell.DisplayIndex;
+                                    // DisplayIndex is copied as a number; an index beyond the
+                                    // nested grid's column count is not copied.
+                                    if (cell.DisplayIndex < datagrid.Columns.Count)
+                                    {
+                                        datagrid.Columns[j].DisplayIndex = cell.DisplayIndex;
+                                    }
                                     break;
                                 }
                             }
