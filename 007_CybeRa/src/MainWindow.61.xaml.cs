@@ -262,10 +262,10 @@ namespace CybeRa
                 info.localSystemCode = weituo.localNo;
                 info.accountNo = infoT.accountNo;
                 info.exchangeCode = infoT.exchangeCode;
-                // Price types "2" and "4" blank the price shown on the row. orderPrice was copied
-                // above, so the value sent is not affected.
+                // Price types "2" and "4" blank the price shown on the row and the price sent.
                 if (weituo.priceType == "2" || weituo.priceType == "4")
                 {
+                    infoT.orderPrice = "";
                     weituo.tradePrice = "";
                 }
                 weituo.accountNo = infoT.accountNo;
