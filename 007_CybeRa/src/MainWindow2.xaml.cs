@@ -355,7 +355,7 @@ namespace CybeRa
             {
                 for (int i = 0; i < ChiCangDataList.Count; i++)
                 {
-                    if (currMarketRequestStr.IndexOf(ChiCangDataList[i].code) < 0)
+                    if ((";" + currMarketRequestStr + ";").IndexOf("," + ChiCangDataList[i].code + ";") < 0)
                     {
                         StockInfo heyue = getStockInfoByCode(ChiCangDataList[i].code);
                         if (!hasCMEMarketRight(heyue))
@@ -382,7 +382,7 @@ namespace CybeRa
                 }
                 for (int i = 0; i < holdDataListInner.Count; i++)
                 {
-                    if (currMarketRequestStr.IndexOf(holdDataListInner[i].code) < 0)
+                    if ((";" + currMarketRequestStr + ";").IndexOf("," + holdDataListInner[i].code + ";") < 0)
                     {
                         StockInfo heyue = getStockInfoByCode(holdDataListInner[i].code);
                         if (!hasCMEMarketRight(heyue))
