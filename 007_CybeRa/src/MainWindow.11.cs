@@ -730,7 +730,7 @@ namespace CybeRa
                     // their incoming quotes are recognised.
                     if (!Utils.isNull(currMarketRequestStr_Excel))
                     {
-                        if (currMarketRequestStr.IndexOf(currMarketRequestStr_Excel) < 0)
+                        if ((";" + currMarketRequestStr + ";").IndexOf(";" + currMarketRequestStr_Excel + ";") < 0)
                         {
                             if (Utils.isNull(currRequest.infoT))
                             {
@@ -772,7 +772,7 @@ namespace CybeRa
                             }
                             else
                             {
-                                if (currMarketRequestStr_Option.IndexOf(currMarketRequestStr_Excel_Option) < 0)
+                                if ((";" + currMarketRequestStr_Option + ";").IndexOf(";" + currMarketRequestStr_Excel_Option + ";") < 0)
                                 {
                                     currRequest.infoT = currRequest.infoT + ";" + currMarketRequestStr_Excel_Option;
                                 }
@@ -872,9 +872,8 @@ namespace CybeRa
             {
                 if (canTradeOptionFlag && OptionMarketFlag && productType == Constants.TRADE_HEYUE_TYPE_QIQUAN)
                 {
-                    // The substring check keeps duplicates out, but a code that is contained in a
-                    // longer one already present is also skipped.
-                    if (str_option.IndexOf(tmp) < 0)
+                    // Matching whole entries keeps duplicates out.
+                    if ((";" + str_option + ";").IndexOf(";" + tmp + ";") < 0)
                     {
                         if (str_option == "")
                         {
@@ -888,7 +887,7 @@ namespace CybeRa
                 }
                 else
                 {
-                    if (str.IndexOf(tmp) < 0)
+                    if ((";" + str + ";").IndexOf(";" + tmp + ";") < 0)
                     {
                         if (str == "")
                         {
@@ -916,7 +915,7 @@ namespace CybeRa
 
             try
             {
-                if (str.IndexOf(tmp) < 0)
+                if ((";" + str + ";").IndexOf(";" + tmp + ";") < 0)
                 {
                     if (str == "")
                     {
