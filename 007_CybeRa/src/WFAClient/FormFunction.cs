@@ -1819,9 +1819,8 @@ namespace WFAClient
                     {
                         MarketPicKlineForm mkform = form as MarketPicKlineForm;
                         string temp = mkform.getKLineInfo().exChangeNo + "," + mkform.getKLineInfo().commodityNo + mkform.getKLineInfo().contactNo;
-                        // Duplicates are found with a substring test. A pair that already appears
-                        // inside a longer entry is treated as present.
-                        if (!rets.Contains(temp))
+                        // Duplicates are found by matching whole entries.
+                        if (!(";" + rets + ";").Contains(";" + temp + ";"))
                         {
                             if (string.IsNullOrEmpty(rets))
                             {
@@ -1837,7 +1836,7 @@ namespace WFAClient
                     {
                         MarketPicForm mkform = form as MarketPicForm;
                         string temp = mkform.getKLineInfo().exChangeNo + "," + mkform.getKLineInfo().commodityNo + mkform.getKLineInfo().contactNo;
-                        if (!rets.Contains(temp))
+                        if (!(";" + rets + ";").Contains(";" + temp + ";"))
                         {
                             if (string.IsNullOrEmpty(rets))
                             {
@@ -1853,7 +1852,7 @@ namespace WFAClient
                     {
                         MarketPicMinute mkform = form as MarketPicMinute;
                         string temp = mkform.getKLineInfo().exChangeNo + "," + mkform.getKLineInfo().commodityNo + mkform.getKLineInfo().contactNo;
-                        if (!rets.Contains(temp))
+                        if (!(";" + rets + ";").Contains(";" + temp + ";"))
                         {
                             if (string.IsNullOrEmpty(rets))
                             {
@@ -1871,7 +1870,7 @@ namespace WFAClient
                 if (!string.IsNullOrEmpty(gCommodityNo + gContractNo))
                 {
 
-                    if (rets.IndexOf(gCommodityNo + gContractNo) == -1)
+                    if ((";" + rets + ";").IndexOf("," + gCommodityNo + gContractNo + ";") == -1)
                     {
                         if (!string.IsNullOrEmpty(rets))
                         {
