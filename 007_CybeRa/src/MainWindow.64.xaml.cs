@@ -165,7 +165,7 @@ namespace CybeRa
                             // The send is skipped when the general request string already contains
                             // this exact request text, so repeated spreadsheet requests do not
                             // resubscribe.
-                            if (currMarketRequestStr.IndexOf(marketRequestStr) < 0)
+                            if ((";" + currMarketRequestStr + ";").IndexOf(";" + marketRequestStr + ";") < 0)
                             {
                                 if (clientCME.SendData(tmpClassInfo))
                                 {
@@ -184,7 +184,7 @@ namespace CybeRa
                             {
                                 if (null != marketOptionServerConnectionObj)
                                 {
-                                    if (currMarketRequestStr_Option.IndexOf(marketOptionRequestStr) < 0)
+                                    if ((";" + currMarketRequestStr_Option + ";").IndexOf(";" + marketOptionRequestStr + ";") < 0)
                                     {
                                         // The same NetInfo is reused, so the code and "+" flag set
                                         // above carry over and only the payload changes. It is
