@@ -700,13 +700,13 @@ namespace CybeRa
         {
             try
             {
-                // All lines are read as data, with no header row, unlike LoadZiJinInfo. Trim
-                // removes the '\r' left by CRLF line ends.
+                // All lines are read as data, with no header row, unlike LoadZiJinInfo. Splitting
+                // on both '\r' and '\n' handles CRLF and LF files alike.
                 fileName = CommonFunction.CommonFunction.ConfirmFileAndModify(fileName);
                 using (Stream fs = new FileStream(fileName, FileMode.Open))
                 using (StreamReader sr = new StreamReader(fs, Encoding.GetEncoding("GB2312")))
                 {
-                    string[] strLines = sr.ReadToEnd().Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] strLines = sr.ReadToEnd().Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                     List<XiaDanDefaultInfo> list = new List<XiaDanDefaultInfo>();
                     for (int i = 0; i < strLines.Length; i++)
                     {
