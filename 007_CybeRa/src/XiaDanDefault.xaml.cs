@@ -63,7 +63,7 @@ namespace CybeRa
        {
            fileName = CommonFunction.CommonFunction.ConfirmFileAndModify(fileName);
 
-           using (Stream stream = new FileStream(fileName, FileMode.Open))
+           using (Stream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
            {
                using (StreamReader reader = new StreamReader(stream, Encoding.GetEncoding("GB2312")))
                {
