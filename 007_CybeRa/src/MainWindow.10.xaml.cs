@@ -703,7 +703,7 @@ namespace CybeRa
                 // All lines are read as data, with no header row, unlike LoadZiJinInfo. Splitting
                 // on both '\r' and '\n' handles CRLF and LF files alike.
                 fileName = CommonFunction.CommonFunction.ConfirmFileAndModify(fileName);
-                using (Stream fs = new FileStream(fileName, FileMode.Open))
+                using (Stream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                 using (StreamReader sr = new StreamReader(fs, Encoding.GetEncoding("GB2312")))
                 {
                     string[] strLines = sr.ReadToEnd().Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
