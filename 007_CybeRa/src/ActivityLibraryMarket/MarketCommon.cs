@@ -47,7 +47,7 @@ namespace ActivityLibraryMarket
                 
                 // FileMode.Open throws if the file is missing, and the catch then returns an empty
                 // list.
-                using (Stream s = new FileStream(columnDisplayFileName, FileMode.Open))
+                using (Stream s = new FileStream(columnDisplayFileName, FileMode.Open, FileAccess.Read))
                 {
                     /// 一般而言，用UTF-8打开文件就够了（GB2312或GBK也行），不要用Unicode打开（编码错误）
                     using (StreamReader sr = new StreamReader(s, Encoding.Default))
