@@ -523,7 +523,7 @@ namespace CybeRa
             string str = CommonFunction.CommonFunction.ConfirmFileAndModify(HeYueSelectedListFile);
             try
             {
-                using (Stream s = new FileStream(str, FileMode.Open))
+                using (Stream s = new FileStream(str, FileMode.Open, FileAccess.Read))
                 {
                     using (StreamReader sr = new StreamReader(s, System.Text.Encoding.GetEncoding("GB2312")))
                     {
