@@ -2217,7 +2217,7 @@ namespace WFAClient
                 string version = "";
                 UpdateVersionDetail();
                 string path = Directory.GetCurrentDirectory();
-                using (Stream fsDes = new FileStream(path + "\\Help\\Description.txt", FileMode.Open))
+                using (Stream fsDes = new FileStream(path + "\\Help\\Description.txt", FileMode.Open, FileAccess.Read))
                 {
                     using (StreamReader srDes = new StreamReader(fsDes, Encoding.GetEncoding("GB2312")))
                     {
@@ -2772,7 +2772,7 @@ namespace WFAClient
                 {
                     if (System.IO.File.Exists(tmpFileName))
                     {
-                        using (Stream fsDes = new FileStream(tmpFileName, FileMode.Open))
+                        using (Stream fsDes = new FileStream(tmpFileName, FileMode.Open, FileAccess.Read))
                         {
                             using (StreamReader srDes = new StreamReader(fsDes, Encoding.Default))
                             {
