@@ -4519,9 +4519,9 @@ namespace CybeRa
 
                 if (!Utils.isNull(mainWin.currMarketRequestStr_Excel))
                 {
-                    // A substring match on "exchange,code" in the request string decides whether
+                    // A whole-entry match on "exchange,code" in the request string decides whether
                     // the spreadsheet is fed.
-                    if (mainWin.currMarketRequestStr_Excel.IndexOf(this.jiaoyisuo + "," + this.code) >= 0)
+                    if ((";" + mainWin.currMarketRequestStr_Excel + ";").IndexOf(";" + this.jiaoyisuo + "," + this.code + ";") >= 0)
                     {
                         mainWin.sendMsgToExcel(CommandCode.MARKET01 + "@" + MarketData.MyToString());
                     }
