@@ -1713,7 +1713,7 @@ namespace CybeRa
         }
         /// <summary>
         /// Comparison used by list.Sort: option type first, then month as text, then strike as a
-        /// number. Null arguments or the same object compare as 0. Any exception thrown while
+        /// number. Null arguments, the same object or equal fields compare as 0. Any exception thrown while
         /// comparing yields -1.
         /// </summary>
         public int SortByName(StockInfo a, StockInfo b)
@@ -1737,7 +1737,7 @@ namespace CybeRa
                         return func;
                     }
 
-                    return -1;
+                    return 0;
                 }
                 return 0;
             }
