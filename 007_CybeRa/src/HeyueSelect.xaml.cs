@@ -347,7 +347,7 @@ namespace CybeRa
                 {
                     fileNameStr = CommonFunction.CommonFunction.ConfirmFileAndModify(fileNameStr);
                 }
-                using (System.IO.Stream stream = new System.IO.FileStream(fileNameStr, System.IO.FileMode.Open))
+                using (System.IO.Stream stream = new System.IO.FileStream(fileNameStr, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     using (System.IO.StreamReader reader = new System.IO.StreamReader(stream, Encoding.GetEncoding("GB2312")))
                     {
@@ -799,7 +799,7 @@ namespace CybeRa
             fileNameStr = CommonFunction.CommonFunction.ConfirmFileAndModify(fileNameStr);
             try
             {
-                using (System.IO.Stream stream = new System.IO.FileStream(fileNameStr, System.IO.FileMode.Open))
+                using (System.IO.Stream stream = new System.IO.FileStream(fileNameStr, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     using (System.IO.StreamReader reader = new System.IO.StreamReader(stream, Encoding.GetEncoding("GB2312")))
                     {
