@@ -182,7 +182,7 @@ namespace CybeRa
             
             try
             {
-                using (Stream myFs = new FileStream(newFile, FileMode.Open))
+                using (Stream myFs = new FileStream(newFile, FileMode.Open, FileAccess.Read))
                 {
                     using (StreamReader mySr = new StreamReader(myFs, Encoding.GetEncoding("GB2312")))
                     {
