@@ -347,7 +347,7 @@ namespace CybeRa
                 {
                     fileNameStr = CommonFunction.CommonFunction.ConfirmFileAndModify(fileNameStr);
                 }
-                using (System.IO.Stream stream = new System.IO.FileStream(fileNameStr, System.IO.FileMode.Open))
+                using (System.IO.Stream stream = new System.IO.FileStream(fileNameStr, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     using (System.IO.StreamReader reader = new System.IO.StreamReader(stream, Encoding.GetEncoding("GB2312")))
                     {
@@ -698,7 +698,15 @@ namespace CybeRa
             // The owner's TabIndexFlag picks the quote tab whose rows are replaced in the file.
             MainWindow a = (MainWindow)this.Owner;
             int index = a.TabIndexFlag;
-            updateData(index);
+            try
+            {
+                updateData(index);
+            }
+            catch (Exception)
+            {
+                System.Windows.MessageBox.Show("保存失败！");
+                return false;
+            }
             // Tells Window_Closing to refresh the main window's quotes from the saved file.
             needReloadMarketDataFlag = true;
             return true;
@@ -791,7 +799,7 @@ namespace CybeRa
             fileNameStr = CommonFunction.CommonFunction.ConfirmFileAndModify(fileNameStr);
             try
             {
-                using (System.IO.Stream stream = new System.IO.FileStream(fileNameStr, System.IO.FileMode.Open))
+                using (System.IO.Stream stream = new System.IO.FileStream(fileNameStr, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     using (System.IO.StreamReader reader = new System.IO.StreamReader(stream, Encoding.GetEncoding("GB2312")))
                     {
@@ -846,6 +854,8 @@ namespace CybeRa
             catch (Exception ex)
             {
                 (Owner as MainWindow).exceptionMsgLog.log(LogLevel.SYSTEMERROR, ex.ToString());
+                if (System.IO.File.Exists(HeYueSelectedListFile))
+                    throw;
             }
         }
 

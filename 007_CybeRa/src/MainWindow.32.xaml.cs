@@ -199,6 +199,13 @@ namespace CybeRa
                             {
                                 chicangTotalSale.todayHoldSaleNumber = responseInfo.saleHoldNumber;
                             }
+                            else
+                            {
+                                chicangTotalSale.openPriceSaleActYestoday = responseInfo.saleHoldOpenPrice;
+                                chicangTotalSale.totalHoldSaleAdvPriceActYestoday = responseInfo.saleHoldPrice;
+                                chicangTotalSale.useMarginSaleYestoday = responseInfo.holdMarginSale;
+                                chicangTotalSale.totalHoldSaleNumberYestoday = responseInfo.saleHoldNumber;
+                            }
 
                         }
                     }
@@ -331,6 +338,13 @@ namespace CybeRa
                             {
                                 chicangTotalBuy.todayHoldBuyNumber = responseInfo.buyHoldNumber;
                             }
+                            else
+                            {
+                                chicangTotalBuy.openPriceBuyActYestoday = responseInfo.buyHoldOpenPrice;
+                                chicangTotalBuy.totalHoldBuyAdvPriceActYestoday = responseInfo.buyHoldPrice;
+                                chicangTotalBuy.useMarginBuyYestoday = responseInfo.holdMarginBuy;
+                                chicangTotalBuy.totalHoldBuyNumberYestoday = responseInfo.buyHoldNumber;
+                            }
                         }
                     }
 
@@ -392,13 +406,13 @@ namespace CybeRa
                             {
                                 // 增量(今持)
                                 chicangTotalBuy.totalHoldBuyAdvPriceAct
-                                    = (responseInfo.buyHoldPrice * responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyAdvPriceActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
+                                    = (responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyNumberYestoday) == 0 ? 0 : (responseInfo.buyHoldPrice * responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyAdvPriceActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
                                         / (responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyNumberYestoday);
                                 chicangTotalBuy.useMarginBuy
                                     = Utils.ChinaRound(chicangTotalBuy.useMarginBuyYestoday + responseInfo.holdMarginBuy, moneyDotLen).ToString();
                                 // 均价按数量加权重新计算
                                 chicangTotalBuy.openPriceBuyAct
-                                    = (responseInfo.buyHoldOpenPrice * responseInfo.buyHoldNumber + chicangTotalBuy.openPriceBuyActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
+                                    = (responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyNumberYestoday) == 0 ? 0 : (responseInfo.buyHoldOpenPrice * responseInfo.buyHoldNumber + chicangTotalBuy.openPriceBuyActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
                                         / (responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyNumberYestoday);
 
 
@@ -409,13 +423,13 @@ namespace CybeRa
                             {
                                 // 增量
                                 chicangTotalBuy.totalHoldBuyAdvPriceAct
-                                    = (responseInfo.buyHoldPrice * responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyAdvPriceAct * chicangTotalBuy.totalHoldBuyNumber - chicangTotalBuy.totalHoldBuyAdvPriceActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
+                                    = (responseInfo.buyHoldNumber + chicangTotalBuy.todayHoldBuyNumber) == 0 ? 0 : (responseInfo.buyHoldPrice * responseInfo.buyHoldNumber + chicangTotalBuy.totalHoldBuyAdvPriceAct * chicangTotalBuy.totalHoldBuyNumber - chicangTotalBuy.totalHoldBuyAdvPriceActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
                                         / (responseInfo.buyHoldNumber + chicangTotalBuy.todayHoldBuyNumber);
                                 chicangTotalBuy.useMarginBuy
                                     = Utils.ChinaRound(responseInfo.holdMarginBuy + Utils.PaseDecimal(chicangTotalBuy.useMarginBuy) - chicangTotalBuy.useMarginBuyYestoday, moneyDotLen).ToString();
                                 // 均价按数量加权重新计算
                                 chicangTotalBuy.openPriceBuyAct
-                                   = (responseInfo.buyHoldOpenPrice * responseInfo.buyHoldNumber + chicangTotalBuy.openPriceBuyAct * chicangTotalBuy.totalHoldBuyNumber - chicangTotalBuy.openPriceBuyActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
+                                   = (responseInfo.buyHoldNumber + chicangTotalBuy.todayHoldBuyNumber) == 0 ? 0 : (responseInfo.buyHoldOpenPrice * responseInfo.buyHoldNumber + chicangTotalBuy.openPriceBuyAct * chicangTotalBuy.totalHoldBuyNumber - chicangTotalBuy.openPriceBuyActYestoday * chicangTotalBuy.totalHoldBuyNumberYestoday)
                                        / (responseInfo.buyHoldNumber + chicangTotalBuy.todayHoldBuyNumber);
 
                                 chicangTotalBuy.openPriceBuyActYestoday = responseInfo.buyHoldOpenPrice;
@@ -443,13 +457,13 @@ namespace CybeRa
                             {
                                 // 增量(今持)
                                 chicangTotalBuy.totalHoldSaleAdvPriceAct
-                                    = (responseInfo.saleHoldPrice * responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleAdvPriceActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
+                                    = (responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleNumberYestoday) == 0 ? 0 : (responseInfo.saleHoldPrice * responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleAdvPriceActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
                                         / (responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleNumberYestoday);
                                 chicangTotalBuy.useMarginSale
                                     = Utils.ChinaRound(chicangTotalBuy.useMarginSaleYestoday + responseInfo.holdMarginSale, moneyDotLen).ToString();
                                 // 均价按数量加权重新计算
                                 chicangTotalBuy.openPriceSaleAct
-                                    = (responseInfo.saleHoldOpenPrice * responseInfo.saleHoldNumber + chicangTotalBuy.openPriceSaleActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
+                                    = (responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleNumberYestoday) == 0 ? 0 : (responseInfo.saleHoldOpenPrice * responseInfo.saleHoldNumber + chicangTotalBuy.openPriceSaleActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
                                         / (responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleNumberYestoday);
 
 
@@ -460,13 +474,13 @@ namespace CybeRa
                             {
                                 // 增量
                                 chicangTotalBuy.totalHoldSaleAdvPriceAct
-                                    = (responseInfo.saleHoldPrice * responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleAdvPriceAct * chicangTotalBuy.totalHoldSaleNumber - chicangTotalBuy.totalHoldSaleAdvPriceActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
+                                    = (responseInfo.saleHoldNumber + chicangTotalBuy.todayHoldSaleNumber) == 0 ? 0 : (responseInfo.saleHoldPrice * responseInfo.saleHoldNumber + chicangTotalBuy.totalHoldSaleAdvPriceAct * chicangTotalBuy.totalHoldSaleNumber - chicangTotalBuy.totalHoldSaleAdvPriceActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
                                         / (responseInfo.saleHoldNumber + chicangTotalBuy.todayHoldSaleNumber);
                                 chicangTotalBuy.useMarginSale
                                     = Utils.ChinaRound(responseInfo.holdMarginSale + Utils.PaseDecimal(chicangTotalBuy.useMarginSale) - chicangTotalBuy.useMarginSaleYestoday, moneyDotLen).ToString();
                                 // 均价按数量加权重新计算
                                 chicangTotalBuy.openPriceSaleAct
-                                   = (responseInfo.saleHoldOpenPrice * responseInfo.saleHoldNumber + chicangTotalBuy.openPriceSaleAct * chicangTotalBuy.totalHoldSaleNumber - chicangTotalBuy.openPriceSaleActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
+                                   = (responseInfo.saleHoldNumber + chicangTotalBuy.todayHoldSaleNumber) == 0 ? 0 : (responseInfo.saleHoldOpenPrice * responseInfo.saleHoldNumber + chicangTotalBuy.openPriceSaleAct * chicangTotalBuy.totalHoldSaleNumber - chicangTotalBuy.openPriceSaleActYestoday * chicangTotalBuy.totalHoldSaleNumberYestoday)
                                        / (responseInfo.saleHoldNumber + chicangTotalBuy.todayHoldSaleNumber);
 
                                 chicangTotalBuy.openPriceSaleActYestoday = responseInfo.saleHoldOpenPrice;
@@ -530,6 +544,13 @@ namespace CybeRa
                             {
                                 chicangTotalBuy.todayHoldBuyNumber = responseInfo.buyHoldNumber;
                             }
+                            else
+                            {
+                                chicangTotalBuy.openPriceBuyActYestoday = responseInfo.buyHoldOpenPrice;
+                                chicangTotalBuy.totalHoldBuyAdvPriceActYestoday = responseInfo.buyHoldPrice;
+                                chicangTotalBuy.useMarginBuyYestoday = responseInfo.holdMarginBuy;
+                                chicangTotalBuy.totalHoldBuyNumberYestoday = responseInfo.buyHoldNumber;
+                            }
 
                             // The short figures are filled from the same report, so a new combined
                             // row shows both sides at once.
@@ -546,6 +567,13 @@ namespace CybeRa
                             if (Utils.getHoldTypeByCode(responseInfo.holdType) == Constants.TRADE_CHICANG_TYPE_TODAY)
                             {
                                 chicangTotalBuy.todayHoldSaleNumber = responseInfo.saleHoldNumber;
+                            }
+                            else
+                            {
+                                chicangTotalBuy.openPriceSaleActYestoday = responseInfo.saleHoldOpenPrice;
+                                chicangTotalBuy.totalHoldSaleAdvPriceActYestoday = responseInfo.saleHoldPrice;
+                                chicangTotalBuy.useMarginSaleYestoday = responseInfo.holdMarginSale;
+                                chicangTotalBuy.totalHoldSaleNumberYestoday = responseInfo.saleHoldNumber;
                             }
 
                         }

@@ -815,6 +815,8 @@ namespace CybeRa
                         // Rows whose holdType matches the code-"0" hold type go to
                         // latestOldChiCang; all others go to latestChiCang. If several rows of one
                         // kind exist, the last one in the list wins.
+                        latestOldChiCang = null;
+                        latestChiCang = null;
                         for (int i = 0; i < chiCangInfoList.Count; i++)
                         {
                             if (chiCangInfoList[i].holdType == Utils.getHoldTypeByCode("0"))
@@ -1148,7 +1150,7 @@ namespace CybeRa
                     info.okNumber = "0";
                     info.cellFontColor4 = mainWin.other_brush_font_data;
                     info.code2 = "";
-                    info.okAdvPrice = Utils.getFormatMoney_DotLenForDealer("0", heyue.dotLength);
+                    info.okAdvPrice = Utils.getFormatMoney_DotLenForDealer("0", heyue != null ? heyue.dotLength : this.dotLength);
                     info.toubao = mainWin.xiadanInfo.Normal_WeiTuo_Type;
                     info.orderType = Utils.getOrderTypeByCd(info.priceType);
                     info.reduceType = "";
@@ -4517,9 +4519,9 @@ namespace CybeRa
 
                 if (!Utils.isNull(mainWin.currMarketRequestStr_Excel))
                 {
-                    // A substring match on "exchange,code" in the request string decides whether
+                    // A whole-entry match on "exchange,code" in the request string decides whether
                     // the spreadsheet is fed.
-                    if (mainWin.currMarketRequestStr_Excel.IndexOf(this.jiaoyisuo + "," + this.code) >= 0)
+                    if ((";" + mainWin.currMarketRequestStr_Excel + ";").IndexOf(";" + this.jiaoyisuo + "," + this.code + ";") >= 0)
                     {
                         mainWin.sendMsgToExcel(CommandCode.MARKET01 + "@" + MarketData.MyToString());
                     }
@@ -5030,7 +5032,7 @@ namespace CybeRa
                 if (compare != 0)
                     return compare;
                 else
-                    return -1;
+                    return 0;
             }
             catch
             {
