@@ -17,11 +17,11 @@ namespace CybeRa.Tests
         public void StartupUriNamesABuiltPage()
         {
             string dir = System.AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "007_CybeRa", "src", "App.xaml")))
+            while (!File.Exists(Path.Combine(dir, "CybeRa", "src", "App.xaml")))
             {
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
             }
-            string startup = (string)XDocument.Load(Path.Combine(dir, "007_CybeRa", "src", "App.xaml")).Root.Attribute("StartupUri");
+            string startup = (string)XDocument.Load(Path.Combine(dir, "CybeRa", "src", "App.xaml")).Root.Attribute("StartupUri");
             using (ResourceReader reader = new ResourceReader(typeof(GateWatch).Assembly.GetManifestResourceStream("CybeRa.g.resources")))
             {
                 Assert.Contains(startup.ToLowerInvariant().Replace(".xaml", ".baml"), reader.Cast<DictionaryEntry>().Select(e => (string)e.Key));
