@@ -11,7 +11,7 @@ namespace CybeRa.Tests
     // The fills export and the daily report write fill numbers through ExcelFunction, which does.
     public class AppAccountTests
     {
-        // Fills export (job 10): the FILLEDSEARCH answer is parsed into fills, and the export
+        // Fills export: the FILLEDSEARCH answer is parsed into fills, and the export
         // writes each fill number through ExcelFunction.GetMatchNo with its exchange.
         [Fact]
         public void FilledAnswer_ExportsFillNumbersPerExchange()

@@ -22,7 +22,7 @@ namespace CybeRa.Tests
             return info;
         }
 
-        // Login (job 1) over the front-server link (job 2): TcpConnectionObj.SendData hands the
+        // Login over the front-server link: TcpConnectionObj.SendData hands the
         // request to gateWatch.sendMsg2; the server's reply is queued by onMsgReady for
         // do_ReceiveDataQueue.
         [Fact]

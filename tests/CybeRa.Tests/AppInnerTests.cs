@@ -3,12 +3,12 @@ using Xunit;
 
 namespace CybeRa.Tests
 {
-    // Inner account (job 3) and the connections (job 2) live in WPF classes (LoginInner,
+    // Inner account and the connections live in WPF classes (LoginInner,
     // CommunicationServer_CITT and TcpConnectionObj hold MainWindow) that do not load under Mono;
-    // the PDF reader control (job 15) is WinForms and does.
+    // the PDF reader control is WinForms and does.
     public class AppInnerTests
     {
-        // Job 15: the Acrobat control refuses LoadFile until it has been created; the reader
+        // The Acrobat control refuses LoadFile until it has been created; the reader
         // control opens its file once it is created, as WindowsFormsHost creates it.
         [Fact]
         public void PdfReaderLoadsFileOnceCreated()

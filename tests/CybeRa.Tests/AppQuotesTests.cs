@@ -10,7 +10,7 @@ using Xunit;
 
 namespace CybeRa.Tests
 {
-    // Quotes board (job 4) and charts (job 5) through the 007 classes that load under Mono.
+    // Quotes board and charts through the CybeRa classes that load under Mono.
     // StockInfo, MainWindow, the chart forms and the selection windows hold WPF types and do not.
     public class AppQuotesTests
     {
@@ -27,7 +27,7 @@ namespace CybeRa.Tests
             return received;
         }
 
-        // Job 5: the chart's history reply comes from the message server as a ZDMessage frame
+        // The chart's history reply comes from the message server as a ZDMessage frame
         // (MainWindow.frontTelnoRioClientSocket_infoEvent); live quotes reach the chart panels
         // through the quote cache that FormFunction.readOption creates and StockInfo.SetMarketData
         // fills (both done here as they do it: Utils and StockInfo need WPF types under Mono), and
@@ -81,7 +81,7 @@ namespace CybeRa.Tests
             GlobalValue.gHidenPrice = hidden;
         }
 
-        // Job 4, strategy rows (StockInfo and the grid do not load): StrategyCombination puts the leg prices into the formula and
+        // Strategy rows (StockInfo and the grid do not load): StrategyCombination puts the leg prices into the formula and
         // evaluates it; the strategy order solves one leg's price back (StockInfo.calStrategy*).
         [Fact]
         public void StrategyFormulaAndLegPrice()

@@ -28,7 +28,7 @@ namespace CybeRa.Tests
             }
         }
 
-        // Job 5: each chart form's designer reads its wait image from the form's own resources
+        // Each chart form's designer reads its wait image from the form's own resources
         // (ComponentResourceManager by the form's class name); with none the form cannot be made.
         [Fact]
         public void ChartFormsFindTheirWaitImage()

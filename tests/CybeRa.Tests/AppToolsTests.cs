@@ -5,8 +5,8 @@ using Xunit;
 
 namespace CybeRa.Tests
 {
-    // Settings and tools (job 14) through the 007 classes that load under Mono; the Excel link
-    // (job 15) is tested on 005's form in Lib005Tests. The windows of jobs 13-15 are WPF, and
+    // Settings and tools through the CybeRa classes that load under Mono; the Excel link
+    // is tested on ExcelLib's form in Lib005Tests. The tools' windows are WPF, and
     // common.Utils (the ini settings files) does not load either: its static tables read
     // Constants, which holds WPF brushes.
     public class AppToolsTests
@@ -18,7 +18,7 @@ namespace CybeRa.Tests
             return d;
         }
 
-        // Job 14: "export personal settings" zips the config folder (ZipFloClass), "import" unzips
+        // "Export personal settings" zips the config folder (ZipFloClass), "import" unzips
         // it over the config folder (UnZipFloClass), replacing files already there.
         [Fact]
         public void PersonalSettingsExportAndImport()
