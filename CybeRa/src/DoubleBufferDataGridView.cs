@@ -351,8 +351,7 @@ namespace CybeRa
         /// <summary>
         /// Adds the same built-in entries as the static constructor to the shared static lists and
         /// dictionary, unless they are already there. These are class-wide, so the effect reaches
-        /// every grid instance, not only
-        /// this one.
+        /// every grid instance, not only this one.
         /// </summary>
         public void initColumnsFuture()
         {

@@ -584,7 +584,7 @@ namespace CybeRa
 							yingSunSetInfo.yingsunNo = tmpInfo.yingsunNo;
 							yingSunSetInfo.traceFlag = tmpInfo.traceFlag;
 							yingSunSetInfo.tracePriceDiff = tmpInfo.tracePriceDiff;
-							yingSunSetInfo.openPrice = (decimal)tmpInfo.openPrice;
+							yingSunSetInfo.openPrice = tmpInfo.openPrice;
 							if (Utils.nvl(tmpInfo.isPermanent) == "1")
 							{
 								yingSunSetInfo.validity = "永久有效";

@@ -147,13 +147,10 @@ namespace CybeRa
                 // with an empty viewer.
                 if (System.IO.File.Exists(xpsfile))
                 {
-                    System.Windows.Xps.Packaging.XpsDocument doc = new System.Windows.Xps.Packaging.XpsDocument(xpsfile, FileAccess.Read);
-                    xpsDoc = doc;
-                    {
-                        System.Windows.Documents.FixedDocumentSequence docSeq1 = doc.GetFixedDocumentSequence();
-                        documentViewer1.Document = docSeq1;
-                        successFlag = true;
-                    }
+                    xpsDoc = new System.Windows.Xps.Packaging.XpsDocument(xpsfile, FileAccess.Read);
+                    System.Windows.Documents.FixedDocumentSequence docSeq1 = xpsDoc.GetFixedDocumentSequence();
+                    documentViewer1.Document = docSeq1;
+                    successFlag = true;
                 }
             }
             catch (Exception ex)
