@@ -2479,7 +2479,7 @@ namespace CybeRa
             {
                 for (int i = 0; i < mainWin.WeiTuoDataList_chaodan.Count; i++)
                 {
-                    WeiTuoInfo tmpInfo = mainWin.WeiTuoDataList_chaodan[i] as WeiTuoInfo;
+                    WeiTuoInfo tmpInfo = mainWin.WeiTuoDataList_chaodan[i];
                     if (tmpInfo.buySale != chicangInfo.buySale && (tmpInfo.status == Constants.TRADE_STATUS_BUFEN || tmpInfo.status == Constants.TRADE_STATUS_YIPAIDUI))
                     {
                         mainWin.cancel_one_weituo_data(tmpInfo);

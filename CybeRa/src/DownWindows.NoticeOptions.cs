@@ -187,7 +187,7 @@ namespace CybeRa
                 TabItem tTabItem = sender as TabItem;
                 // Only an unselected tab gets the hover colours, so the selected tab keeps the
                 // blue bold styling set by changeSubTabFontDisplay.
-                if (!((bool)(tTabItem.IsSelected)))
+                if (!tTabItem.IsSelected)
                 {
                     tTabItem.Background = Brushes.LightGray; ;
                     tTabItem.Foreground = Brushes.Black;

@@ -1303,7 +1303,7 @@ namespace CybeRa
                     // The send is queued at Send priority because WindowInteropHelper and
                     // SendMessage run from the UI thread, and that priority keeps the request
                     // ahead of other queued UI work.
-                    this.Dispatcher.BeginInvoke(DispatcherPriority.Send, (ReSendRequestMarketDataEvent)reSendRequestMarketData);
+                    this.Dispatcher.BeginInvoke(DispatcherPriority.Send, reSendRequestMarketData);
                 }
                 else
                 {

@@ -301,7 +301,7 @@ namespace CybeRa
                     return;
                 }
                 MoneyApply dialog = new MoneyApply();
-                dialog.Owner = (Window)this;
+                dialog.Owner = this;
                 dialog.ShowDialog();
             }
             catch (Exception ex)
@@ -927,7 +927,7 @@ namespace CybeRa
                     return;
                 }
                 ReportDailySearch dialog = new ReportDailySearch();
-                dialog.Owner = (Window)this;
+                dialog.Owner = this;
                 dialog.ShowDialog();
             }
             catch (Exception ex)
@@ -945,7 +945,7 @@ namespace CybeRa
                     return;
                 }
                 AccountPic dialog = new AccountPic();
-                dialog.Owner = (Window)this;
+                dialog.Owner = this;
                 dialog.ShowDialog();
             }
             catch (Exception ex)

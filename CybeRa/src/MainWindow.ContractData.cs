@@ -796,7 +796,7 @@ namespace CybeRa
                 CommonClassLib.VersionInfo verInfo = new CommonClassLib.VersionInfo();
                 try
                 {
-                    ((NetParent)verInfo).MyReadString(obj.infoT);
+                    verInfo.MyReadString(obj.infoT);
                 }
                 catch (Exception ex)
                 {

@@ -192,10 +192,10 @@ namespace CybeRa
                     // thread. Dispatcher.Invoke blocks this thread until the save completes.
                     if (orderInfo.excelOrderFlag)
                     {
-                        Dispatcher.Invoke((System.Action)(() =>
+                        Dispatcher.Invoke(() =>
                         {
                             saveBaoDanInfo(orderInfo);
-                        }), new object[] { });
+                        }, new object[] { });
 
                     }
                 }
@@ -213,7 +213,7 @@ namespace CybeRa
                         if (yinsun != null)
                         {
                             yinsun.status = Utils.getYingSunSetStatusNameByCode("9");
-                            Dispatcher.Invoke((System.Action)(() =>
+                            Dispatcher.Invoke(() =>
                             {
                                 if (OwnedWindows.Count > 0)
                                 {
@@ -226,7 +226,7 @@ namespace CybeRa
                                         }
                                     }
                                 }
-                            }), new object[] { });
+                            }, new object[] { });
                         }
                     }
                 }
@@ -242,7 +242,7 @@ namespace CybeRa
                         if (conditionInfo != null)
                         {
                             conditionInfo.tjStatus = Utils.getTJStatusByCode("6");
-                            Dispatcher.Invoke((System.Action)(() =>
+                            Dispatcher.Invoke(() =>
                             {
                                 if (OwnedWindows.Count > 0)
                                 {
@@ -255,7 +255,7 @@ namespace CybeRa
                                         }
                                     }
                                 }
-                            }), new object[] { });
+                            }, new object[] { });
                         }
                     }
                 }
@@ -295,7 +295,7 @@ namespace CybeRa
                     // A failed deposit or withdrawal request affects only the first entry of the
                     // window's list, and only if it is still in the submitted state. The window
                     // then shows the failure message.
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         if (OwnedWindows.Count > 0)
                         {
@@ -320,14 +320,14 @@ namespace CybeRa
                             }
                         }
 
-                    }), new object[] { });
+                    }, new object[] { });
 
                 }
                 else if (obj.code == CommandCode.SETYINGSUN)
                 {
                     // This runs entirely on the UI thread because it touches the stop-loss window
                     // and its list.
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         YingSunSetInfo yinsun = yingsunsetDataList.FirstOrDefault(p => p.localNo.Equals(obj.localSystemCode));
                         if (yinsun != null)
@@ -376,13 +376,13 @@ namespace CybeRa
                             }
                         }
 
-                    }), new object[] { });
+                    }, new object[] { });
                 }
                 else if (obj.code == CommandCode.DELYINGSUN)
                 {
                     // If no stop-loss window is open, the failure is shown in a standalone message
                     // box instead, so the user always sees it.
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         bool showflag = false;
 
@@ -405,12 +405,12 @@ namespace CybeRa
                             System.Windows.Forms.MessageBox.Show("撤消失败！");
                         }
 
-                    }), new object[] { });
+                    }, new object[] { });
 
                 }
                 else if (obj.code == CommandCode.ConditionSet)
                 {
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         bool showflag = false;
 
@@ -460,12 +460,12 @@ namespace CybeRa
                             System.Windows.Forms.MessageBox.Show("设置失败！");
                         }
 
-                    }), new object[] { });
+                    }, new object[] { });
 
                 }
                 else if (obj.code == CommandCode.ConditionDel)
                 {
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         bool showflag = false;
 
@@ -488,7 +488,7 @@ namespace CybeRa
                             System.Windows.Forms.MessageBox.Show("删除失败！");
                         }
 
-                    }), new object[] { });
+                    }, new object[] { });
 
 
                 }
@@ -587,10 +587,10 @@ namespace CybeRa
                 {
                     // A failed modify calls OrderSet.setBzq(true) on the UI thread. The order
                     // record itself is not changed.
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         OrderSet.setBzq(true);
-                    }), new object[] { });
+                    }, new object[] { });
 
                 }
                 else if (obj.errorCode == ErrorCode.ERR_ORDER_0001)
@@ -620,10 +620,10 @@ namespace CybeRa
                 {
                     // The message box is shown through a blocking Invoke before the order is
                     // updated, so the grid changes only after the user closes the box.
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         System.Windows.Forms.MessageBox.Show(ErrorCode.ERR_ORDER_0003_MSG);
-                    }), new object[] { });
+                    }, new object[] { });
 
                     if (orderInfo != null)
                     {
@@ -652,10 +652,10 @@ namespace CybeRa
                 }
                 else if (obj.errorCode == ErrorCode.ERR_ORDER_0006)
                 {
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         System.Windows.Forms.MessageBox.Show(ErrorCode.ERR_ORDER_0006_MSG);
-                    }), new object[] { });
+                    }, new object[] { });
 
                     if (orderInfo != null)
                     {
@@ -666,10 +666,10 @@ namespace CybeRa
                 }
                 else if (obj.errorCode == ErrorCode.ERR_ORDER_0007)
                 {
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         System.Windows.Forms.MessageBox.Show(ErrorCode.ERR_ORDER_0007_MSG);
-                    }), new object[] { });
+                    }, new object[] { });
 
                     if (orderInfo != null)
                     {
@@ -680,10 +680,10 @@ namespace CybeRa
                 }
                 else if (obj.errorCode == ErrorCode.ERR_ORDER_0008)
                 {
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         System.Windows.Forms.MessageBox.Show(ErrorCode.ERR_ORDER_0008_MSG);
-                    }), new object[] { });
+                    }, new object[] { });
 
                     if (orderInfo != null)
                     {
@@ -694,10 +694,10 @@ namespace CybeRa
                 }
                 else if (obj.errorCode == ErrorCode.ERR_ORDER_0009)
                 {
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         System.Windows.Forms.MessageBox.Show(ErrorCode.ERR_ORDER_0009_MSG);
-                    }), new object[] { });
+                    }, new object[] { });
 
                     if (orderInfo != null)
                     {
@@ -735,10 +735,10 @@ namespace CybeRa
                 }
                 else if (obj.errorCode == ErrorCode.ERR_ORDER_0012)
                 {
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         System.Windows.Forms.MessageBox.Show(ErrorCode.ERR_ORDER_0012_MSG);
-                    }), new object[] { });
+                    }, new object[] { });
 
                     if (orderInfo != null)
                     {
@@ -749,10 +749,10 @@ namespace CybeRa
                 }
                 else if (obj.errorCode == ErrorCode.ERR_ORDER_0013)
                 {
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         System.Windows.Forms.MessageBox.Show(ErrorCode.ERR_ORDER_0013_MSG);
-                    }), new object[] { });
+                    }, new object[] { });
 
                     if (orderInfo != null)
                     {
@@ -777,10 +777,10 @@ namespace CybeRa
                 }
                 else if (obj.errorCode == ErrorCode.ERR_ORDER_0015)
                 {
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         System.Windows.Forms.MessageBox.Show(ErrorCode.ERR_ORDER_0015_MSG);
-                    }), new object[] { });
+                    }, new object[] { });
 
                     if (orderInfo != null)
                     {
@@ -808,10 +808,10 @@ namespace CybeRa
                 {
                     // This group of server errors reuses the 0015 message for both the pop-up and
                     // the order.
-                    Dispatcher.Invoke((System.Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         System.Windows.Forms.MessageBox.Show(ErrorCode.ERR_ORDER_0015_MSG);
-                    }), new object[] { });
+                    }, new object[] { });
 
                     if (orderInfo != null)
                     {
@@ -859,10 +859,10 @@ namespace CybeRa
                         // the UI thread before its status is handled.
                         if (orderInfo.chaodanFlag)
                         {
-                            Dispatcher.Invoke((System.Action)(() =>
+                            Dispatcher.Invoke(() =>
                             {
                                 OrderSet.Imagesuccess(true, OrderSet.images);
-                            }), new object[] { });
+                            }, new object[] { });
 
                         }
                     }

@@ -320,7 +320,7 @@ namespace CybeRa
                 {
                     // Title is a UI property, but this callback runs on an I/O thread, so the
                     // change is marshalled through the Dispatcher.
-                    this.Dispatcher.Invoke((Action)delegate
+                    this.Dispatcher.Invoke(delegate
                     {
                         string itemtitle = this.Title;
                         if (itemtitle.IndexOf("交易服务器已断开") >= 0)
@@ -361,7 +361,7 @@ namespace CybeRa
 
                 if (hasLogin)
                 {
-                    this.Dispatcher.Invoke((Action)delegate
+                    this.Dispatcher.Invoke(delegate
                     {
                         string itemtitle = this.Title;
                         if (itemtitle.IndexOf("交易服务器已断开") >= 0)
@@ -624,7 +624,7 @@ namespace CybeRa
                         login.Dispatcher.Invoke(login.setreceivetextboxcallback, ErrorCode.ERR_LOGIN_0001_MSG);
                     else
                     {
-                        this.Dispatcher.Invoke((Action)delegate
+                        this.Dispatcher.Invoke(delegate
                         {
                             if (this.OwnedWindows.Count > 0)
                             {
@@ -657,7 +657,7 @@ namespace CybeRa
                         login.Dispatcher.Invoke(login.setreceivetextboxcallback, ErrorCode.ERR_LOGIN_0002_MSG);
                     else
                     {
-                        this.Dispatcher.Invoke((Action)delegate
+                        this.Dispatcher.Invoke(delegate
                         {
                             if (this.OwnedWindows.Count > 0)
                             {
@@ -682,13 +682,13 @@ namespace CybeRa
                 else if (obj.errorCode.Equals(ErrorCode.ERR_LOGIN_0003))
                 {
                     if (login != null)
-                        login.Dispatcher.Invoke((Action)delegate
+                        login.Dispatcher.Invoke(delegate
                         {
                             System.Windows.Forms.MessageBox.Show(ErrorCode.ERR_LOGIN_0003_MSG);
                         });
                     else
                     {
-                        this.Dispatcher.Invoke((Action)delegate
+                        this.Dispatcher.Invoke(delegate
                         {
                             if (this.OwnedWindows.Count > 0)
                             {
@@ -713,13 +713,13 @@ namespace CybeRa
                 else if (obj.errorCode.Equals(ErrorCode.ERR_LOGIN_0004))
                 {
                     if (login != null)
-                        login.Dispatcher.Invoke((Action)delegate
+                        login.Dispatcher.Invoke(delegate
                         {
                             System.Windows.Forms.MessageBox.Show(ErrorCode.ERR_LOGIN_0004_MSG);
                         });
                     else
                     {
-                        this.Dispatcher.Invoke((Action)delegate
+                        this.Dispatcher.Invoke(delegate
                         {
                             if (this.OwnedWindows.Count > 0)
                             {
@@ -781,7 +781,7 @@ namespace CybeRa
                         HeYueSelectedListFile2 = selfSetting + @"\config\" + currentUser + @"\list_heyue_selected2.cfg";
                         HeYueSelectedListFile3 = selfSetting + @"\config\" + currentUser + @"\list_heyue_selected3.cfg";
 
-                        this.Dispatcher.Invoke((Action)delegate
+                        this.Dispatcher.Invoke(delegate
                         {
 
                             // login is read inside the UI callback, so it must still be set when
@@ -792,7 +792,7 @@ namespace CybeRa
                     else
                     {
 
-                        this.Dispatcher.Invoke((Action)delegate
+                        this.Dispatcher.Invoke(delegate
                         {
                             if (this.OwnedWindows.Count > 0)
                             {

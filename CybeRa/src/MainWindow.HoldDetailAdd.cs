@@ -236,10 +236,10 @@ namespace CybeRa
                 // method knows whether a new detail row must be shown.
                 if (!Utils.isNull(chicangDetailInfo.code))
                 {
-                    this.Dispatcher.Invoke((Action)(() =>
+                    this.Dispatcher.Invoke(() =>
                     {
                         addChiCangDetailData(chicangDetailInfo, holdDetailInfo);
-                    }));
+                    });
                 }
                 return chicangDetailInfo;
             }
@@ -414,7 +414,7 @@ namespace CybeRa
                     }
                     if (displayInfo != null)
                     {
-                        this.Dispatcher.Invoke((Action)(() =>
+                        this.Dispatcher.Invoke(() =>
                         {
 
                             lock (ChiCangDataList)
@@ -424,7 +424,7 @@ namespace CybeRa
 
                             }
 
-                        }));
+                        });
                     }
                 }
             }
@@ -571,10 +571,10 @@ namespace CybeRa
 
                     // Both lists are bound to the UI, so they are changed on the dispatcher
                     // thread.
-                    this.Dispatcher.Invoke((Action)(() =>
+                    this.Dispatcher.Invoke(() =>
                     {
                         addChicangTotalData(displayInfo, chicangInfo);
-                    }));
+                    });
 
                 }
             }

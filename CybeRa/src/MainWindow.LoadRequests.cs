@@ -656,7 +656,7 @@ namespace CybeRa
                 TradeTimeInfo td = new TradeTimeInfo();
                 try
                 {
-                    ((NetParent)td).MyReadString(obj.infoT);
+                    td.MyReadString(obj.infoT);
                 }
                 catch (Exception err)
                 {

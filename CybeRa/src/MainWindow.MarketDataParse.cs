@@ -240,11 +240,11 @@ namespace CybeRa
                                     // minimum price change. For example, 3 lots at 100.5 with
                                     // productDot 10 and a minimum change of 0.5 gives 3 * 100.5 *
                                     // 10 / 0.5 = 6030, which is added to the existing total.
-                                    this.StockDataCollection[existIndex].total = common.Utils.getFormatMoney(((decimal)(common.Utils.PaseInt(this.StockDataCollection[existIndex].currNumber)) * (common.Utils.PaseDecimal(this.StockDataCollection[existIndex].currPrice)) * common.Utils.PaseDecimal(this.StockDataCollection[existIndex].productDot) / common.Utils.PaseDecimal(common.Utils.getMinPriceChange(this.StockDataCollection[existIndex])) + common.Utils.PaseDecimal(this.StockDataCollection[existIndex].total)).ToString());
+                                    this.StockDataCollection[existIndex].total = common.Utils.getFormatMoney((common.Utils.PaseInt(this.StockDataCollection[existIndex].currNumber) * (common.Utils.PaseDecimal(this.StockDataCollection[existIndex].currPrice)) * common.Utils.PaseDecimal(this.StockDataCollection[existIndex].productDot) / common.Utils.PaseDecimal(common.Utils.getMinPriceChange(this.StockDataCollection[existIndex])) + common.Utils.PaseDecimal(this.StockDataCollection[existIndex].total)).ToString());
                                 }
                                 else
                                 {
-                                    this.StockDataCollection[existIndex].total = common.Utils.getFormatMoney(((decimal)(common.Utils.PaseInt(this.StockDataCollection[existIndex].currNumber)) * (common.Utils.PaseDecimal(this.StockDataCollection[existIndex].currPrice)) * common.Utils.PaseDecimal(this.StockDataCollection[existIndex].productDot) / common.Utils.PaseDecimal(common.Utils.getMinPriceChange(this.StockDataCollection[existIndex]))).ToString());
+                                    this.StockDataCollection[existIndex].total = common.Utils.getFormatMoney((common.Utils.PaseInt(this.StockDataCollection[existIndex].currNumber) * (common.Utils.PaseDecimal(this.StockDataCollection[existIndex].currPrice)) * common.Utils.PaseDecimal(this.StockDataCollection[existIndex].productDot) / common.Utils.PaseDecimal(common.Utils.getMinPriceChange(this.StockDataCollection[existIndex]))).ToString());
                                 }
                             }
 
@@ -403,11 +403,11 @@ namespace CybeRa
                             {
                                 if (!common.Utils.isNull(this.StockDataCollection[existIndex].total))
                                 {
-                                    this.StockDataCollection[existIndex].total = common.Utils.getFormatMoney(((decimal)(common.Utils.PaseInt(this.StockDataCollection[existIndex].currNumber)) * (common.Utils.PaseDecimal(this.StockDataCollection[existIndex].currPrice)) + common.Utils.PaseDecimal(this.StockDataCollection[existIndex].total)).ToString());
+                                    this.StockDataCollection[existIndex].total = common.Utils.getFormatMoney((common.Utils.PaseInt(this.StockDataCollection[existIndex].currNumber) * (common.Utils.PaseDecimal(this.StockDataCollection[existIndex].currPrice)) + common.Utils.PaseDecimal(this.StockDataCollection[existIndex].total)).ToString());
                                 }
                                 else
                                 {
-                                    this.StockDataCollection[existIndex].total = common.Utils.getFormatMoney(((decimal)(common.Utils.PaseInt(this.StockDataCollection[existIndex].currNumber)) * (common.Utils.PaseDecimal(this.StockDataCollection[existIndex].currPrice))).ToString());
+                                    this.StockDataCollection[existIndex].total = common.Utils.getFormatMoney((common.Utils.PaseInt(this.StockDataCollection[existIndex].currNumber) * (common.Utils.PaseDecimal(this.StockDataCollection[existIndex].currPrice))).ToString());
                                 }
                             }
 

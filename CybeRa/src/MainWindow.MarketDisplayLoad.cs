@@ -638,7 +638,7 @@ namespace CybeRa
                 if (obj == null)
                 {
                     // The entry is created without a grid and remembers only the tab index.
-                    obj = new CybeRa.bean.DataGridInfo((DataGrid)null, tabIndex);
+                    obj = new CybeRa.bean.DataGridInfo(null, tabIndex);
                     obj.main = this;
                     // Contracts are read from the selection file only when its path contains
                     // list_heyue_selected. Any other or empty path filters the contract list by

@@ -426,8 +426,8 @@ namespace CybeRa
                     // Converts the scroll offset in pixels to a row index: with rowHeight 20 and
                     // an offset of 205 the first visible row is 10. DisplayedRowCount(true) counts
                     // partly visible rows as well, so tempEnd is 10 plus that count.
-                    int tempBegin = ((int)(this.dataGrid_HangQing.VerticalScrollingOffset / rowHeight));
-                    int tempEnd = (int)(tempBegin + (this.dataGrid_HangQing.DisplayedRowCount(true)));
+                    int tempBegin = this.dataGrid_HangQing.VerticalScrollingOffset / rowHeight;
+                    int tempEnd = tempBegin + (this.dataGrid_HangQing.DisplayedRowCount(true));
 
                     // tempCount is the last row index. Below, the range is widened by one row on
                     // each side and tempEnd is capped at that index, so with 50 rows the range can
@@ -827,7 +827,7 @@ namespace CybeRa
         {
             try
             {
-                NetInfo info = e.EventArg as NetInfo;
+                NetInfo info = e.EventArg;
                 ActivityLibraryComFunction.InfoClass infoClass = new ActivityLibraryComFunction.InfoClass();
                 infoClass.MesType = info.code;
                 infoClass.ob = info;
@@ -899,7 +899,7 @@ namespace CybeRa
                             }
                             else
                             {
-                                list = msgMarketData[msg.msgID] as List<string>;
+                                list = msgMarketData[msg.msgID];
                                 list.Add(msg.msgDetail);
                                 msgMarketData[msg.msgID] = list;
                             }
@@ -908,15 +908,15 @@ namespace CybeRa
                             {
                                 if (this.WinForm_KLine.Visibility == Visibility.Visible)
                                 {
-                                    WFAClient.FormFunction.sendMessageMarketData(msgMarketData[msg.msgID] as List<string>, msg.msgID, KLinePic);
+                                    WFAClient.FormFunction.sendMessageMarketData(msgMarketData[msg.msgID], msg.msgID, KLinePic);
                                 }
                                 else if (this.WinForm_Tick.Visibility == Visibility.Visible)
                                 {
-                                    WFAClient.FormFunction.sendMessageMarketData(msgMarketData[msg.msgID] as List<string>, msg.msgID, TickPic);
+                                    WFAClient.FormFunction.sendMessageMarketData(msgMarketData[msg.msgID], msg.msgID, TickPic);
                                 }
                                 else if (this.WinForm_Minute.Visibility == Visibility.Visible)
                                 {
-                                    WFAClient.FormFunction.sendMessageMarketData(msgMarketData[msg.msgID] as List<string>, msg.msgID, MinutePic);
+                                    WFAClient.FormFunction.sendMessageMarketData(msgMarketData[msg.msgID], msg.msgID, MinutePic);
                                 }
                                 msgMarketData.Remove(msg.msgID);
                             }

@@ -49,7 +49,7 @@ namespace CybeRa
                 {
                     data = new Win32API.COPYDATASTRUCT();
                     data.dwData = new IntPtr(21);
-                    data.cbData = (uint)0;
+                    data.cbData = 0;
                     data.lpData = null;
 
                     // The target is found by exact window title on each call. When no such window
@@ -82,7 +82,7 @@ namespace CybeRa
                 {
                     data = new Win32API.COPYDATASTRUCT();
                     data.dwData = new IntPtr(22);
-                    data.cbData = (uint)0;
+                    data.cbData = 0;
                     data.lpData = null;
 
                     IntPtr hwd = Win32API.FindWindow(null, "SSFEXCEL_SORIMACHI");

@@ -281,7 +281,7 @@ namespace CybeRa
                         // before okNumber is increased below. Example: 2 lots at 100 plus 3 at 105
                         // gives (200 + 315) / 5 = 103. If both counts parse to 0, the division
                         // throws, the catch logs it, and the row stays unchanged.
-                        ChengJiaoDataList[j].okAdvPrice = (((decimal)Utils.PaseInt(ChengJiaoDataList[j].okNumber) * Utils.PaseDecimal(ChengJiaoDataList[j].okAdvPrice) + (decimal)Utils.PaseInt(chengJiaoDetailInfo.okNumber) * Utils.PaseDecimal(chengJiaoDetailInfo.okAdvPrice)) / (decimal)(Utils.PaseInt(ChengJiaoDataList[j].okNumber) + Utils.PaseInt(chengJiaoDetailInfo.okNumber))).ToString();
+                        ChengJiaoDataList[j].okAdvPrice = ((Utils.PaseInt(ChengJiaoDataList[j].okNumber) * Utils.PaseDecimal(ChengJiaoDataList[j].okAdvPrice) + Utils.PaseInt(chengJiaoDetailInfo.okNumber) * Utils.PaseDecimal(chengJiaoDetailInfo.okAdvPrice)) / (Utils.PaseInt(ChengJiaoDataList[j].okNumber) + Utils.PaseInt(chengJiaoDetailInfo.okNumber))).ToString();
                         ChengJiaoDataList[j].okNumber = (Utils.PaseInt(ChengJiaoDataList[j].okNumber) + Utils.PaseInt(chengJiaoDetailInfo.okNumber)).ToString();
                         ChengJiaoDataList[j].time = Utils.getCurrentTime();
                         findFlag = true;

@@ -961,10 +961,10 @@ namespace CybeRa
                         {
                             // Invoke runs the change on the window's dispatcher thread and waits
                             // for it, so rows change one by one in item order.
-                            this.Dispatcher.Invoke((Action)(() =>
+                            this.Dispatcher.Invoke(() =>
                             {
                                 ShowRowDetailInfo(currentRow, isShow);
-                            }));
+                            });
                         }
                     }
                 }

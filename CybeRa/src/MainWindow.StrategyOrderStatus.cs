@@ -156,7 +156,7 @@ namespace CybeRa
                                     if (detailA != null)
                                     {
                                         //先看主动腿有没有成交，主动腿的成交数应该先等于委托数，然后被动腿才能被处理
-                                        decimal quantityRadio = (decimal)(weituo.zhudongFilledNum - weituo.zhudongPingcangFilledNum) / detailA.quantity;
+                                        decimal quantityRadio = (weituo.zhudongFilledNum - weituo.zhudongPingcangFilledNum) / detailA.quantity;
                                         int factNumber = (int)Utils.ChinaRound(quantityRadio, 0);
                                         // A new active leg is needed only when the counted
                                         // strategy fills match the active coverage and something
@@ -335,7 +335,7 @@ namespace CybeRa
                             // at 100 gives (3*102 - 1*100) / 2 = 103 for the 2 new lots. addValue
                             // is never zero here because value is strictly greater than
                             // oldFilledNum.
-                            decimal newAdvPrice = ((decimal)value * Utils.PaseDecimal(weituo.ActOkAdvPrice) - (decimal)weituo.oldFilledNum * weituo.ActOkAdvPriceOld) / (decimal)addValue;
+                            decimal newAdvPrice = (value * Utils.PaseDecimal(weituo.ActOkAdvPrice) - weituo.oldFilledNum * weituo.ActOkAdvPriceOld) / addValue;
 
                             // The old average and old fill count must be saved after newAdvPrice
                             // is computed and before any return, or the next update would count
@@ -419,9 +419,9 @@ namespace CybeRa
                                                 // fills going 1 then 2, the passive totals are 2
                                                 // then 4, so each step orders 2 and rounding errors
                                                 // never pile up.
-                                                int orderNumber = (int)(Utils.ChinaRound((decimal)(strategyWeituo.zhudongFilledNum - addValue) * beiDongDetailOld.quantity / stockA.strategyInfo.selfList[0].quantity, 0));
+                                                int orderNumber = (int)(Utils.ChinaRound((strategyWeituo.zhudongFilledNum - addValue) * beiDongDetailOld.quantity / stockA.strategyInfo.selfList[0].quantity, 0));
 
-                                                int orderNumberNew = (int)(Utils.ChinaRound((decimal)strategyWeituo.zhudongFilledNum * beiDongDetailOld.quantity / stockA.strategyInfo.selfList[0].quantity, 0));
+                                                int orderNumberNew = (int)(Utils.ChinaRound(strategyWeituo.zhudongFilledNum * beiDongDetailOld.quantity / stockA.strategyInfo.selfList[0].quantity, 0));
 
                                                 int orderNumberDetail = orderNumberNew - orderNumber;
                                                 // A small active increment can round to no extra
@@ -516,9 +516,9 @@ namespace CybeRa
 
                                                 }
 
-                                                int orderNumber = (int)(Utils.ChinaRound((decimal)(strategyWeituo.zhudongFilledNum - addValue) * anotherDetailOld.quantity / stockA.strategyInfo.selfList[0].quantity, 0));
+                                                int orderNumber = (int)(Utils.ChinaRound((strategyWeituo.zhudongFilledNum - addValue) * anotherDetailOld.quantity / stockA.strategyInfo.selfList[0].quantity, 0));
 
-                                                int orderNumberNew = (int)(Utils.ChinaRound((decimal)strategyWeituo.zhudongFilledNum * anotherDetailOld.quantity / stockA.strategyInfo.selfList[0].quantity, 0));
+                                                int orderNumberNew = (int)(Utils.ChinaRound(strategyWeituo.zhudongFilledNum * anotherDetailOld.quantity / stockA.strategyInfo.selfList[0].quantity, 0));
 
                                                 int orderNumberDetail = orderNumberNew - orderNumber;
                                                 if (orderNumberDetail == 0)
@@ -591,13 +591,13 @@ namespace CybeRa
 
                                 if (stockA.strategyInfo.selfList.Count == 2)
                                 {
-                                    decimal jiShu = (decimal)strategyWeituo.zhudongFilledNum / zhudongDetail.quantity;
+                                    decimal jiShu = strategyWeituo.zhudongFilledNum / zhudongDetail.quantity;
                                     // Fills are turned into whole strategy lots by rounding to the
                                     // nearest; the strategy fill count is the smallest lot count
                                     // across all legs.
                                     int cengShu = (int)Utils.ChinaRound(jiShu, 0);//如果是1.5变成2
 
-                                    decimal jiShu2 = (decimal)strategyWeituo.beidongFilledNum / detail.quantity;
+                                    decimal jiShu2 = strategyWeituo.beidongFilledNum / detail.quantity;
                                     int cengShu2 = (int)Utils.ChinaRound(jiShu2, 0);
 
                                     int cengShuMin = cengShu;
@@ -626,7 +626,7 @@ namespace CybeRa
                                 }
                                 else if (stockA.strategyInfo.selfList.Count == 3)
                                 {
-                                    decimal jiShu = (decimal)strategyWeituo.zhudongFilledNum / zhudongDetail.quantity;
+                                    decimal jiShu = strategyWeituo.zhudongFilledNum / zhudongDetail.quantity;
                                     int cengShu = (int)Utils.ChinaRound(jiShu, 0);//如果是1.5变成2
                                     decimal jiShu2 = 0;
                                     int cengShu2 = 0;
@@ -635,14 +635,14 @@ namespace CybeRa
                                     int cengShu3 = 0;
                                     if (detail.indexNo == "2")
                                     {
-                                        jiShu2 = (decimal)strategyWeituo.beidongFilledNum / detail.quantity;
-                                        jiShu3 = (decimal)strategyWeituo.beidongFilledNum2 / anotherDetail.quantity;
+                                        jiShu2 = strategyWeituo.beidongFilledNum / detail.quantity;
+                                        jiShu3 = strategyWeituo.beidongFilledNum2 / anotherDetail.quantity;
 
                                     }
                                     else if (detail.indexNo == "3")
                                     {
-                                        jiShu2 = (decimal)strategyWeituo.beidongFilledNum / anotherDetail.quantity;
-                                        jiShu3 = (decimal)strategyWeituo.beidongFilledNum2 / detail.quantity;
+                                        jiShu2 = strategyWeituo.beidongFilledNum / anotherDetail.quantity;
+                                        jiShu3 = strategyWeituo.beidongFilledNum2 / detail.quantity;
                                     }
                                     cengShu2 = (int)Utils.ChinaRound(jiShu2, 0);
                                     cengShu3 = (int)Utils.ChinaRound(jiShu3, 0);

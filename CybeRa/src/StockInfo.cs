@@ -2400,7 +2400,7 @@ namespace CybeRa
                         }
 
                         //剩余需成交数=定单数-已成交数
-                        int _remainNum = (int)((decimal)Utils.PaseInt(p.tradeNumber) * strategyInfo.selfList[0].quantity - _filledNum);
+                        int _remainNum = (int)(Utils.PaseInt(p.tradeNumber) * strategyInfo.selfList[0].quantity - _filledNum);
 
                         // Remaining = strategy quantity × active-leg quantity − filled. 3 lots × 2
                         // with 4 filled leaves 2. Exactly 0 drops the order; a negative value goes
@@ -2429,14 +2429,14 @@ namespace CybeRa
 
                             // Passive quantity in proportion to the legs, rounded to whole lots by
                             // Utils.ChinaRound. 2 active lots with leg quantities 2 and 3 gives 3.
-                            int remainNum1 = (int)Utils.ChinaRound((decimal)_remainNum * strategyInfo.selfList[1].quantity / strategyInfo.selfList[0].quantity, 0);
+                            int remainNum1 = (int)Utils.ChinaRound(_remainNum * strategyInfo.selfList[1].quantity / strategyInfo.selfList[0].quantity, 0);
 
 
 
                             // Passive quantity scaled to support units and rounded up. 3 × 2 / 3 =
                             // 2 stays 2. 3 × 1 / 2 = 1.5 is bumped to 2.5, and the int cast below
                             // makes it 2.
-                            decimal beidongNum1 = (decimal)(remainNum1 * strategyInfo.selfList[1].SuportQuantity) / strategyInfo.selfList[1].quantity;
+                            decimal beidongNum1 = remainNum1 * strategyInfo.selfList[1].SuportQuantity / strategyInfo.selfList[1].quantity;
                             if (beidongNum1 % 1 > 0)//保证主动腿：被动腿 = (最大单位数1)：(支撑单位数1)，否则需要进位
                             {
                                 beidongNum1++;
@@ -2453,11 +2453,11 @@ namespace CybeRa
                             if (strategyInfo.selfList.Count == 3)
                             {
                                 // Same scaling for the third leg.
-                                remainNum2 = (int)Utils.ChinaRound((decimal)_remainNum * strategyInfo.selfList[2].quantity / strategyInfo.selfList[0].quantity, 0);
+                                remainNum2 = (int)Utils.ChinaRound(_remainNum * strategyInfo.selfList[2].quantity / strategyInfo.selfList[0].quantity, 0);
 
 
 
-                                beidongNum2_2 = (decimal)(remainNum2 * strategyInfo.selfList[2].SuportQuantity) / strategyInfo.selfList[2].quantity;
+                                beidongNum2_2 = remainNum2 * strategyInfo.selfList[2].SuportQuantity / strategyInfo.selfList[2].quantity;
                                 if (beidongNum2_2 % 1 > 0)//保证主动腿：被动腿 = (最大单位数1)：(支撑单位数1)，否则需要进位
                                 {
                                     beidongNum2_2++;
@@ -3498,7 +3498,7 @@ namespace CybeRa
                         }
                         if (commodityNo == "CN" && MarketData.filledNum != "0")
                         {
-                            mainWin.exceptionMsgLog.log(LogLevel.SYSTEMERROR, "KKK>>" + ((NetParent)MarketData).MyToString());
+                            mainWin.exceptionMsgLog.log(LogLevel.SYSTEMERROR, "KKK>>" + MarketData.MyToString());
                         }
                         if (MarketData.filledNum == "0" && MarketData.currNumber == "0" && MarketData.currPrice == "")
                         {
@@ -3652,7 +3652,7 @@ namespace CybeRa
 
                         if (commodityNo == "CN")
                         {
-                            mainWin.exceptionMsgLog.log(LogLevel.SYSTEMERROR, ((NetParent)MarketData).MyToString() ?? "");
+                            mainWin.exceptionMsgLog.log(LogLevel.SYSTEMERROR, MarketData.MyToString() ?? "");
                         }
                     }
 
@@ -4338,7 +4338,7 @@ namespace CybeRa
                                     // Utils.ChinaRound. For example, 6 filled, 0 closed and leg
                                     // quantity 2 give 3, which must equal the strategy's okNumber
                                     // before the cancel below can go out.
-                                    decimal tempFilledNum = (decimal)(weituo.strategyWeituoInfo.zhudongFilledNum - weituo.strategyWeituoInfo.zhudongPingcangFilledNum) / sc.selfList[0].quantity;
+                                    decimal tempFilledNum = (weituo.strategyWeituoInfo.zhudongFilledNum - weituo.strategyWeituoInfo.zhudongPingcangFilledNum) / sc.selfList[0].quantity;
 
                                     if ((int)Utils.ChinaRound(tempFilledNum, 0) == Utils.PaseInt(weituo.strategyWeituoInfo.okNumber))
                                     {

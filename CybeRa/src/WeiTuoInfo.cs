@@ -2647,7 +2647,7 @@ namespace CybeRa
                     // The base quantity is the unfilled part of this row times the first leg's
                     // per-unit quantity, cut toward zero by the int cast. For example, tradeNumber
                     // 10, okNumber 6 and quantity 2 give 8.
-                    int orderNum = (int)((decimal)(Utils.PaseInt(tuo.tradeNumber) - Utils.PaseInt(tuo.okNumber)) * stockInfo.strategyInfo.selfList[0].quantity);//订单数量*每组合数
+                    int orderNum = (int)((Utils.PaseInt(tuo.tradeNumber) - Utils.PaseInt(tuo.okNumber)) * stockInfo.strategyInfo.selfList[0].quantity);//订单数量*每组合数
                     int maxNum = stockInfo.strategyInfo.maxNum;//此处只看策略单的设置，不看用户账户里面的，因为没有对接z_gateway
                     // maxNum comes only from the strategy settings, and zero or a negative value
                     // means no cap. With orderNum 8 and maxNum 5 the order goes out for 5.

@@ -309,7 +309,7 @@ namespace CybeRa
            List<String> contentList = new List<String>();
            for (int i = 0; i < this.XiaDanDefaultInfo.Count; i++)
            {
-               XiaDanDefaultInfo itemTemp = (XiaDanDefaultInfo)this.XiaDanDefaultInfo[i];
+               XiaDanDefaultInfo itemTemp = this.XiaDanDefaultInfo[i];
                string content = "";
                content += itemTemp.lineType + "," + itemTemp.openSum + "," + itemTemp.limitSum;
                contentList.Add(content);

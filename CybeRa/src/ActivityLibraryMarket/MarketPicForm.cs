@@ -73,7 +73,7 @@ namespace ActivityLibraryMarket
             try
             {
                 InitializeComponent();
-                Function.readFormControlText((Control)this, this.GetType().Name);
+                Function.readFormControlText(this, this.GetType().Name);
                 panColor.BackColor = SystemColors.Control;
                 marketDataAnalysis = new MarketDataAnalysis();
                 queMarket = new Queue<MarketInfo>();
@@ -589,7 +589,7 @@ namespace ActivityLibraryMarket
                 // Prices are converted through stockInfo, so stockInfo has to be fetched before
                 // any conversion. createTickData does this first.
                 ki.newPrice = (double)Utils.getRealPrice(stockInfo, Utils.PaseDecimal(marketData.close.ToString()));
-                ki.tradeVol = (double)(marketData.tradeVol);
+                ki.tradeVol = marketData.tradeVol;
                 ki.holdVol = 0;
                 // The reference price is yesterday's close. When no close is known (0), today's
                 // open is used instead.

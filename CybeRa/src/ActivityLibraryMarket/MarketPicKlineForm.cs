@@ -1865,13 +1865,13 @@ namespace ActivityLibraryMarket
             try
             {
                 CommonFunction.MarketData kdata = new CommonFunction.MarketData();
-                kdata.holdVol = (double)dataAna.holdVol;
+                kdata.holdVol = dataAna.holdVol;
                 kdata.dateTime = dataAna.marketTime.ToString("yyyyMMdd HH:mm:ss");
                 kdata.openPrice = (double)CybeRa.common.Utils.getRealPrice(defstockInfo, CybeRa.common.Utils.PaseDecimal(dataAna.open.ToString()));
                 kdata.highPrice = (double)CybeRa.common.Utils.getRealPrice(defstockInfo, CybeRa.common.Utils.PaseDecimal(dataAna.high.ToString()));
                 kdata.lowPrice = (double)CybeRa.common.Utils.getRealPrice(defstockInfo, CybeRa.common.Utils.PaseDecimal(dataAna.low.ToString()));
                 kdata.closePrice = (double)CybeRa.common.Utils.getRealPrice(defstockInfo, CybeRa.common.Utils.PaseDecimal(dataAna.close.ToString()));
-                kdata.tradeVol = (double)dataAna.tradeVol;
+                kdata.tradeVol = dataAna.tradeVol;
                 return kdata;
             }
             catch (Exception e)

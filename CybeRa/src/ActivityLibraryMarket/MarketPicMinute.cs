@@ -742,7 +742,7 @@ namespace ActivityLibraryMarket
                     while (queMarket.Count > 0)
                     {
                         MarketInfo marketInfo = new MarketInfo();
-                        marketInfo = (MarketInfo)queMarket.Dequeue();
+                        marketInfo = queMarket.Dequeue();
 
                         marketDataAnalysis.getTimeDataFromMarket(ref lstCurrent, marketInfo, MarketConst.FILE_LOC_MARKET);
                     }

@@ -503,7 +503,7 @@ namespace WFAClient
                     {
                         continue;
                     }
-                    Control form = (Control)ctrl.Value;
+                    Control form = ctrl.Value;
                     //页面不存在
                     if (form == null)
                     {

@@ -131,7 +131,7 @@ namespace CybeRa.common
                     }
                     // KB per second from one packet over the average time. 512 bytes at 4 ms gives
                     // 512/4*1000/1024 = 125.
-                    result[0] = (((float)packetSize / (float)time) * 1000 / 1024).ToString();
+                    result[0] = ((packetSize / (float)time) * 1000 / 1024).ToString();
 
                 }
                 else

@@ -245,7 +245,7 @@ namespace WpfPicture.CommonFunction
             // Each bar takes a slot of 2 * kLineWidth + picGap, and the bar's centre sits
             // kLineWidth into its slot. For example, index 3, width 4, gap 2 and left 10 give 3 *
             // 10 + 10 + 4 = 44.
-            double xValue = (double)index * (2 * kLineWidth + picGap) + drawLeft + kLineWidth;
+            double xValue = index * (2 * kLineWidth + picGap) + drawLeft + kLineWidth;
             picX = xValue;
 
             Pen pen;
@@ -346,7 +346,7 @@ namespace WpfPicture.CommonFunction
             {
                 cal_YValue = false;
                 // Uses the same slot layout as DrawKLinePic, so both styles line up on the X axis.
-                double xValue = (double)index * (2 * kLineWidth + picGap) + drawLeft + kLineWidth;
+                double xValue = index * (2 * kLineWidth + picGap) + drawLeft + kLineWidth;
                 picX = xValue;
 
                 Pen pen;
