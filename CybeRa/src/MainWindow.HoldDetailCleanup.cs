@@ -15,7 +15,7 @@ namespace CybeRa
     public partial class MainWindow : Window
     {
         #region 持仓列表
-        private void zb()
+        private void removeClosedChiCangDetail()
         {
             // Walks backwards so removing row i leaves the indexes still to be visited unchanged.
             for (int i = ChiCangDetailDataList.Count - 1; i >= 0; i--)
