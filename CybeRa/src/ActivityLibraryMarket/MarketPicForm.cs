@@ -213,20 +213,12 @@ namespace ActivityLibraryMarket
                 {
                     if (this.InvokeRequired)
                     {
-                        this.Invoke(new System.Action(() =>
-                        {
-                            lock (lockUpdate)
-                            {
-                                setKlineColor();
-                            }
-                        }));
+                        this.Invoke(new System.Action(() => SetInInfo(info)));
+                        return;
                     }
-                    else
+                    lock (lockUpdate)
                     {
-                        lock (lockUpdate)
-                        {
-                            setKlineColor();
-                        }
+                        setKlineColor();
                     }
                 }
                 else if (info.MesType == "key_Press")
