@@ -1784,7 +1784,7 @@ namespace CybeRa
         {
             try
             {
-                if (!needTriggerAutoOrderFlag || !dataGrid_WeiTuo.HasItems)
+                if (needTriggerAutoOrderFlag || !dataGrid_WeiTuo.HasItems)
                 {
                     return;
                 }
