@@ -1559,12 +1559,14 @@ namespace CybeRa
                     isStartAutoOrder = false;
                     needTriggerAutoOrderFlag = false;
 
-                    // Dropping both condition objects and clearing all flags means a later start
-                    // rebuilds everything from the current inputs.
+                    // Dropping both condition objects and clearing all flags and previous prices
+                    // means a later start rebuilds everything from the current inputs.
                     autoBuyOrderInfo = null;
                     autoSaleOrderInfo = null;
                     canTriggerAutoBuyOrderFlag = false;
                     canTriggerAutoSaleOrderFlag = false;
+                    oldBuyMarketPrice = 0;
+                    oldSaleMarketPrice = 0;
 
                     needTriggerAutoBuyOrderFlag = false;
                     needTriggerAutoSaleOrderFlag = false;
