@@ -476,8 +476,8 @@ namespace CybeRa
                     info.stopLossPrice = ysinfo.stopLossPrice;
                     info.stopProfitDot = ysinfo.stopProfitDot;
                     info.stopProfitPrice = ysinfo.stopProfitPrice;
-                    info.yingsunOrderType = Utils.getOrderTypeByCd(ysinfo.orderType);
-                    info.yingsunTriggerType = Utils.getYingSunTriggerTypeByCode(ysinfo.triggerType);
+                    info.yingsunOrderType = ysinfo.orderType;
+                    info.yingsunTriggerType = ysinfo.triggerType;
                 }
                 // With a frozen user or no usable connection the record is marked failed and
                 // nothing is sent; the side's flag stays set, so the next crossing will try again.
@@ -2406,8 +2406,8 @@ namespace CybeRa
                     info.stopLossPrice = ysinfo.stopLossPrice;
                     info.stopProfitDot = ysinfo.stopProfitDot;
                     info.stopProfitPrice = ysinfo.stopProfitPrice;
-                    info.yingsunOrderType = Utils.getOrderTypeByCd(ysinfo.orderType);
-                    info.yingsunTriggerType = Utils.getYingSunTriggerTypeByCode(ysinfo.triggerType);
+                    info.yingsunOrderType = ysinfo.orderType;
+                    info.yingsunTriggerType = ysinfo.triggerType;
                 }
                 return info;
             }
