@@ -233,7 +233,8 @@ namespace CybeRa
                     }
                 }
                 // Called even with chicangInfo null; updateChicang looks the position up again by
-                // code, so a position opened after the window was loaded still appears.
+                // code, so a position opened after the window was loaded still appears (not for
+                // inner-market contracts, whose boxes stay as filled at load).
                 updateChicang(chicangInfo);
             }
             catch (Exception ex)
@@ -2420,12 +2421,16 @@ namespace CybeRa
 
         /// <summary>
         /// Looks the position up by code on every call and ignores the passed value; with no
-        /// position all boxes are cleared and chicangInfo becomes null.
+        /// position all boxes are cleared and chicangInfo becomes null. Inner-market contracts
+        /// keep the boxes filled at load from holdDataListInner, as ChiCangDataList has no entry
+        /// for them.
         /// </summary>
         public void updateChicang(ChiCangInfo info)
         {
             try
             {
+                if (Utils.isInnerContractNew(stockInfo.jiaoyisuo))
+                    return;
                 ChiCangInfo dataInfo = mainWin.ChiCangDataList.FirstOrDefault(p => p.code == stockInfo.code);
                 if (dataInfo == null)
                 {
