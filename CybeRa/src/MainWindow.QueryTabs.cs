@@ -351,14 +351,14 @@ namespace CybeRa
                         newChengJiaoSelfInfo.accountNo = chengJiaoDetailInfo.accountNo;
                         if (chengJiaoDetailInfo.buySale.Equals(Constants.TRADE_BUYSALE_BUY))
                         {
-                            newChengJiaoSelfInfo.buy_orderNo = chengJiaoDetailInfo.accountNo;
-                            newChengJiaoSelfInfo.sale_orderNo = ChengJiaoDetailDataList[j].accountNo;
+                            newChengJiaoSelfInfo.buy_orderNo = chengJiaoDetailInfo.filledNo;
+                            newChengJiaoSelfInfo.sale_orderNo = ChengJiaoDetailDataList[j].filledNo;
                         }
 
                         else
                         {
-                            newChengJiaoSelfInfo.sale_orderNo = chengJiaoDetailInfo.accountNo;
-                            newChengJiaoSelfInfo.buy_orderNo = ChengJiaoDetailDataList[j].accountNo;
+                            newChengJiaoSelfInfo.sale_orderNo = chengJiaoDetailInfo.filledNo;
+                            newChengJiaoSelfInfo.buy_orderNo = ChengJiaoDetailDataList[j].filledNo;
                         }
                         newChengJiaoSelfInfo.code = chengJiaoDetailInfo.code;
                         newChengJiaoSelfInfo.okAdvPrice = chengJiaoDetailInfo.okAdvPrice;
