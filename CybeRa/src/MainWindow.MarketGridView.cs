@@ -250,9 +250,8 @@ namespace CybeRa
 
         }
         /// <summary>
-        /// Records the display position of each coloured price column, while setColumnIndex records
-        /// the column Index instead. CellFormatting compares against ColumnIndex, so the two only
-        /// agree while display order matches column order.
+        /// Records the column Index of each coloured price column, as setColumnIndex does, since
+        /// CellFormatting compares against ColumnIndex whatever the display order.
         /// </summary>
         private void initNeedChangeColorColumnDisplayIndex()
         {
@@ -264,35 +263,35 @@ namespace CybeRa
                     DataGridViewColumn temCol = dataGrid_HangQing.Columns[i];
                     if (temCol.Name == "currPrice")
                     {
-                        columnIndex_currPrice = temCol.DisplayIndex;
+                        columnIndex_currPrice = temCol.Index;
                     }
                     else if (temCol.Name == "buyPrice")
                     {
-                        columnIndex_buyPrice = temCol.DisplayIndex;
+                        columnIndex_buyPrice = temCol.Index;
                     }
                     else if (temCol.Name == "salePrice")
                     {
-                        columnIndex_salePrice = temCol.DisplayIndex;
+                        columnIndex_salePrice = temCol.Index;
                     }
                     else if (temCol.Name == "high")
                     {
-                        columnIndex_high = temCol.DisplayIndex;
+                        columnIndex_high = temCol.Index;
                     }
                     else if (temCol.Name == "low")
                     {
-                        columnIndex_low = temCol.DisplayIndex;
+                        columnIndex_low = temCol.Index;
                     }
                     else if (temCol.Name == "open")
                     {
-                        columnIndex_open = temCol.DisplayIndex;
+                        columnIndex_open = temCol.Index;
                     }
                     else if (temCol.Name == "upDown")
                     {
-                        columnIndex_upDown = temCol.DisplayIndex;
+                        columnIndex_upDown = temCol.Index;
                     }
                     else if (temCol.Name == "upDownPercent")
                     {
-                        columnIndex_upDownPercent = temCol.DisplayIndex;
+                        columnIndex_upDownPercent = temCol.Index;
                     }
                 }
 
