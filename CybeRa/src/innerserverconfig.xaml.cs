@@ -261,9 +261,10 @@ namespace CybeRa
                     return false;
                 }
 
-                // When editing, a match on the entry's own original address is ignored so an
-                // unchanged address passes. modifyInfo.IP has no prefix, hence the prepend.
-                if (this.modifyInfo != null && this.window.frontServerList.FirstOrDefault(p => p.IP == info.IP && p.IP != preTradeServer + this.modifyInfo.IP) != null)
+                // When editing, a match on the entry's own address is ignored so an unchanged
+                // address passes. modifyInfo.IP comes from the grid without the prefix but keeps
+                // it after a save in edit mode, so the prefix is stripped before the prepend.
+                if (this.modifyInfo != null && this.window.frontServerList.FirstOrDefault(p => p.IP == info.IP && p.IP != preTradeServer + this.modifyInfo.IP.Replace(preTradeServer, "")) != null)
                 {
                     System.Windows.Forms.MessageBox.Show("交易服务器IP端口重复！");
                     this.textbox_tradeServerIp.Focus();
