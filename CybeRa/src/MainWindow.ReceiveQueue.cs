@@ -132,8 +132,8 @@ namespace CybeRa
 
         /// <summary>
         /// Returns the next sequential local order number, formatted by Utils.getLocalNo to
-        /// localNoLen. Only the increment is locked; the counter is read again outside the lock, so
-        /// two threads that increment together can format the same value.
+        /// localNoLen. The counter is formatted inside the same lock as its increment, so two
+        /// threads never get the same value.
         /// </summary>
         public string getLocalNo()
         {
@@ -143,10 +143,10 @@ namespace CybeRa
                 lock (lockLocanNo)
                 {
                     localCurrentNumber++;
+                    // If formatting throws, the method returns an empty string, and the counter
+                    // value has already been used up.
+                    ret = Utils.getLocalNo(localCurrentNumber, localNoLen);
                 }
-                // If formatting throws, the method returns an empty string, and the counter value
-                // has already been used up.
-                ret = Utils.getLocalNo(localCurrentNumber, localNoLen);
 
             }
             catch (Exception e)
