@@ -184,8 +184,8 @@ namespace CybeRa
                 lock (lockStrategyLocanNo)
                 {
                     localCurrentNumberStrategy++;
+                    ret = Constants.STRATEGY_ORDER_LOCALNO_START + Utils.getNumberForLength(localCurrentNumberStrategy.ToString(),6);
                 }
-                ret = Constants.STRATEGY_ORDER_LOCALNO_START + Utils.getNumberForLength(localCurrentNumberStrategy.ToString(),6);
 
             }
             catch (Exception e)
