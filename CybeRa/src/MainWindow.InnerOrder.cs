@@ -591,10 +591,9 @@ namespace CybeRa
                 {
                     localCurrentNumber_Inner = 900000;
                 }
+                // Formatted inside the lock, so two threads never get the same value.
+                localNo = Utils.getLocalNo_Inner(localCurrentNumber_Inner);
             }
-            // The counter is read again after the lock is released. Formatting uses whatever value
-            // it holds at that moment.
-            localNo = Utils.getLocalNo_Inner(localCurrentNumber_Inner);
             return localNo;
         }
         #endregion
