@@ -393,7 +393,7 @@ namespace CybeRa
                         // SHFE and SHEN split close-today from close-yesterday. Example: selling 5
                         // with 8 long, 3 of them today. Today's 3 < 5, yesterday's 8-3=5 ≥ 5, so
                         // the result is close (yesterday). Selling 6 instead: neither 3 nor 5
-                        // covers it, so it opens a new position rather than splitting the order.
+                        // covers it, so the result is empty and the caller asks the user to choose.
                         if (weituo.jiaoyisuo_code == "SHFE" || weituo.jiaoyisuo_code == "SHEN")
                         {
                             if (todayHoldCount >= tradeCountTmp)
@@ -406,7 +406,7 @@ namespace CybeRa
                             }
                             else
                             {
-                                ret = Constants.TRADE_KAIPING_KAICANG;
+                                ret = "";
                             }
                         }
                         else
