@@ -73,43 +73,46 @@ namespace CybeRa
                         // it is not shut down or removed as it is in freshConnectStatus.
                         if (obj.errorCode == CommonClassLib.ErrorCode.ERR_SERVER_0008) //用户没有订阅这个代码的行情
                         {
-                            // The title is read once and written back only when the "正常" marker is
-                            // present. Other exchange codes leave both the title and the
-                            // connection list untouched.
-                            string currTitle = this.Title;
-                            if (obj.exchangeCode == "KRX")
+                            this.Dispatcher.Invoke(new Action(delegate()
                             {
-                                TcpConnectionObj connectionObjTemp = marketConnectionList.FirstOrDefault(p => p.exchangeCode == "KRX");
-
-                                if (connectionObjTemp != null)
+                                // The title is read once and written back only when the "正常" marker is
+                                // present. Other exchange codes leave both the title and the
+                                // connection list untouched.
+                                string currTitle = this.Title;
+                                if (obj.exchangeCode == "KRX")
                                 {
-                                    connectionObjTemp.connection_status = Constants.TRADE_NETSTATUS_FAIL;
+                                    TcpConnectionObj connectionObjTemp = marketConnectionList.FirstOrDefault(p => p.exchangeCode == "KRX");
 
-                                    //恢复连接标题
-                                    if (currTitle.IndexOf("行情服务器正常") >= 0)
+                                    if (connectionObjTemp != null)
                                     {
-                                        currTitle = currTitle.Replace("行情服务器正常", "行情服务器已断开");
-                                        this.Title = currTitle;
+                                        connectionObjTemp.connection_status = Constants.TRADE_NETSTATUS_FAIL;
+
+                                        //恢复连接标题
+                                        if (currTitle.IndexOf("行情服务器正常") >= 0)
+                                        {
+                                            currTitle = currTitle.Replace("行情服务器正常", "行情服务器已断开");
+                                            this.Title = currTitle;
+                                        }
                                     }
                                 }
-                            }
-                            else if (obj.exchangeCode == "CME")
-                            {
-                                TcpConnectionObj connectionObjTemp = marketConnectionList.FirstOrDefault(p => p.exchangeCode == "CME");
-
-                                if (connectionObjTemp != null)
+                                else if (obj.exchangeCode == "CME")
                                 {
-                                    connectionObjTemp.connection_status = Constants.TRADE_NETSTATUS_FAIL;
+                                    TcpConnectionObj connectionObjTemp = marketConnectionList.FirstOrDefault(p => p.exchangeCode == "CME");
 
-                                    //恢复连接标题
-                                    if (currTitle.IndexOf("行情服务器正常") >= 0)
+                                    if (connectionObjTemp != null)
                                     {
-                                        currTitle = currTitle.Replace("行情服务器正常", "行情服务器已断开");
-                                        this.Title = currTitle;
-                                    }
-                                }
+                                        connectionObjTemp.connection_status = Constants.TRADE_NETSTATUS_FAIL;
 
-                            }
+                                        //恢复连接标题
+                                        if (currTitle.IndexOf("行情服务器正常") >= 0)
+                                        {
+                                            currTitle = currTitle.Replace("行情服务器正常", "行情服务器已断开");
+                                            this.Title = currTitle;
+                                        }
+                                    }
+
+                                }
+                            }));
                         }
                     }
                 }
