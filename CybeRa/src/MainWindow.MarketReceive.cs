@@ -268,41 +268,44 @@ namespace CybeRa
                     {
                         if (obj.errorCode == CommonClassLib.ErrorCode.ERR_SERVER_0008) //用户没有订阅这个代码的行情
                         {
-                            string currTitle = this.Title;
-                            // The title and connection handling for an unsubscribed code is the
-                            // same as in do_OneReceiveMarketData.
-                            if (obj.exchangeCode == "KRX")
+                            this.Dispatcher.Invoke(new Action(delegate()
                             {
-                                TcpConnectionObj connectionObjTemp = marketConnectionList.FirstOrDefault(p => p.exchangeCode == "KRX");
-
-                                if (connectionObjTemp != null)
+                                string currTitle = this.Title;
+                                // The title and connection handling for an unsubscribed code is the
+                                // same as in do_OneReceiveMarketData.
+                                if (obj.exchangeCode == "KRX")
                                 {
-                                    connectionObjTemp.connection_status = Constants.TRADE_NETSTATUS_FAIL;
+                                    TcpConnectionObj connectionObjTemp = marketConnectionList.FirstOrDefault(p => p.exchangeCode == "KRX");
 
-                                    //恢复连接标题
-                                    if (currTitle.IndexOf("行情服务器正常") >= 0)
+                                    if (connectionObjTemp != null)
                                     {
-                                        currTitle = currTitle.Replace("行情服务器正常", "行情服务器已断开");
-                                        this.Title = currTitle;
+                                        connectionObjTemp.connection_status = Constants.TRADE_NETSTATUS_FAIL;
+
+                                        //恢复连接标题
+                                        if (currTitle.IndexOf("行情服务器正常") >= 0)
+                                        {
+                                            currTitle = currTitle.Replace("行情服务器正常", "行情服务器已断开");
+                                            this.Title = currTitle;
+                                        }
                                     }
                                 }
-                            }
-                            else if (obj.exchangeCode == "CME")
-                            {
-                                TcpConnectionObj connectionObjTemp = marketConnectionList.FirstOrDefault(p => p.exchangeCode == "CME");
-
-                                if (connectionObjTemp != null)
+                                else if (obj.exchangeCode == "CME")
                                 {
-                                    connectionObjTemp.connection_status = Constants.TRADE_NETSTATUS_FAIL;
+                                    TcpConnectionObj connectionObjTemp = marketConnectionList.FirstOrDefault(p => p.exchangeCode == "CME");
 
-                                    //恢复连接标题
-                                    if (currTitle.IndexOf("行情服务器正常") >= 0)
+                                    if (connectionObjTemp != null)
                                     {
-                                        currTitle = currTitle.Replace("行情服务器正常", "行情服务器已断开");
-                                        this.Title = currTitle;
+                                        connectionObjTemp.connection_status = Constants.TRADE_NETSTATUS_FAIL;
+
+                                        //恢复连接标题
+                                        if (currTitle.IndexOf("行情服务器正常") >= 0)
+                                        {
+                                            currTitle = currTitle.Replace("行情服务器正常", "行情服务器已断开");
+                                            this.Title = currTitle;
+                                        }
                                     }
                                 }
-                            }
+                            }));
                         }
                     }
                 }
