@@ -332,11 +332,11 @@ namespace CybeRa
                         YingSunSetInfo yinsun = yingsunsetDataList.FirstOrDefault(p => p.localNo.Equals(obj.localSystemCode));
                         if (yinsun != null)
                         {
-                            // The clone result is assigned only to the local variable, so the
-                            // status set on the next line applies to the copy. The list entry
-                            // itself is not replaced here.
+                            // The entry is put back as it was before the change, marked failed.
+                            int index = yingsunsetDataList.IndexOf(yinsun);
                             yinsun = yinsun.cloneYingSunSetInfo(yinsun.oldInfo);
                             yinsun.status = Utils.getYingSunSetStatusNameByCode("3");
+                            yingsunsetDataList[index] = yinsun;
                         }
 
                         if (OwnedWindows.Count > 0)
@@ -364,8 +364,10 @@ namespace CybeRa
 
                                         if (yinsun != null)
                                         {
+                                            int index = yingsunsetDataList.IndexOf(yinsun);
                                             yinsun = ((YingSunSet)OwnedWindows[i]).cloneYingSunSetInfo(((YingSunSet)OwnedWindows[i]).oldInfo);
                                             yinsun.status = Constants.YINGSUN_STATUS_FAIL;
+                                            yingsunsetDataList[index] = yinsun;
                                         }
 
                                         ((YingSunSet)OwnedWindows[i]).showMessage("修改失败！");
@@ -441,8 +443,10 @@ namespace CybeRa
 
                                         if (conditionInfo != null)
                                         {
+                                            int index = conditionDataList.IndexOf(conditionInfo);
                                             conditionInfo = ((ConditionSet)OwnedWindows[i]).cloneConditionSetInfo(((ConditionSet)OwnedWindows[i]).oldInfo);
                                             conditionInfo.status = Constants.CONDITION_ORDER_STATUS_FAIL;
+                                            conditionDataList[index] = conditionInfo;
                                         }
 
                                         ((ConditionSet)OwnedWindows[i]).showMessage("修改失败！");
