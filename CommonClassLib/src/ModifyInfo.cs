@@ -177,8 +177,8 @@ namespace CommonClassLib
         #endregion Model
 
         /// <summary>
-        /// Fields are joined in a fixed order with '@' and no escaping, so a value that itself
-        /// contains '@' shifts every later field when the text is read back by MyReadString.
+        /// Fields are joined in a fixed order with '@' and no escaping. A trade password that itself
+        /// contains '@' makes more than 19 parts; MyReadString joins the extra parts back into it.
         /// </summary>
         public override string MyToString()
         {
@@ -212,6 +212,14 @@ namespace CommonClassLib
         public override void MyReadString(string temp)
         {
             string[] splitList = temp.Split('@');
+            // Parts beyond the 19 written fields come from '@' inside the trade password: they are
+            // joined back into it and the 15 fields after it are moved up to their own positions.
+            int extra = splitList.Length - 19;
+            if (extra > 0)
+            {
+                splitList[3] = string.Join("@", splitList, 3, extra + 1);
+                Array.Copy(splitList, 4 + extra, splitList, 4, 15);
+            }
             userId = splitList[0];
             userType = splitList[1];
             accountNo = splitList[2];

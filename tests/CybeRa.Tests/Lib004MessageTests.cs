@@ -110,7 +110,7 @@ namespace CybeRa.Tests
                 typeof(OpenResponseInfo), typeof(OrderStatusInfo), typeof(LoginInfo), typeof(LoginResponseInfo), typeof(LoginHistoryIpInfo),
                 typeof(ModifyClientPWS), typeof(MoneyApplyInfo), typeof(MoneyApplyResponseInfo), typeof(CurrencyInfo), typeof(QuestionInfo),
                 typeof(PlateCommodityInfo), typeof(SettleDailyReqInfo), typeof(SettleMonthlyReqInfo), typeof(SettlePriceInfo),
-                typeof(SettleClientBaseInfo), typeof(SettleMatch), typeof(SettleTHold), typeof(SettleTyHold), typeof(SettleDelivery) };
+                typeof(SettleClientBaseInfo), typeof(SettleMatch), typeof(SettleTHold), typeof(SettleTyHold), typeof(SettleDelivery), typeof(ModifyInfo) };
             // 每个字段一个不同的值：字段在报文中的位置须与 MyPropToString 的字段名一致，读回不串位
             foreach (Type t in types)
             {
@@ -128,6 +128,10 @@ namespace CybeRa.Tests
                     Assert.Equal(props[i].GetValue(info), props[i].GetValue(back));
                 }
             }
+            // 交易密码里带 '@'：改单报文其后的单号、代码、价格仍读回原位
+            ModifyInfo modify = new ModifyInfo { userId = "u1", tradePwd = "pa@ss", orderNo = "ORDER001", code = "CL2406", modifyPrice = "70.5", validDate = "20240105" }, modifyBack = new ModifyInfo();
+            modifyBack.MyReadString(modify.MyToString());
+            Assert.Equal(new[] { "pa@ss", "ORDER001", "CL2406", "70.5", "20240105" }, new[] { modifyBack.tradePwd, modifyBack.orderNo, modifyBack.code, modifyBack.modifyPrice, modifyBack.validDate });
         }
 
         [Fact]
