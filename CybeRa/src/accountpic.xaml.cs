@@ -339,7 +339,9 @@ namespace CybeRa
                 System.Drawing.Font font = System.Drawing.SystemFonts.DefaultFont;
                 // Pixels per unit of balance. It relies on DrawMax and DrawMin computed in
                 // receivedSearchData. Balances 100..50 over 232 pixels give 4.64 pixels per unit.
-                double PicResizeHeight = PicResizeWidth / (DrawMax - DrawMin);
+                // When every balance has the same whole part the range is 0, the scale is 0 and the
+                // curve runs flat along the top grid line.
+                double PicResizeHeight = DrawMax == DrawMin ? 0 : PicResizeWidth / (DrawMax - DrawMin);
                 float PicDlineStep = (float)(PicResizeWidth / 5);    //y轴分割线间距
                 float picSatartY = 40f;
                 int numberBit = 6;//单个数字的宽度
