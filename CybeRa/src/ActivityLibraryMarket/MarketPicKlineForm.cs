@@ -500,9 +500,9 @@ namespace ActivityLibraryMarket
                 else if ("1".Equals(info.MesType))//更新报价
                 {
                     StockInfo stockInfo = (StockInfo)info.ob;
-                    // Runs only when the quote's code matches both the overlay contract and the
-                    // main contract.
-                    if(AttachStockInfo!=null && stockInfo.code==AttachStockInfo.code)
+                    // Runs only while an overlay is set, on a quote of the main contract (the only
+                    // contract whose quotes reach this form).
+                    if(AttachStockInfo!=null)
                     {
                         if ((klInfo.commodityNo + klInfo.contactNo) == stockInfo.code)
                         {
@@ -512,17 +512,22 @@ namespace ActivityLibraryMarket
                             if (attacheCal == 1)
                             {
                                 attacheCal = 0;
+                                // The reload cleared the overlay name as well; it is set again so
+                                // the title shows it and the next period change keeps the overlay.
+                                kLineCanvas.AppendHeYue = AttachStockInfo.name;
                                 // A scale of exactly 1.0 is left unchanged. The chart is still
                                 // redrawn below.
                                 if (kLineCanvas.AppendScal != 1.0)
                                 {
                                     string Fvalue;
-                                    // With no current overlay price yet, the previous close is
-                                    // used as the divisor.
-                                    Fvalue = AttachStockInfo.currPrice;
+                                    // The overlay's price comes from its own live quote. With no
+                                    // current overlay price yet, the previous close is used as the
+                                    // divisor.
+                                    StockInfo attachQuote = mainWin.getStockInfoByCode(AttachStockInfo.code) ?? AttachStockInfo;
+                                    Fvalue = attachQuote.currPrice;
                                     if (Fvalue == null)
                                     {
-                                        Fvalue = AttachStockInfo.oldClose;
+                                        Fvalue = attachQuote.oldClose;
                                     }
                                     double xValue;
                                     double.TryParse(stockInfo.currPrice, out xValue);
