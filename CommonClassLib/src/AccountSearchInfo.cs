@@ -14,12 +14,12 @@ namespace CommonClassLib
             return temp;
         }
         /// <summary>
-        /// Exactly indexes 0 to 2 are read, so fewer than 3 parts throws and any extra parts are
-        /// ignored.
+        /// Exactly indexes 0 to 2 are read, so fewer than 3 parts throws; the password is last and
+        /// keeps the rest of the text, '@' included.
         /// </summary>
         public override void MyReadString(String temp)
         {
-            String[] tempArraty = temp.Split('@');
+            String[] tempArraty = temp.Split(new char[] { '@' }, 3);
             userId = tempArraty[0];
             accountNo = tempArraty[1];
             tradePwd = tempArraty[2];

@@ -49,8 +49,8 @@ namespace CommonClassLib
             set;
         }
         /// <summary>
-        /// Five fields in fixed order; an '@' inside any value, such as the password, shifts every
-        /// later field on reading.
+        /// Five fields in fixed order; an '@' inside the password is joined back into it on
+        /// reading, one inside any other value shifts every later field.
         /// </summary>
         public override string MyToString()
         {
@@ -64,6 +64,14 @@ namespace CommonClassLib
         public override void MyReadString(string temp)
         {
             string[] rTempStr = temp.Split('@');
+            // Parts beyond the 5 written fields come from '@' inside the trade password: they are
+            // joined back into it and the 3 fields after it are moved up to their own positions.
+            int extra = rTempStr.Length - 5;
+            if (extra > 0)
+            {
+                rTempStr[1] = string.Join("@", rTempStr, 1, extra + 1);
+                Array.Copy(rTempStr, 2 + extra, rTempStr, 2, 3);
+            }
             this.accountNo = rTempStr[0];
             this.tradePwd = rTempStr[1];
             this.filledNo = rTempStr[2];

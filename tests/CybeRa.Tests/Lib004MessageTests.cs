@@ -128,10 +128,17 @@ namespace CybeRa.Tests
                     Assert.Equal(props[i].GetValue(info), props[i].GetValue(back));
                 }
             }
-            // 交易密码里带 '@'：改单报文其后的单号、代码、价格仍读回原位
-            ModifyInfo modify = new ModifyInfo { userId = "u1", tradePwd = "pa@ss", orderNo = "ORDER001", code = "CL2406", modifyPrice = "70.5", validDate = "20240105" }, modifyBack = new ModifyInfo();
-            modifyBack.MyReadString(modify.MyToString());
-            Assert.Equal(new[] { "pa@ss", "ORDER001", "CL2406", "70.5", "20240105" }, new[] { modifyBack.tradePwd, modifyBack.orderNo, modifyBack.code, modifyBack.modifyPrice, modifyBack.validDate });
+            // 密码里带 '@'：其后的单号、代码、价格等字段仍读回原位
+            foreach (Type t in new[] { typeof(ModifyInfo), typeof(OrderInfo), typeof(CancelInfo), typeof(LoginInfo), typeof(OrderSearchInfo), typeof(OpenSearchInfo), typeof(FilledSearchInfo), typeof(AccountSearchInfo) })
+            {
+                NetParent info = (NetParent)Activator.CreateInstance(t), back = (NetParent)Activator.CreateInstance(t);
+                PropertyInfo[] props = t.GetProperties().Where(p => p.PropertyType == typeof(string) && p.CanWrite).ToArray();
+                for (int i = 0; i < props.Length; i++)
+                    props[i].SetValue(info, props[i].Name.EndsWith("Pwd") ? "pa@ss" : "v" + i);
+                back.MyReadString(info.MyToString());
+                foreach (PropertyInfo p in props)
+                    Assert.True(Equals(p.GetValue(info), p.GetValue(back)), t.Name + "." + p.Name);
+            }
         }
 
         [Fact]
