@@ -968,8 +968,12 @@ namespace CybeRa
 
                     this.Dispatcher.Invoke(new Action(delegate()
                     {
-                        MenuItem_Connect_Market_CME.IsEnabled = false;      // 连接行情服务器
-                        MenuItem_disConnect_Market_CME.IsEnabled = true;      // 断开行情服务器
+                        // As on failure, the CME menu items are left alone when the KRX link connects.
+                        if (exchangeCode != "KRX")
+                        {
+                            MenuItem_Connect_Market_CME.IsEnabled = false;      // 连接行情服务器
+                            MenuItem_disConnect_Market_CME.IsEnabled = true;      // 断开行情服务器
+                        }
                     }));
 
                     // Quotes are accepted from this point on. Settle prices are requested first on
