@@ -37,15 +37,7 @@ namespace CommonClassLib
         /// </summary>
         public override void MyReadString(String temp)
         {
-            String[] tempArraty = temp.Split('@');
-            // Parts beyond the 17 written fields come from '@' inside the trade password: they are
-            // joined back into it and the 13 fields after it are moved up to their own positions.
-            int extra = tempArraty.Length - 17;
-            if (extra > 0)
-            {
-                tempArraty[3] = string.Join("@", tempArraty, 3, extra + 1);
-                Array.Copy(tempArraty, 4 + extra, tempArraty, 4, 13);
-            }
+            String[] tempArraty = joinExtraParts(temp.Split('@'), 17, 3);
             userId = tempArraty[0];
             userType = tempArraty[1];
             accountNo = tempArraty[2];

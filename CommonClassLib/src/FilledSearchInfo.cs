@@ -63,15 +63,7 @@ namespace CommonClassLib
         /// </summary>
         public override void MyReadString(string temp)
         {
-            string[] rTempStr = temp.Split('@');
-            // Parts beyond the 5 written fields come from '@' inside the trade password: they are
-            // joined back into it and the 3 fields after it are moved up to their own positions.
-            int extra = rTempStr.Length - 5;
-            if (extra > 0)
-            {
-                rTempStr[1] = string.Join("@", rTempStr, 1, extra + 1);
-                Array.Copy(rTempStr, 2 + extra, rTempStr, 2, 3);
-            }
+            string[] rTempStr = joinExtraParts(temp.Split('@'), 5, 1);
             this.accountNo = rTempStr[0];
             this.tradePwd = rTempStr[1];
             this.filledNo = rTempStr[2];

@@ -34,14 +34,7 @@ namespace CommonClassLib
         /// </summary>
         public override void MyReadString(string temp)
         {
-            string[] tStr = temp.Split('@');
-            // 多于4段时，多出的段来自密码中的'@'：并回密码，其后2个字段移回原位
-            int extra = tStr.Length - 4;
-            if (extra > 0)
-            {
-                tStr[1] = string.Join("@", tStr, 1, extra + 1);
-                Array.Copy(tStr, 2 + extra, tStr, 2, 2);
-            }
+            string[] tStr = joinExtraParts(temp.Split('@'), 4, 1);
             userId = tStr[0];
             userPwd = tStr[1];
             macAddress = tStr[2];

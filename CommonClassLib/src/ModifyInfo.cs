@@ -211,15 +211,7 @@ namespace CommonClassLib
         /// </summary>
         public override void MyReadString(string temp)
         {
-            string[] splitList = temp.Split('@');
-            // Parts beyond the 19 written fields come from '@' inside the trade password: they are
-            // joined back into it and the 15 fields after it are moved up to their own positions.
-            int extra = splitList.Length - 19;
-            if (extra > 0)
-            {
-                splitList[3] = string.Join("@", splitList, 3, extra + 1);
-                Array.Copy(splitList, 4 + extra, splitList, 4, 15);
-            }
+            string[] splitList = joinExtraParts(temp.Split('@'), 19, 3);
             userId = splitList[0];
             userType = splitList[1];
             accountNo = splitList[2];

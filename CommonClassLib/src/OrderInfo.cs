@@ -93,14 +93,7 @@ namespace CommonClassLib
         /// </summary>
         public override void MyReadString(string temp)
         {
-            string[] tStr = temp.Split('@');
-            // 多于18段时，多出的段来自交易密码中的'@'：并回交易密码，其后13个字段移回原位
-            int extra = tStr.Length - 18;
-            if (extra > 0)
-            {
-                tStr[4] = string.Join("@", tStr, 4, extra + 1);
-                Array.Copy(tStr, 5 + extra, tStr, 5, 13);
-            }
+            string[] tStr = joinExtraParts(temp.Split('@'), 18, 4);
             userId = tStr[0];
             FIsRiskOrder = tStr[1];
             strategyId = tStr[2];

@@ -34,14 +34,7 @@ namespace CommonClassLib
         /// </summary>
         public override void MyReadString(string temp)
         {
-            string[] tStr = temp.Split('@');
-            // 多于4段时，多出的段来自交易密码中的'@'：并回交易密码，其后2个字段移回原位
-            int extra = tStr.Length - 4;
-            if (extra > 0)
-            {
-                tStr[1] = string.Join("@", tStr, 1, extra + 1);
-                Array.Copy(tStr, 2 + extra, tStr, 2, 2);
-            }
+            string[] tStr = joinExtraParts(temp.Split('@'), 4, 1);
             accountNo = tStr[0];
             tradePwd = tStr[1];
             orderNo = tStr[2];
