@@ -830,7 +830,7 @@ namespace CybeRa
                     String statusone = "";
 
                     // The common errors return early. The status becomes failed only for order
-                    // commands. For any other command it is set to the empty string.
+                    // commands. For any other command the order keeps its status.
                     if (obj.errorCode.Equals(ErrorCode.ERR_COMMON_0001) || obj.errorCode.Equals(ErrorCode.ERR_COMMON_0002))
                     {
                         if (obj.errorCode.Equals(ErrorCode.ERR_COMMON_0001))
@@ -849,8 +849,11 @@ namespace CybeRa
 
                         if (orderInfo != null)
                         {
-                            orderInfo.status = statusone;
-                            orderInfo.cellFontColor = Utils.getStatusColor(orderInfo.status);
+                            if (statusone != "")
+                            {
+                                orderInfo.status = statusone;
+                                orderInfo.cellFontColor = Utils.getStatusColor(orderInfo.status);
+                            }
                             orderInfo.responseInfo = responseInfo;
                         }
 
