@@ -24,6 +24,10 @@ namespace CommonClassLib
         /// 是否已有处理线程在处理这个连接收到的数据
         /// </summary>
         public bool existDealThread = false;
+        /// <summary>
+        /// 按字符串处理收到的数据时，上次没收完的半个包
+        /// </summary>
+        public string halfPackage = "";
 
         private List<byte> receivedData = new List<byte>();
 

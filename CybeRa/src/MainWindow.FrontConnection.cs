@@ -490,6 +490,9 @@ namespace CybeRa
             {
                 // The input is expected to hold frames of the form {(....N)payload}. The four
                 // characters after '(' are skipped, and N is the declared payload length.
+                // The half frame left by this connection's last chunk comes first.
+                inPut = write.halfPackage + inPut;
+                write.halfPackage = "";
                 int index1 = inPut.IndexOf('{');
                 int index2 = inPut.IndexOf('}');
                 while (index1 != -1 && index2 != -1)
@@ -516,10 +519,14 @@ namespace CybeRa
                         do_ReceiveData(tmpInString, type);
                     }
 
-                    // The search restarts on the rest of the input. Text after the last complete
-                    // '}' is discarded when the loop ends.
+                    // The search restarts on the rest of the input.
                     index1 = inPut.IndexOf('{');
                     index2 = inPut.IndexOf('}');
+                }
+                // A frame whose '}' has not arrived yet is kept for the next chunk.
+                if (index1 != -1)
+                {
+                    write.halfPackage = inPut.Substring(index1);
                 }
                 // Clearing the flag lets the next read callback start a new worker for this
                 // connection.

@@ -87,6 +87,12 @@ namespace CybeRa.common
 
         public DataReadWrite dataReadWrite;
 
+        /// <summary>
+        /// The processing of the last chunk read. Each chunk's processing runs after it, so the
+        /// chunks of one connection are handled one at a time in the order they arrive.
+        /// </summary>
+        private Task receiveTask = Task.CompletedTask;
+
         public TcpConnectionObj(MainWindow maiwin, int type, string serverIP, string serverPort, string backupServerIP, string backupServerPort)
         {
             this.type = type;
@@ -563,10 +569,8 @@ namespace CybeRa.common
                         if (!Utils.isNull(tmp))
                         {
                             // The received text is handed to a pool task so that reading is not
-                            // held up by processing. Tasks from successive chunks may run in any
-                            // order.
-                            var task = new Task(() => mainWin.do_ReceiveData(dataReadWrite, tmp, type));
-                            task.Start();
+                            // held up by processing. Each task runs after the previous chunk's.
+                            receiveTask = receiveTask.ContinueWith(t => mainWin.do_ReceiveData(dataReadWrite, tmp, type));
                         }
                     }
                     else
@@ -616,13 +620,11 @@ namespace CybeRa.common
                             // Each chunk from the front server is answered with a heartbeat before
                             // it is processed.
                             mainWin.sendHeartBitMessage();
-                            var task = new Task(() => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
-                            task.Start();
+                            receiveTask = receiveTask.ContinueWith(t => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
                         }
                         else if (this.type == Constants.TRADE_SERVER_MARKET)
                         {
-                            var task = new Task(() => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
-                            task.Start();
+                            receiveTask = receiveTask.ContinueWith(t => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
                         }
                         else if (this.type == Constants.TRADE_SERVER_MSG)
                         {
@@ -632,8 +634,7 @@ namespace CybeRa.common
                             heartbitinfo.code = CommandCode.HEARTBIT;
                             SendData(heartbitinfo);
 
-                            var task = new Task(() => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
-                            task.Start();
+                            receiveTask = receiveTask.ContinueWith(t => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
                         }
                     }
                     // Incoming traffic counts as activity, which delays the next idle heartbeat.
@@ -1022,18 +1023,15 @@ namespace CybeRa.common
                         {
                             mainWin.sendHeartBitMessage();
 
-                            var task = new Task(() => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
-                            task.Start();
+                            receiveTask = receiveTask.ContinueWith(t => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
                         }
                         else if (this.type == Constants.TRADE_SERVER_MARKET)
                         {
-                            var task = new Task(() => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
-                            task.Start();
+                            receiveTask = receiveTask.ContinueWith(t => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
                         }
                         else if (this.type == Constants.TRADE_SERVER_MSG)
                         {
-                            var task = new Task(() => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
-                            task.Start();
+                            receiveTask = receiveTask.ContinueWith(t => mainWin.do_ReceiveData(datareadwritetmp, tmp, type));
                         }
                     }
                     lastTime = new TimeSpan(System.DateTime.Now.ToLocalTime().Ticks);
