@@ -849,7 +849,7 @@ namespace CybeRa
 
                         if (orderInfo != null)
                         {
-                            if (statusone != "")
+                            if (!Utils.isNull(statusone))
                             {
                                 orderInfo.status = statusone;
                                 orderInfo.cellFontColor = Utils.getStatusColor(orderInfo.status);
